@@ -84,8 +84,8 @@ namespace NativeUI
             {
                 int step = Pressed(Control.FrontendRight) ? 1 : -1;
                 list.Index = (list.Index + step + list.Items.Count) % list.Items.Count;
-                Print();
                 OnListChange?.Invoke(this, list, list.Index);
+                Print();
             }
             else if (items.Count > 0 && Pressed(Control.FrontendAccept))
             {

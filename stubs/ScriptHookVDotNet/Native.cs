@@ -70,11 +70,13 @@ namespace GTA.Native
                 case Hash.END_TEXT_COMMAND_DISPLAY_HELP:
                     UI.Help(helpText);
                     break;
+                case Hash.IS_ENTITY_PLAYING_ANIM:
+                    return (T)(object)(((Ped)args[0].Value).Task.Current == "PlayAnimation " + args[2].Value);
                 case Hash.GET_HASH_KEY:
                     return (T)(object)new Model((string)args[0].Value).Hash;
             }
             if (typeof(T) == typeof(bool))
-                return (T)(object)(hash != Hash.IS_ENTITY_PLAYING_ANIM); // loaded, requested, finished, exists
+                return (T)(object)true; // loaded, requested, finished, exists
             if (typeof(T) == typeof(int))
                 return (T)(object)++lastId; // a fresh sound, particle or movie id
             if (typeof(T) == typeof(string))

@@ -48,9 +48,9 @@ namespace ThePayday.Tests
                     // The list keeps its place, so the next heist is one down.
                     if (i > 0) s.Run("press Context", "press FrontendAccept", "press FrontendAccept", "press FrontendDown");
                     Assert.Contains("closed", s.Run("press FrontendAccept"));
-                    Assert.Equal(new Vector3(points[i], points[i], points[i]), Session.Player.Position);
+                    Assert.Equal(new Vector3(points[i], points[i], points[i]), s.Player().Position);
                     s.Run("tick");
-                    Assert.Equal(new Vector3(708, -960, 29), Session.Player.Position);
+                    Assert.Equal(new Vector3(708, -960, 29), s.Player().Position);
                 }
             }
         }

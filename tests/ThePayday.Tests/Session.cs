@@ -31,7 +31,30 @@ namespace ThePayday.Tests
 
         public string Folder { get; }
         public string Ini => Path.Combine(Folder, "scripts", "Payday.ini");
-        public static Ped Player => Game.Player.Character;
+        public Ped Player() => Game.Player.Character;
+
+        public string Settings => File.ReadAllText(Ini);
+
+        /// <summary>Sets the saved stage of a heist, as a run of the earlier stages would have.</summary>
+        public void Stage(string section, int stage, params string[] saved)
+        {
+            var lines = File.ReadAllLines(Ini).ToList();
+            int at = lines.IndexOf("[" + section + "]") + 1;
+            lines[at] = "HeistStage=" + stage;
+            lines.InsertRange(at + 1, saved);
+            File.WriteAllLines(Ini, lines);
+        }
+
+        /// <summary>Chooses the heist at that place of the heists menu (0 Fleeca ... 4 Union Depository).</summary>
+        public string StartHeist(int place)
+        {
+            var commands = new[] { "goto 708 -960 29", "press Context", "press FrontendAccept", "press FrontendAccept" }
+                .Concat(Enumerable.Repeat("press FrontendDown", place)).Concat(new[] { "press FrontendAccept", "tick 2" });
+            return Run(commands.ToArray());
+        }
+
+        /// <summary>Presses a control n times.</summary>
+        public string Press(string control, int n) => Run(Enumerable.Repeat("press " + control, n).ToArray());
 
         public string Run(params string[] commands)
         {
