@@ -1832,7 +1832,7 @@ namespace ThePayday
                             {
                                 DisplayHelpTextThisFrame(
                                     "~y~ Lester ~w~ : Ok good, we can finaly move on the bank  ~y~|| Mission Complete ||~w~");
-                                this.SaveCar.LoadIniFile(@"Scripts//Payday_GetawayCar.ini");
+                                this.SaveCar.LoadIniFile(@"scripts//Payday_GetawayCar.ini");
                                 this.SaveCar.Save();
                                 UI.Notify("~y~ Lester ~w~ : Ok we will use this car in the Paleto Heist");
                                 // Stage 4 is saved only after SaveCar has written the current
@@ -2317,14 +2317,15 @@ namespace ThePayday
                     }
                 }
 
-                // Each van is deleted within 70 units of its drop-off point, which ends the
-                // cleanup block above.
-                if (World.GetDistance(PatrolCar2.Position, PatrolCarDeletePos2) < 70)
+                // Once sent there, each van is deleted within 70 units of its drop-off point, which
+                // ends the cleanup block above. The drop-off lies 110 units from the first van's
+                // spawn, so it is not checked on the way in.
+                if (!PatrolCarEnitiated && World.GetDistance(PatrolCar2.Position, PatrolCarDeletePos2) < 70)
                 {
                     if (PatrolCar2 != null) PatrolCar2.Delete();
                 }
 
-                if (World.GetDistance(PatrolCar1.Position, PatrolCarDeletePos1) < 70)
+                if (!PatrolCarEnitiated && World.GetDistance(PatrolCar1.Position, PatrolCarDeletePos1) < 70)
                 {
                     if (PatrolCar1 != null) PatrolCar1.Delete();
                 }

@@ -72,6 +72,9 @@ namespace GameConsole
                     case "kill":
                         foreach (var p in World.GetNearbyPeds(Me.Position, w.Length > 1 ? F(w[1]) : 10).Where(p => p != Me)) p.Health = 0;
                         break;
+                    case "wreck":
+                        foreach (var v in World.GetNearbyVehicles(Me.Position, w.Length > 1 ? F(w[1]) : 10)) v.Health = 0;
+                        break;
                     case "die": Me.Health = 0; break;
                     case "wanted": Game.Player.WantedLevel = int.Parse(w[1]); break;
                     case "status":
@@ -81,8 +84,9 @@ namespace GameConsole
                     case "blips": foreach (var b in World.AllBlips) Print("blip", b.ToString()); break;
                     case "near":
                         float r = w.Length > 1 ? F(w[1]) : 20;
+                        foreach (var m in World.Markers.Where(m => World.GetDistance(m, Me.Position) <= r)) Print("near", "marker at " + m);
                         foreach (var e in World.AllEntities.Where(e => e != Me && World.GetDistance(e.Position, Me.Position) <= r))
-                            Print("near", e + " at " + e.Position + (e.IsAlive ? "" : ", dead") + (e is Ped p && p.Task.Current != null ? ", " + p.Task.Current : ""));
+                            Print("near", e + " at " + e.Position + ", heading " + (int)e.Heading + (e.IsAlive ? "" : ", dead") + (e is Ped p && p.Task.Current != null ? ", " + p.Task.Current : ""));
                         break;
                     default: Print("game", "unknown command: " + w[0]); break;
                 }

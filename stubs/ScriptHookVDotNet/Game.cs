@@ -64,6 +64,7 @@ namespace GTA
             Pressed.Clear();
             JustPressed.Clear();
             UI.BeginFrame();
+            World.Markers.Clear();
         }
 
         internal static void EndFrame()

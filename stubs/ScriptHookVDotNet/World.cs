@@ -236,7 +236,13 @@ namespace GTA
         /// <summary>Moves the ped, or the vehicle it drives, a frame's way toward the target.</summary>
         internal void Update(float seconds)
         {
-            if (Target == null || !ped.IsAlive) return;
+            if (Target == null) return;
+            if (!ped.IsAlive)
+            {
+                if (Driving != null) Driving.Speed = 0;
+                Target = null;
+                return;
+            }
             Entity mover = ped;
             if (Driving != null)
             {
@@ -314,7 +320,13 @@ namespace GTA
         public static Prop[] GetNearbyProps(Vector3 position, float radius, Model model) =>
             Nearby<Prop>(position, radius).Where(p => p.Model == model).ToArray();
 
-        public static void DrawMarker(MarkerType type, Vector3 pos, Vector3 dir, Vector3 rot, Vector3 scale, Color color) { }
+        /// <summary>The markers drawn in the last frame; nothing is drawn, but the console lists them.</summary>
+        public static List<Vector3> Markers = new List<Vector3>();
+
+        public static void DrawMarker(MarkerType type, Vector3 pos, Vector3 dir, Vector3 rot, Vector3 scale, Color color)
+        {
+            if (!Markers.Contains(pos)) Markers.Add(pos);
+        }
         public static void AddExplosion(Vector3 position, ExplosionType type, float radius, float cameraShake) { }
     }
 }

@@ -19,6 +19,7 @@ namespace ThePayday.Tests
         readonly string oldDirectory = Environment.CurrentDirectory;
         readonly GameConsole.Program console;
         bool unloaded;
+        int heistPlace;
 
         public Session(string typed = "")
         {
@@ -48,8 +49,10 @@ namespace ThePayday.Tests
         /// <summary>Chooses the heist at that place of the heists menu (0 Fleeca ... 4 Union Depository).</summary>
         public string StartHeist(int place)
         {
+            // The list keeps its place between openings.
             var commands = new[] { "goto 708 -960 29", "press Context", "press FrontendAccept", "press FrontendAccept" }
-                .Concat(Enumerable.Repeat("press FrontendDown", place)).Concat(new[] { "press FrontendAccept", "tick 2" });
+                .Concat(Enumerable.Repeat("press FrontendDown", (place - heistPlace + 5) % 5)).Concat(new[] { "press FrontendAccept", "tick 2" });
+            heistPlace = place;
             return Run(commands.ToArray());
         }
 

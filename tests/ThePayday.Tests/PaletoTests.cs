@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using GTA;
+using Xunit;
+
+namespace ThePayday.Tests
+{
+    /// <summary>ThePaletoJob2.cs with the shipped [PALETOJOB] HeistStage=1, through the heists menu.</summary>
+    public class PaletoTests
+    {
+        const string Factory = "goto 718 -981 22";
+
+        [Fact]
+        public void ScoutingWatchesTheSwatVansDriveIn()
+        {
+            using (var s = new Session())
+            {
+                Assert.Contains("[notify] ~b~Starting/Continueing Heist : Paleto Job~w~", s.StartHeist(1));
+                Assert.Contains(World.AllEntities, e => e.Model == new Model("LesterCrest"));
+                Assert.Contains("\"Paleto Bank\" sprite 500, White, at (-128, 6443.71, 31), route", s.Run("blips"));
+                s.Run("goto blip Paleto Bank", "tick");
+                var vans = World.AllEntities.OfType<Vehicle>().ToList();
+                Assert.Equal(2, vans.Count);
+                Assert.All(vans, v => Assert.True(World.GetDistance(v.Position, s.Player().Position) > 300));
+                Assert.Contains("head back to the factory", s.Run("wait 3"));
+                s.Run(Factory, "tick");
+                Assert.Contains("HeistStage=2", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void TheThermiteIsTakenFromBehindTheStoppedTruck()
+        {
+            using (var s = new Session())
+            {
+                s.Stage("PALETOJOB", 2);
+                s.StartHeist(1);
+                Assert.DoesNotContain("Thermite we need", s.Run("wait 3", "goto blip Convoy Truck B", "kill 10", "tick 2"));
+                var behind = World.Markers.Single(); // 5 m behind the truck, which stands now
+                Assert.Contains("that is Thermite we need!", s.Run(FormattableString.Invariant($"goto {behind.X} {behind.Y} {behind.Z}"), "tick"));
+                Assert.Equal(4, Game.Player.WantedLevel);
+                s.Run(Factory, "tick", "wanted 0", "tick");
+                Assert.Contains("HeistStage=3", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void WreckingTheThermiteTruckKeepsStageTwo()
+        {
+            using (var s = new Session())
+            {
+                s.Stage("PALETOJOB", 2);
+                s.StartHeist(1);
+                string wrecked = s.Run("wait 3", "goto blip Convoy Truck B", "tick", "wreck 10", "tick");
+                Assert.Contains("We needed that Thermite!", wrecked);
+                Assert.DoesNotContain(World.AllEntities, e => e is Vehicle);
+                Assert.Contains("HeistStage=2", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void TheDeliveredCarIsRebuiltForTheRobbery()
+        {
+            using (var s = new Session())
+            {
+                s.Stage("PALETOJOB", 3);
+                s.StartHeist(1);
+                s.Run("wait 5", "spawn vehicle sultan", "enter", "goto blip Delivery Point", "tick", "press Context", "tick");
+                Assert.Contains("HeistStage=4", s.Settings);
+                s.Run("leave");
+                s.StartHeist(1);
+                s.Press("FrontendAccept", 2);
+                s.Press("FrontendRight", 3); // hacker: 90,000 + 90,000 * 3² / 10
+                Assert.Contains("[menu] > CrewCut : $171,000.00", s.Press("FrontendUp", 2));
+                s.Run("press FrontendDown", "press FrontendAccept");
+                var car = World.AllEntities.OfType<Vehicle>().Single(v => v.Model == new Model("sultan") && v != s.Player().LastVehicle);
+                Assert.Equal(0, World.GetDistance(car.Position, new GTA.Math.Vector3(718, -981, 22)));
+                Assert.True(World.AllEntities.OfType<Ped>().Count() > 10); // guards, tellers, civilians
+            }
+        }
+
+        /// <summary>Stage 4 with an Unbeatable hacker, up to the thermite placed.</summary>
+        static void StartRobbery(Session s)
+        {
+            s.Stage("PALETOJOB", 4);
+            s.StartHeist(1);
+            s.Press("FrontendAccept", 2);
+            s.Press("FrontendRight", 5);
+            s.Run("press FrontendUp", "press FrontendAccept", "goto -104.086 6471.71 30.5", "tick");
+        }
+
+        [Fact]
+        public void TheRobberyPaysTheTakeLessTheCrewCut()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                string opened = s.Run("wait 65");
+                Assert.Contains("cops are on their way!", opened);
+                Assert.Contains("Ok head to the vault to grab the money!", opened);
+                s.Run("goto -103.666 6477.78 30.5", "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick");
+                string paid = s.Run(Factory, "tick 30");
+                Assert.Contains("[notify] ~g~The Paleto Job Passed~w~", paid);
+                int cut = int.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
+                Assert.InRange(cut + 315000, 25000 * 2, 125000 * 5);
+                Assert.Equal(cut, Game.Player.Money);
+                Assert.Contains("HeistStage=1", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void DyingDuringTheRobberyFailsIt()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                Assert.Contains("[notify] ~r~The Paleto Job Failed~w~ : you Died!", s.Run("die", "wait 25"));
+                Assert.Contains("HeistStage=4", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void UnloadingDeletesWhatTheHeistCreated()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                Assert.DoesNotContain("[error]", s.Quit());
+                Assert.Equal(new Entity[] { s.Player() }, World.AllEntities);
+                Assert.Empty(World.AllBlips);
+            }
+        }
+    }
+}
