@@ -1128,7 +1128,7 @@ namespace ThePayday
                                 // The current vehicle is written to Payday_GetawayCar.ini.
                                 // EndofHiest reads it back from that file to respawn the getaway
                                 // car.
-                                SaveCar.LoadIniFile("Scripts//Payday_GetawayCar.ini");
+                                SaveCar.LoadIniFile("scripts//Payday_GetawayCar.ini");
                                 SaveCar.Save();
                                 GTA.UI.Notify("~y~ Lester ~w~ : Ok we will use this car in the Jewel Store Job");
                                 HeistStage = 4;

@@ -37,7 +37,7 @@ namespace GTA
         public bool FreezePosition { get; set; }
         public bool HasCollision { get; set; } = true;
         public bool IsInvincible { get; set; }
-        public bool IsPersistent { get; set; }
+        public bool IsPersistent { get; set; } = true;
         public bool IsVisible { get; set; } = true;
 
         /// <summary>The entity's blip, or one that is not on the map when it has none.</summary>
