@@ -2099,7 +2099,7 @@ namespace ThePayday
                                 DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok good, we can finaly move on the Union Depository  ~y~|| Mission Complete ||~w~");
                                 // SaveCar reads and writes its own ini file, separate from the
                                 // main Config.
-                                SaveCar.LoadIniFile("Scripts//Payday_GetawayCar.ini");
+                                SaveCar.LoadIniFile("scripts//Payday_GetawayCar.ini");
                                 SaveCar.Save();
                                 UI.Notify("~y~ Lester ~w~ : Ok we will use this car in the Union Depository Heist");
                                 //GETAWAY CAR SETTINGS

@@ -561,5 +561,10 @@ namespace ThePayday
                 GTA.UI.Notify("~r~Error~w~: Config.ini Failed To Load.");
             }
         }
+
+        public void OnKeyDown(object sender, KeyEventArgs e)
+        {
+
+        }
     }
 }

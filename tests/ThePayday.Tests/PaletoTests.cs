@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using GTA;
 using Xunit;
@@ -36,8 +35,8 @@ namespace ThePayday.Tests
                 s.Stage("PALETOJOB", 2);
                 s.StartHeist(1);
                 Assert.DoesNotContain("Thermite we need", s.Run("wait 3", "goto blip Convoy Truck B", "kill 10", "tick 2"));
-                var behind = World.Markers.Single(); // 5 m behind the truck, which stands now
-                Assert.Contains("that is Thermite we need!", s.Run(FormattableString.Invariant($"goto {behind.X} {behind.Y} {behind.Z}"), "tick"));
+                // The marker 5 m behind the truck, which stands now
+                Assert.Contains("that is Thermite we need!", s.Run(s.GoToNearestMarker(), "tick"));
                 Assert.Equal(4, Game.Player.WantedLevel);
                 s.Run(Factory, "tick", "wanted 0", "tick");
                 Assert.Contains("HeistStage=3", s.Settings);

@@ -56,6 +56,13 @@ namespace ThePayday.Tests
             return Run(commands.ToArray());
         }
 
+        /// <summary>The goto command to the marker drawn nearest the player in the last frame.</summary>
+        public string GoToNearestMarker()
+        {
+            var m = World.Markers.OrderBy(p => World.GetDistance(p, Player().Position)).First();
+            return FormattableString.Invariant($"goto {m.X} {m.Y} {m.Z}");
+        }
+
         /// <summary>Presses a control n times.</summary>
         public string Press(string control, int n) => Run(Enumerable.Repeat("press " + control, n).ToArray());
 

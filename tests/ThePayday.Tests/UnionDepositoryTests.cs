@@ -1,0 +1,166 @@
+using System.Linq;
+using GTA;
+using Xunit;
+
+namespace ThePayday.Tests
+{
+    /// <summary>The four UnionDeposityHeist files with the shipped [UNION_DEPOSITORY] HeistStage=1, through the heists menu.</summary>
+    public class UnionDepositoryTests
+    {
+        const string Factory = "goto 718 -981 22";
+        const string Section = "UNION_DEPOSITORY";
+
+        [Fact]
+        public void ScoutingVisitsTheEntrancesAndTheTypedOneIsSaved()
+        {
+            using (var s = new Session("2"))
+            {
+                Assert.Contains("[notify] ~b~Starting/Continueing Heist : Union Depository Heist ~w~", s.StartHeist(4));
+                Assert.Contains("\"Union Depostiory #2\" sprite RollingStock, White, at (-7.56, -742.1, 44), route", s.Run("blips"));
+                Assert.Equal(2, World.AllEntities.Count(e => e.Model == new Model("prop_sec_gate_01d")));
+                foreach (var next in new[] { "lower enterance", "Side enterance", "Back enterance", "head back to the factory" })
+                    Assert.Contains(next, s.Run("goto blip Union Depostiory", "wait 7"));
+                string chosen = s.Run(Factory, "wait 8");
+                Assert.Contains("[input] EnterMessage20", chosen);
+                Assert.Contains("Ok you have choosen the Back Enterance", chosen);
+                Assert.Contains("ENT_Used=2", s.Settings);
+                Assert.Contains("HeistStage=2", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void AnAnswerOtherThanOneOrTwoChoosesTheSideEntrance()
+        {
+            using (var s = new Session("x"))
+            {
+                s.StartHeist(4);
+                for (int i = 0; i < 4; i++) s.Run("goto blip Union Depostiory", "wait 7");
+                Assert.Contains("Ok you have choosen the Side Enterance", s.Run(Factory, "wait 8"));
+                Assert.Contains("ENT_Used=1", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void ThePlansAreTakenFromBehindTheStandingCar()
+        {
+            using (var s = new Session())
+            {
+                s.Stage(Section, 2);
+                s.StartHeist(4);
+                s.Run("wait 2", "goto blip Vault Plans Vehicle", "tick");
+                Assert.Equal(4, World.AllEntities.OfType<Ped>().Count(p => p != s.Player())); // the ex-employee and his escort
+                Assert.Equal(0, Game.Player.WantedLevel);
+                Assert.Contains("Those are the plans we need!", s.Run(s.GoToNearestMarker(), "tick"));
+                Assert.Equal(3, Game.Player.WantedLevel);
+                s.Run(Factory, "tick", "wanted 0", "tick");
+                Assert.Contains("HeistStage=3", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void BothCratesAreNeededBeforeTheFactory()
+        {
+            using (var s = new Session())
+            {
+                s.Stage(Section, 3);
+                s.StartHeist(4);
+                s.Run("wait 3", "goto 461.5811 -3257.675 5.1", "tick 10");
+                Assert.Contains(World.AllEntities, e => e.Model == new Model((int)0x613E626C)); // the guards
+                s.Run(Factory, "tick", "wanted 0", "tick");
+                Assert.Contains("HeistStage=3", s.Settings);
+                s.Run("goto 461.5811 -3245.603 5.1", "tick 10", Factory, "tick", "wanted 0", "tick");
+                Assert.Contains("HeistStage=4", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void TheChargesGoOffAndLeaveThePlayerInACar()
+        {
+            using (var s = new Session())
+            {
+                s.Stage(Section, 4);
+                s.StartHeist(4);
+                s.Run("wait 2", "goto blip Position 1", "tick", "press Context", "goto blip Position 2", "tick", "press Context");
+                Assert.Equal(2, World.AllEntities.Count(e => e.Model == new Model("prop_c4_final")));
+                Assert.Contains("Nice one, head back to the factory", s.Run("press ThrowGrenade", "wait 10"));
+                Assert.Equal(new Model("buffalo2"), s.Player().CurrentVehicle.Model);
+                s.Run(Factory, "tick");
+                Assert.Contains("HeistStage=5", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void TheDeliveredCarIsRebuiltForTheRobbery()
+        {
+            using (var s = new Session())
+            {
+                s.Stage(Section, 5);
+                s.StartHeist(4);
+                s.Run("wait 5", "spawn vehicle sultan", "enter", "goto blip Delivery Point", "tick", "press Context", "tick", "leave");
+                Assert.Contains("HeistStage=6", s.Settings);
+                s.StartHeist(4);
+                s.Press("FrontendAccept", 2);
+                s.Press("FrontendRight", 1); // hacker: 3,500,000 + 3,500,000 / 10
+                s.Press("FrontendDown", 2);
+                s.Run("press FrontendRight"); // team mate 1: 4,250,000
+                Assert.Contains("[menu] > CrewCut : $8,100,000.00", s.Press("FrontendDown", 9));
+                s.Run("press FrontendDown", "press FrontendAccept");
+                Assert.Equal(2, World.AllEntities.Count(e => e.Model == new Model("sultan")));
+                Assert.Contains(World.AllEntities, e => e.Model == new Model(-1067576423)); // team mate 1
+            }
+        }
+
+        /// <summary>Stage 6 with an Unbeatable hacker, up to the vault door.</summary>
+        static void StartRobbery(Session s)
+        {
+            s.Stage(Section, 6);
+            s.StartHeist(4);
+            s.Press("FrontendAccept", 2);
+            s.Press("FrontendRight", 5);
+            s.Run("press FrontendUp", "press FrontendAccept", "wait 1", "goto -3.63722 -687.673 15.1", "tick 10");
+        }
+
+        [Fact]
+        public void TheRobberyPaysTheLootLessTheCrewCut()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                Assert.Equal(5, Game.Player.WantedLevel);
+                Assert.Contains("head into the vault and secure as much loot as you can!", s.Run("wait 125"));
+                string grabbed = s.Run("goto 3.171 -678.3488 15.1", "hold Context", "tick 40", "release Context");
+                Assert.Contains("to grab loot, Value accumalated: $", grabbed);
+                s.Run("goto 400 -687 15", "tick", "wanted 0", "tick");
+                string paid = s.Run(Factory, "tick 30");
+                Assert.Contains("[notify] ~g~The Union Depository Passed~w~", paid);
+                long cut = long.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
+                Assert.True(cut + 3500000 + 3500000 * 25 / 10 > 0);
+                Assert.Equal(cut, Game.Player.Money);
+                Assert.Contains("HeistStage=1", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void DyingDuringTheRobberyFailsIt()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                Assert.Contains("[notify] ~r~The Union Depository Failed~w~ : you Died!", s.Run("die", "wait 25"));
+                Assert.Contains("HeistStage=6", s.Settings);
+            }
+        }
+
+        [Fact]
+        public void UnloadingDeletesWhatTheHeistCreated()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                Assert.DoesNotContain("[error]", s.Quit());
+                Assert.Equal(new Entity[] { s.Player() }, World.AllEntities.Where(e => e.IsPersistent));
+                Assert.Empty(World.AllBlips);
+            }
+        }
+    }
+}
