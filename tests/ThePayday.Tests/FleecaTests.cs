@@ -116,12 +116,8 @@ namespace ThePayday.Tests
                     drilled += s.Run("hold MoveUpOnly MoveDownOnly", "tick 15", "release MoveUpOnly MoveDownOnly", "tick 20");
                 Assert.Contains("Press ~INPUT_CONTEXT~ to grab money, Cash Secured : $0.00", drilled);
                 s.Run("release VehicleHandbrake", "goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick");
-                string paid = s.Run(Factory, "tick 30");
-                Assert.Contains("[notify] ~g~The Fleeca Heist Passed~w~", paid);
-                int take = int.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", "")) + 90000 + 90000 * 16 / 10;
-                Assert.InRange(take, 25000 * 5, 125000 * 20);
-                Assert.Equal(take - 234000, Game.Player.Money);
-                Assert.Contains("HeistStage=1", s.Settings);
+                long cut = s.AssertPaidAtTheFactory("The Fleeca Heist", "FLEECA");
+                Assert.InRange(cut + 90000 + 90000 * 16 / 10, 25000 * 5, 125000 * 20); // the take less a Pro hacker
             }
         }
 
@@ -146,9 +142,7 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                string failed = s.Run("die", "wait 25");
-                Assert.Contains("[notify] ~r~The Fleeca Heist Failed~w~ : you Died!", failed);
-                Assert.Contains("HeistStage=4", s.Settings);
+                s.AssertDyingFails("The Fleeca Heist", "FLEECA", 4);
             }
         }
 
@@ -160,9 +154,7 @@ namespace ThePayday.Tests
                 StartRobbery(s);
                 s.Run("wait 150", "goto 312.319 -288.876 53.5", "tick", "press Context");
                 Assert.Contains(World.AllEntities, e => e is Prop); // the drill
-                Assert.DoesNotContain("[error]", s.Quit());
-                Assert.Equal(new Entity[] { s.Player() }, World.AllEntities);
-                Assert.Empty(World.AllBlips);
+                s.AssertUnloadsCleanly();
             }
         }
     }

@@ -89,12 +89,8 @@ namespace ThePayday.Tests
                 Assert.Equal(4, Game.Player.WantedLevel);
                 Assert.Contains(World.AllEntities, e => e.Model == new Model("Swat01SMY"));
                 s.Run("goto -300 -239 37", "wanted 0", "tick");
-                string paid = s.Run(Factory, "tick 30");
-                Assert.Contains("[notify] ~g~The Jewel Store Job Passed~w~", paid);
-                int cut = int.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
+                long cut = s.AssertPaidAtTheFactory("The Jewel Store Job", "VANGELICO");
                 Assert.InRange(cut + 90000, 75000 * grabs, 225000 * grabs);
-                Assert.Equal(cut, Game.Player.Money);
-                Assert.Contains("HeistStage=1", s.Settings);
             }
         }
 
@@ -105,8 +101,7 @@ namespace ThePayday.Tests
             {
                 StartRobbery(s);
                 s.Run(Store, "tick 20");
-                Assert.Contains("[notify] ~r~The Jewel Store Job Failed~w~ : you Died!", s.Run("die", "wait 25"));
-                Assert.Contains("HeistStage=4", s.Settings);
+                s.AssertDyingFails("The Jewel Store Job", "VANGELICO", 4);
             }
         }
 
@@ -117,10 +112,7 @@ namespace ThePayday.Tests
             {
                 StartRobbery(s);
                 s.Run(Store, "tick 20");
-                Assert.DoesNotContain("[error]", s.Quit());
-                // What is left was handed to the game (not persistent), which cleans it up.
-                Assert.Equal(new Entity[] { s.Player() }, World.AllEntities.Where(e => e.IsPersistent));
-                Assert.Empty(World.AllBlips);
+                s.AssertUnloadsCleanly();
             }
         }
     }

@@ -94,12 +94,8 @@ namespace ThePayday.Tests
                 s.Run("goto 265.6021 213.6013 100", "hold Context", "tick 20", "release Context", "goto 300 200 100", "wanted 0", "tick");
                 Assert.Equal(4, Game.Player.WantedLevel); // within 200 m of the bank
                 s.Run("goto 500 200 100", "wanted 0", "tick");
-                string paid = s.Run(Factory, "tick 30");
-                Assert.Contains("[notify] ~g~The Pacific Standard Passed~w~", paid);
-                int cut = int.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
+                long cut = s.AssertPaidAtTheFactory("The Pacific Standard", "Pacific_Standard");
                 Assert.InRange(cut + 315000, 25000 * 2, 125000 * 5);
-                Assert.Equal(cut, Game.Player.Money);
-                Assert.Contains("HeistStage=1", s.Settings);
             }
         }
 
@@ -110,8 +106,7 @@ namespace ThePayday.Tests
             {
                 StartRobbery(s);
                 s.Run("goto 254.3401 225.6263 100.5", "tick");
-                Assert.Contains("[notify] ~r~The Pacific Standard Failed~w~ : you Died!", s.Run("die", "wait 25"));
-                Assert.Contains("HeistStage=4", s.Settings);
+                s.AssertDyingFails("The Pacific Standard", "Pacific_Standard", 4);
             }
         }
 
@@ -122,9 +117,7 @@ namespace ThePayday.Tests
             {
                 StartRobbery(s);
                 Assert.DoesNotContain("[error]", s.Run("goto 233.12 215.95 105", "tick", "key E"));
-                Assert.DoesNotContain("[error]", s.Quit());
-                Assert.Equal(new Entity[] { s.Player() }, World.AllEntities);
-                Assert.Empty(World.AllBlips);
+                s.AssertUnloadsCleanly();
             }
         }
     }

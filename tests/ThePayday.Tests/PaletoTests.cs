@@ -98,12 +98,8 @@ namespace ThePayday.Tests
                 Assert.Contains("cops are on their way!", opened);
                 Assert.Contains("Ok head to the vault to grab the money!", opened);
                 s.Run("goto -103.666 6477.78 30.5", "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick");
-                string paid = s.Run(Factory, "tick 30");
-                Assert.Contains("[notify] ~g~The Paleto Job Passed~w~", paid);
-                int cut = int.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
+                long cut = s.AssertPaidAtTheFactory("The Paleto Job", "PALETOJOB");
                 Assert.InRange(cut + 315000, 25000 * 2, 125000 * 5);
-                Assert.Equal(cut, Game.Player.Money);
-                Assert.Contains("HeistStage=1", s.Settings);
             }
         }
 
@@ -113,8 +109,7 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                Assert.Contains("[notify] ~r~The Paleto Job Failed~w~ : you Died!", s.Run("die", "wait 25"));
-                Assert.Contains("HeistStage=4", s.Settings);
+                s.AssertDyingFails("The Paleto Job", "PALETOJOB", 4);
             }
         }
 
@@ -124,9 +119,7 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                Assert.DoesNotContain("[error]", s.Quit());
-                Assert.Equal(new Entity[] { s.Player() }, World.AllEntities);
-                Assert.Empty(World.AllBlips);
+                s.AssertUnloadsCleanly();
             }
         }
     }

@@ -63,6 +63,35 @@ namespace ThePayday.Tests
             return FormattableString.Invariant($"goto {m.X} {m.Y} {m.Z}");
         }
 
+        /// <summary>
+        /// At the factory with the cops lost: the pass screen shows, the player is paid their cut
+        /// and the heist is back at stage 1. Returns that cut.
+        /// </summary>
+        public long AssertPaidAtTheFactory(string heist, string section)
+        {
+            string paid = Run("goto 718 -981 22", "tick 30");
+            Assert.Contains("[notify] ~g~" + heist + " Passed~w~", paid);
+            long cut = long.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
+            Assert.Equal(cut, Game.Player.Money);
+            Assert.Contains("[" + section + "]" + Environment.NewLine + "HeistStage=1", Settings);
+            return cut;
+        }
+
+        /// <summary>Dying in the robbery shows the fail screen and keeps the saved stage.</summary>
+        public void AssertDyingFails(string heist, string section, int stage)
+        {
+            Assert.Contains("[notify] ~r~" + heist + " Failed~w~ : you Died!", Run("die", "wait 25"));
+            Assert.Contains("[" + section + "]" + Environment.NewLine + "HeistStage=" + stage, Settings);
+        }
+
+        /// <summary>Unloading leaves no blip and no entity but the player and those handed to the game.</summary>
+        public void AssertUnloadsCleanly()
+        {
+            Assert.DoesNotContain("[error]", Quit());
+            Assert.Equal(new Entity[] { Player() }, World.AllEntities.Where(e => e.IsPersistent));
+            Assert.Empty(World.AllBlips);
+        }
+
         /// <summary>Presses a control n times.</summary>
         public string Press(string control, int n) => Run(Enumerable.Repeat("press " + control, n).ToArray());
 

@@ -131,12 +131,8 @@ namespace ThePayday.Tests
                 string grabbed = s.Run("goto 3.171 -678.3488 15.1", "hold Context", "tick 40", "release Context");
                 Assert.Contains("to grab loot, Value accumalated: $", grabbed);
                 s.Run("goto 400 -687 15", "tick", "wanted 0", "tick");
-                string paid = s.Run(Factory, "tick 30");
-                Assert.Contains("[notify] ~g~The Union Depository Passed~w~", paid);
-                long cut = long.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
-                Assert.True(cut + 3500000 + 3500000 * 25 / 10 > 0);
-                Assert.Equal(cut, Game.Player.Money);
-                Assert.Contains("HeistStage=1", s.Settings);
+                long cut = s.AssertPaidAtTheFactory("The Union Depository", "UNION_DEPOSITORY");
+                Assert.InRange(cut + 3500000 + 3500000 * 25 / 10, 325000, 30000000L * 40); // the loot less an Unbeatable hacker
             }
         }
 
@@ -146,8 +142,7 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                Assert.Contains("[notify] ~r~The Union Depository Failed~w~ : you Died!", s.Run("die", "wait 25"));
-                Assert.Contains("HeistStage=6", s.Settings);
+                s.AssertDyingFails("The Union Depository", "UNION_DEPOSITORY", 6);
             }
         }
 
@@ -157,9 +152,7 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                Assert.DoesNotContain("[error]", s.Quit());
-                Assert.Equal(new Entity[] { s.Player() }, World.AllEntities.Where(e => e.IsPersistent));
-                Assert.Empty(World.AllBlips);
+                s.AssertUnloadsCleanly();
             }
         }
     }
