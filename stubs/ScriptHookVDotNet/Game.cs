@@ -101,7 +101,6 @@ namespace GTA
         static bool helpShown;
 
         public static void Notify(string message) => ScriptDomain.Print("notify", message);
-        public static void ShowSubtitle(string message, int duration) => ScriptDomain.Print("subtitle", message);
 
         /// <summary>The help text shows for one frame; it prints only when it changes.</summary>
         internal static void Help(string text)

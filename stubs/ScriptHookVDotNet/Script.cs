@@ -133,8 +133,6 @@ namespace GTA
             }
         }
 
-        public IEnumerable<Script> Scripts => threads.Where(t => t.Script != null).Select(t => t.Script);
-
         public void Frame()
         {
             Game.BeginFrame();

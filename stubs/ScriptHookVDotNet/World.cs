@@ -191,7 +191,6 @@ namespace GTA
         public BlipColor Color { get; set; }
         public bool ShowRoute { get; set; }
         public bool IsShortRange { get; set; }
-        public bool Exists => World.Blips.Contains(this);
 
         public void Remove() => World.Blips.Remove(this);
 
@@ -201,8 +200,7 @@ namespace GTA
 
     public class WeaponCollection
     {
-        public readonly List<WeaponHash> Given = new List<WeaponHash>();
-        public void Give(WeaponHash weapon, int ammo, bool equip, bool loaded) => Given.Add(weapon);
+        public void Give(WeaponHash weapon, int ammo, bool equip, bool loaded) { }
     }
 
     public class Tasks
