@@ -14,13 +14,17 @@ namespace ThePayday
         public void SetPass(string title, int playerCut, int crewCut, string failReason, int crewAlive, int heistTime, int heistId)
         {
             UI.Notify("~g~" + HeistNames[heistId] + " Passed~w~ " + title);
-            UI.Notify("Your cut : $" + playerCut.ToString("N0") + " || Crew cut : $" + crewCut.ToString("N0"));
-            UI.Notify("Crew alive : " + crewAlive + " || Heist time : " + heistTime);
+            ShowFigures(playerCut, crewCut, crewAlive, heistTime);
         }
 
         public void SetFail(string title, int playerCut, int crewCut, string failReason, int crewAlive, int heistTime, int heistId)
         {
             UI.Notify("~r~" + HeistNames[heistId] + " Failed~w~ : " + failReason + " " + title);
+            ShowFigures(playerCut, crewCut, crewAlive, heistTime);
+        }
+
+        private void ShowFigures(int playerCut, int crewCut, int crewAlive, int heistTime)
+        {
             UI.Notify("Your cut : $" + playerCut.ToString("N0") + " || Crew cut : $" + crewCut.ToString("N0"));
             UI.Notify("Crew alive : " + crewAlive + " || Heist time : " + heistTime);
         }

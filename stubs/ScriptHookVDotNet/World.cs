@@ -32,7 +32,7 @@ namespace GTA
         public Vector3 Rotation { get; set; }
         public float Heading { get => Rotation.Z; set => Rotation = new Vector3(Rotation.X, Rotation.Y, value); }
         public int Health { get; set; } = 200;
-        public virtual bool IsAlive => Exists && Health > 0;
+        public bool IsAlive => Exists && Health > 0;
         public int Alpha { get; set; } = 255;
         public bool FreezePosition { get; set; }
         public bool HasCollision { get; set; } = true;
@@ -279,6 +279,8 @@ namespace GTA
             Blips = new List<Blip>();
             Game.GameTime = 0;
             Game.Held.Clear();
+            Game.Pressed.Clear();
+            Game.JustPressed.Clear();
             Game.Player = new Player { Character = Add(new Ped(PedHash.Franklin, new Vector3())) };
         }
 
