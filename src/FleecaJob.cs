@@ -1909,6 +1909,7 @@ namespace ThePayday
                             // new scouting run.
                             Game.Player.Money += (int)Player;
                             HeadingtoFactory = false;
+                            VaultOpen = false;
                             HeistStage = 1;
 
                             Config.SetValue<int>("FLEECA", "HeistStage", HeistStage);

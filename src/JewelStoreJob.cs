@@ -994,6 +994,7 @@ namespace ThePayday
                                 InHeist = false;
                                 GTA.Game.Player.Money = GTA.Game.Player.Money + (int)NewJewelStorePay;
                                 HeadingtoFactory = false;
+                                VaultOpen = false;
                                 // The stage is saved as 1 after a successful run, so the next
                                 // start begins with scouting again.
                                 HeistStage = 1;

@@ -1466,6 +1466,7 @@ namespace ThePayday
                             // money.
                             Game.Player.Money = Game.Player.Money + (int)HeistscoreB;
                             HeadingtoFactory = false;
+                            VaultOpen = false;
                             // A finished robbery saves stage 1, so the next start begins again at
                             // scouting.
                             HeistStage = 1;

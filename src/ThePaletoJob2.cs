@@ -1702,6 +1702,7 @@ namespace ThePayday
 
                             Game.Player.Money += (int) YouGotMoney;
                             HeadingtoFactory = false;
+                            VaultOpen = false;
                             // Finishing the robbery writes stage 1 back to the ini, so the next
                             // visit to the start point begins again at the bank scouting step.
                             HeistStage = 1;

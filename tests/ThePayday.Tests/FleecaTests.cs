@@ -107,18 +107,37 @@ namespace ThePayday.Tests
         {
             using (var s = new Session())
             {
-                StartRobbery(s);
-                Assert.Equal(4, Game.Player.WantedLevel);
-                Assert.Contains("Use the Drill to open the safe Deposit Box", s.Run("wait 150"));
-                s.Run("goto 312.319 -288.876 53.5", "tick", "press Context", "hold VehicleHandbrake");
-                string drilled = "";
-                for (int i = 0; i < 8 && !drilled.Contains("grab money"); i++)
-                    drilled += s.Run("hold MoveUpOnly MoveDownOnly", "tick 15", "release MoveUpOnly MoveDownOnly", "tick 20");
-                Assert.Contains("Press ~INPUT_CONTEXT~ to grab money, Cash Secured : $0.00", drilled);
-                s.Run("release VehicleHandbrake", "goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick");
-                long cut = s.AssertPaidAtTheFactory("The Fleeca Heist", "FLEECA");
+                long cut = Rob(s);
                 Assert.InRange(cut + 90000 + 90000 * 16 / 10, 25000 * 5, 125000 * 20); // the take less a Pro hacker
             }
+        }
+
+        [Fact]
+        public void ASecondRobberyPaysOnlyItsOwnTake()
+        {
+            using (var s = new Session())
+            {
+                long first = Rob(s);
+                string back = s.Run("goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick", Factory, "tick 30");
+                Assert.DoesNotContain("Passed", back);
+                Assert.Equal(first, Game.Player.Money);
+                Rob(s);
+            }
+        }
+
+        /// <summary>The robbery from Start to the payout; returns the cut.</summary>
+        static long Rob(Session s)
+        {
+            StartRobbery(s);
+            Assert.Equal(4, Game.Player.WantedLevel);
+            Assert.Contains("Use the Drill to open the safe Deposit Box", s.Run("wait 150"));
+            s.Run("goto 312.319 -288.876 53.5", "tick", "press Context", "hold VehicleHandbrake");
+            string drilled = "";
+            for (int i = 0; i < 8 && !drilled.Contains("grab money"); i++)
+                drilled += s.Run("hold MoveUpOnly MoveDownOnly", "tick 15", "release MoveUpOnly MoveDownOnly", "tick 20");
+            Assert.Contains("Press ~INPUT_CONTEXT~ to grab money, Cash Secured : $0.00", drilled);
+            s.Run("release VehicleHandbrake", "goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick");
+            return s.AssertPaidAtTheFactory("The Fleeca Heist", "FLEECA");
         }
 
         [Fact]

@@ -74,23 +74,45 @@ namespace ThePayday.Tests
             s.Run("press FrontendUp", "press FrontendAccept");
         }
 
+        /// <summary>The robbery from the store to the payout, with one case emptied; returns the cut.</summary>
+        static long Rob(Session s)
+        {
+            Assert.Contains("Ok you have got 100 seconds", s.Run(Store, "tick 20"));
+            Assert.Equal(14, World.Markers.Count(m => World.GetDistance(m, s.Player().Position) < 20));
+            string grabbed = s.Run("goto -626.769 -235.702 37.2", "hold Context", "tick 600", "release Context");
+            int grabs = Regex.Matches(grabbed, @"grab money, Cash Secured : \$[1-9]").Count;
+            Assert.InRange(grabs, 12, 24);
+            Assert.Contains("The Alarm has been Tripped!", s.Run("wait 30"));
+            Assert.Equal(4, Game.Player.WantedLevel);
+            Assert.Contains(World.AllEntities, e => e.Model == new Model("Swat01SMY"));
+            s.Run("goto -300 -239 37", "wanted 0", "tick");
+            long cut = s.AssertPaidAtTheFactory("The Jewel Store Job", "VANGELICO");
+            Assert.InRange(cut + 90000, 75000 * grabs, 225000 * grabs);
+            return cut;
+        }
+
         [Fact]
         public void SmashingACaseAddsCashUntilItIsEmpty()
         {
             using (var s = new Session())
             {
                 StartRobbery(s);
-                Assert.Contains("Ok you have got 100 seconds", s.Run(Store, "tick 20"));
-                Assert.Equal(14, World.Markers.Count(m => World.GetDistance(m, s.Player().Position) < 20));
-                string grabbed = s.Run("goto -626.769 -235.702 37.2", "hold Context", "tick 600", "release Context");
-                int grabs = Regex.Matches(grabbed, @"grab money, Cash Secured : \$[1-9]").Count;
-                Assert.InRange(grabs, 12, 24);
-                Assert.Contains("The Alarm has been Tripped!", s.Run("wait 30"));
-                Assert.Equal(4, Game.Player.WantedLevel);
-                Assert.Contains(World.AllEntities, e => e.Model == new Model("Swat01SMY"));
-                s.Run("goto -300 -239 37", "wanted 0", "tick");
-                long cut = s.AssertPaidAtTheFactory("The Jewel Store Job", "VANGELICO");
-                Assert.InRange(cut + 90000, 75000 * grabs, 225000 * grabs);
+                Rob(s);
+            }
+        }
+
+        [Fact]
+        public void ASecondRobberyPaysOnlyItsOwnTake()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                long first = Rob(s);
+                StartRobbery(s);
+                Assert.DoesNotContain("Passed", s.Run(Factory, "tick 60"));
+                Assert.Equal(first, Game.Player.Money);
+                Assert.Contains("\"Vangelico Jewel Store\"", s.Run("blips"));
+                Rob(s);
             }
         }
 

@@ -8,6 +8,7 @@ namespace ThePayday.Tests
     public class PacificStandardTests
     {
         const string Factory = "goto 718 -981 22";
+        const string Vault = "goto 265.6021 213.6013 100";
 
         [Fact]
         public void ScoutingWaitsForAllThreePoliceCars()
@@ -55,14 +56,17 @@ namespace ThePayday.Tests
             }
         }
 
-        /// <summary>Stage 4 with an Unbeatable hacker and the Kuruma.</summary>
-        static void StartRobbery(Session s)
+        /// <summary>Stage 4 with an Unbeatable hacker and the Kuruma; the crew menu keeps that crew and its place.</summary>
+        static void StartRobbery(Session s, bool again = false)
         {
             s.Stage("Pacific_Standard", 4, "VehicleChoosen=KURUMA2");
             s.StartHeist(2);
             s.Press("FrontendAccept", 2);
-            s.Press("FrontendRight", 5);
-            Assert.Contains("[menu]   CrewCut : $315,000.00", s.Run("press FrontendUp"));
+            if (!again)
+            {
+                s.Press("FrontendRight", 5);
+                Assert.Contains("[menu]   CrewCut : $315,000.00", s.Run("press FrontendUp"));
+            }
             s.Run("press FrontendAccept");
         }
 
@@ -82,20 +86,35 @@ namespace ThePayday.Tests
             }
         }
 
+        /// <summary>The robbery from Start to the payout; returns the cut.</summary>
+        static long Rob(Session s, bool again = false)
+        {
+            StartRobbery(s, again);
+            s.Run("goto 254.3401 225.6263 100.5", "tick");
+            Assert.Equal(4, Game.Player.WantedLevel);
+            Assert.Contains("Ok head to the vault to grab the money!", s.Run("wait 125"));
+            s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 300 200 100", "wanted 0", "tick");
+            Assert.Equal(4, Game.Player.WantedLevel); // within 200 m of the bank
+            s.Run("goto 500 200 100", "wanted 0", "tick");
+            return s.AssertPaidAtTheFactory("The Pacific Standard", "Pacific_Standard");
+        }
+
         [Fact]
         public void TheRobberyPaysOnceThePlayerIsAwayAndTheCopsAreLost()
         {
             using (var s = new Session())
+                Assert.InRange(Rob(s) + 315000, 25000 * 2, 125000 * 5);
+        }
+
+        [Fact]
+        public void ASecondRobberyPaysOnlyItsOwnTake()
+        {
+            using (var s = new Session())
             {
-                StartRobbery(s);
-                s.Run("goto 254.3401 225.6263 100.5", "tick");
-                Assert.Equal(4, Game.Player.WantedLevel);
-                Assert.Contains("Ok head to the vault to grab the money!", s.Run("wait 125"));
-                s.Run("goto 265.6021 213.6013 100", "hold Context", "tick 20", "release Context", "goto 300 200 100", "wanted 0", "tick");
-                Assert.Equal(4, Game.Player.WantedLevel); // within 200 m of the bank
-                s.Run("goto 500 200 100", "wanted 0", "tick");
-                long cut = s.AssertPaidAtTheFactory("The Pacific Standard", "Pacific_Standard");
-                Assert.InRange(cut + 315000, 25000 * 2, 125000 * 5);
+                long first = Rob(s);
+                Assert.DoesNotContain("Passed", s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 500 200 100", "wanted 0", "tick", Factory, "tick 30"));
+                Assert.Equal(first, Game.Player.Money);
+                Rob(s, true);
             }
         }
 

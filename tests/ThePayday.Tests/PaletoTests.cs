@@ -8,6 +8,7 @@ namespace ThePayday.Tests
     public class PaletoTests
     {
         const string Factory = "goto 718 -981 22";
+        const string Vault = "goto -103.666 6477.78 30.5";
 
         [Fact]
         public void ScoutingWatchesTheSwatVansDriveIn()
@@ -88,18 +89,33 @@ namespace ThePayday.Tests
             s.Run("press FrontendUp", "press FrontendAccept", "goto -104.086 6471.71 30.5", "tick");
         }
 
+        /// <summary>The robbery from Start to the payout; returns the cut.</summary>
+        static long Rob(Session s)
+        {
+            StartRobbery(s);
+            string opened = s.Run("wait 65");
+            Assert.Contains("cops are on their way!", opened);
+            Assert.Contains("Ok head to the vault to grab the money!", opened);
+            s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick");
+            return s.AssertPaidAtTheFactory("The Paleto Job", "PALETOJOB");
+        }
+
         [Fact]
         public void TheRobberyPaysTheTakeLessTheCrewCut()
         {
             using (var s = new Session())
+                Assert.InRange(Rob(s) + 315000, 25000 * 2, 125000 * 5);
+        }
+
+        [Fact]
+        public void ASecondRobberyPaysOnlyItsOwnTake()
+        {
+            using (var s = new Session())
             {
-                StartRobbery(s);
-                string opened = s.Run("wait 65");
-                Assert.Contains("cops are on their way!", opened);
-                Assert.Contains("Ok head to the vault to grab the money!", opened);
-                s.Run("goto -103.666 6477.78 30.5", "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick");
-                long cut = s.AssertPaidAtTheFactory("The Paleto Job", "PALETOJOB");
-                Assert.InRange(cut + 315000, 25000 * 2, 125000 * 5);
+                long first = Rob(s);
+                Assert.DoesNotContain("Passed", s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick", Factory, "tick 30"));
+                Assert.Equal(first, Game.Player.Money);
+                Rob(s);
             }
         }
 

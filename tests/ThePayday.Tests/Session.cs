@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GTA;
 using Xunit;
 
@@ -64,15 +65,17 @@ namespace ThePayday.Tests
         }
 
         /// <summary>
-        /// At the factory with the cops lost: the pass screen shows, the player is paid their cut
-        /// and the heist is back at stage 1. Returns that cut.
+        /// At the factory with the cops lost: the pass screen shows once, the player is paid their
+        /// cut and the heist is back at stage 1. Returns that cut.
         /// </summary>
         public long AssertPaidAtTheFactory(string heist, string section)
         {
+            long before = Game.Player.Money;
             string paid = Run("goto 718 -981 22", "tick 30");
             Assert.Contains("[notify] ~g~" + heist + " Passed~w~", paid);
+            Assert.Single(Regex.Matches(paid, "Passed~w~").Cast<Match>());
             long cut = long.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));
-            Assert.Equal(cut, Game.Player.Money);
+            Assert.Equal(before + cut, Game.Player.Money);
             Assert.Contains("[" + section + "]" + Environment.NewLine + "HeistStage=1", Settings);
             return cut;
         }
