@@ -1898,10 +1898,7 @@ namespace ThePayday
                                 TriggerVault = false;
                                 DefendingCops = false;
                                 VaultOpen = false;
-                                // escapingcops is left true after completion, so the escape block
-                                // runs again on the next frame and respawns the police.
-                                // CreateSecondaryCops, still true from this heist, stops that.
-                                escapingcops = true;
+                                escapingcops = false;
 
                                 Bank.ShowRoute = false;
 
@@ -2048,7 +2045,7 @@ namespace ThePayday
                     TriggerVault = false;
                     DefendingCops = false;
                     VaultOpen = false;
-                    escapingcops = true;
+                    escapingcops = false;
 
                     // Bank.Remove was called earlier in this branch, but the reference is still
                     // used to set ShowRoute, so Bank must not be null.

@@ -15,7 +15,7 @@ namespace ThePayday
         /// <summary>
         /// Resets every piece of heist state and respawns the whole scene, so it must only run when
         /// a fresh attempt is wanted: it deletes and recreates guards, crew, vehicles and blips,
-        /// and appends a new set of loot entries.
+        /// and replaces the loot entries with a new set.
         /// </summary>
         public void EndofHiest()
         {
@@ -519,6 +519,10 @@ namespace ThePayday
             // the same order, so one index refers to the same pickup in all three and they must
             // always grow together.
             Random GenT = new Random();
+            AllTokens.Clear();
+            TokenSize.Clear();
+            TokenAmount.Clear();
+            TokenMarker.Clear();
             AllTokens.Add(new Vector3(3.171f, -678.3488f, 15.1f));
             TokenSize.Add(1f);
             // Random.Next has an exclusive upper bound, so size 1 pickups get 12 to 24 and size 5
@@ -600,8 +604,8 @@ namespace ThePayday
             RandonToken = GenT.Next(8, 18);
             TokenAmount.Add(RandonToken);
             // One ground offset of 0.5 is pushed into TokenMarker per loot position, keeping
-            // TokenMarker the same length as AllTokens. Because the lists are never cleared, each
-            // reset adds nineteen more entries to all four lists.
+            // TokenMarker the same length as AllTokens. The lists are cleared above, so each
+            // reset leaves nineteen entries in all four lists.
             foreach (Vector3 pos in AllTokens)
             {
                 float groundOffset = 0.5f;

@@ -71,12 +71,13 @@ namespace GTA
         {
             World.Update(ScriptDomain.FrameTime / 1000f);
             UI.EndFrame();
-            // After dying, the player comes back to life a few seconds later.
+            // After dying, the player comes back to life a few seconds later, no longer wanted.
             if (Player.Character.IsAlive) deadSince = -1;
             else if (deadSince < 0) deadSince = GameTime;
             else if (GameTime - deadSince >= 5000)
             {
                 Player.Character.Health = 200;
+                Player.WantedLevel = 0;
                 ScriptDomain.Print("player", "back to life");
             }
         }

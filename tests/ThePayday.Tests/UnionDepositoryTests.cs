@@ -9,6 +9,8 @@ namespace ThePayday.Tests
     {
         const string Factory = "goto 718 -981 22";
         const string Section = "UNION_DEPOSITORY";
+        const string Loot = "goto 3.171 -678.3488 15.1";
+        const int LootPiles = 19;
 
         [Fact]
         public void ScoutingVisitsTheEntrancesAndTheTypedOneIsSaved()
@@ -110,14 +112,30 @@ namespace ThePayday.Tests
             }
         }
 
-        /// <summary>Stage 6 with an Unbeatable hacker, up to the vault door.</summary>
-        static void StartRobbery(Session s)
+        /// <summary>Stage 6 with an Unbeatable hacker, up to the vault door; the crew menu keeps that crew and its place.</summary>
+        static void StartRobbery(Session s, bool again = false)
         {
             s.Stage(Section, 6);
             s.StartHeist(4);
             s.Press("FrontendAccept", 2);
-            s.Press("FrontendRight", 5);
-            s.Run("press FrontendUp", "press FrontendAccept", "wait 1", "goto -3.63722 -687.673 15.1", "tick 10");
+            if (!again) s.Press("FrontendRight", 5);
+            s.Run(again ? "tick" : "press FrontendUp", "press FrontendAccept", "wait 1");
+            Assert.DoesNotContain("Your cut", s.Run(Factory, "tick 60"));
+            s.Run("goto -3.63722 -687.673 15.1", "tick 10");
+        }
+
+        /// <summary>From the vault door to the payout, with the loot of one pile; returns the cut.</summary>
+        static long Rob(Session s)
+        {
+            Assert.Equal(5, Game.Player.WantedLevel);
+            string opened = s.Run("wait 125");
+            Assert.Contains("head into the vault and secure as much loot as you can!", opened);
+            Assert.Equal(LootPiles - 1, World.Markers.Count(m => m.Z == 15.1f)); // the last pile is never drawn
+            string grabbed = s.Run(Loot, "hold Context", "tick 40", "release Context");
+            Assert.Contains("to grab loot, Value accumalated: $", grabbed);
+            Assert.DoesNotContain("Error 1", opened + grabbed);
+            s.Run("goto 400 -687 15", "tick", "wanted 0", "tick");
+            return s.AssertPaidAtTheFactory("The Union Depository", "UNION_DEPOSITORY");
         }
 
         [Fact]
@@ -126,23 +144,35 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                Assert.Equal(5, Game.Player.WantedLevel);
-                Assert.Contains("head into the vault and secure as much loot as you can!", s.Run("wait 125"));
-                string grabbed = s.Run("goto 3.171 -678.3488 15.1", "hold Context", "tick 40", "release Context");
-                Assert.Contains("to grab loot, Value accumalated: $", grabbed);
-                s.Run("goto 400 -687 15", "tick", "wanted 0", "tick");
-                long cut = s.AssertPaidAtTheFactory("The Union Depository", "UNION_DEPOSITORY");
-                Assert.InRange(cut + 3500000 + 3500000 * 25 / 10, 325000, 30000000L * 40); // the loot less an Unbeatable hacker
+                Assert.InRange(Rob(s) + 3500000 + 3500000 * 25 / 10, 325000, 30000000L * 40); // the loot less an Unbeatable hacker
             }
         }
 
         [Fact]
-        public void DyingDuringTheRobberyFailsIt()
+        public void ASecondRobberyPaysOnlyItsOwnTake()
+        {
+            using (var s = new Session())
+            {
+                StartRobbery(s);
+                long first = Rob(s);
+                Assert.DoesNotContain("Passed", s.Run(Loot, "hold Context", "tick 40", "release Context", "goto 400 -687 15", "wanted 0", "tick", Factory, "tick 30"));
+                Assert.Equal(first, Game.Player.Money);
+                StartRobbery(s, true);
+                Rob(s);
+            }
+        }
+
+        [Fact]
+        public void DyingDuringTheRobberyFailsItAndStartRetriesIt()
         {
             using (var s = new Session())
             {
                 StartRobbery(s);
                 s.AssertDyingFails("The Union Depository", "UNION_DEPOSITORY", 6);
+                Assert.Equal(0, Game.Player.WantedLevel); // no escape after the fail
+                Assert.DoesNotContain("Your cut", s.Run(Factory, "tick 60"));
+                StartRobbery(s, true);
+                Rob(s);
             }
         }
 
