@@ -2518,6 +2518,7 @@ namespace ThePayday
                                 if (ExBankPedVehicle != null)
                                 {
                                     ExBankPedVehicle.Delete();
+                                    ExBankPedVehicle = null;
                                 }
                             }
                         }
@@ -2530,9 +2531,9 @@ namespace ThePayday
                 }
 
 
-                // IsAlive is read without a null check. The branch above can delete the vehicle,
-                // so this depends on the handle still being usable after Delete.
-                if (ExBankPedVehicle.IsAlive)
+                // The branch above can delete the vehicle and clear the reference, so IsAlive is
+                // read only while the reference is set.
+                if (ExBankPedVehicle != null && ExBankPedVehicle.IsAlive)
                 {
                     // The plans can be grabbed only once the vehicle has stopped or slowed below
                     // 5, from a point 5 m behind and 1 m below its centre.
@@ -2580,7 +2581,7 @@ namespace ThePayday
 
                 // A destroyed carrier before the plans are taken clears the peds and the vehicle.
                 // The stage stays as it was, so it must be restarted from the saved stage.
-                if (!ExBankPedVehicle.IsAlive)
+                if (ExBankPedVehicle != null && !ExBankPedVehicle.IsAlive)
                 {
                     if (GotPlans == false)
                     {
@@ -2597,6 +2598,7 @@ namespace ThePayday
                         if (ExBankPedVehicle != null)
                         {
                             ExBankPedVehicle.Delete();
+                            ExBankPedVehicle = null;
                         }
                     }
                 }

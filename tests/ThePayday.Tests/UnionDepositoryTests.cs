@@ -60,6 +60,22 @@ namespace ThePayday.Tests
         }
 
         [Fact]
+        public void AfterThePlansTheCrateGunmenStay()
+        {
+            using (var s = new Session())
+            {
+                s.Stage(Section, 2);
+                s.StartHeist(4);
+                s.Run("wait 2", "goto blip Vault Plans Vehicle", "tick");
+                string played = s.Run(s.GoToNearestMarker(), "tick", Factory, "tick", "wanted 0", "tick 2");
+                Assert.Contains("HeistStage=3", s.Settings);
+                played += s.StartHeist(4) + s.Run("wait 3", "goto 461.5811 -3257.675 5.1", "tick 10");
+                Assert.Equal(7, World.AllEntities.Count(e => e.Model == new Model((int)0x613E626C) && e.Exists));
+                Assert.DoesNotContain("We needed those plans!", played);
+            }
+        }
+
+        [Fact]
         public void BothCratesAreNeededBeforeTheFactory()
         {
             using (var s = new Session())
