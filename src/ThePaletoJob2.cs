@@ -663,11 +663,11 @@ namespace ThePayday
             Tellers.Add(Civ);
 
 
-            Civ = World.CreateRandomPed(new Vector3(-107.435f, 5465.91f, 30));
+            Civ = World.CreateRandomPed(new Vector3(-107.435f, 6465.91f, 30));
             Civ.Heading = -20;
             Civ.Task.WanderAround(Civ.Position, 5);
             Civs.Add(Civ);
-            Civ = World.CreateRandomPed(new Vector3(-107.435f, 5465.91f, 30));
+            Civ = World.CreateRandomPed(new Vector3(-107.435f, 6465.91f, 30));
             Civ.Heading = -20;
             Civ.Task.WanderAround(Civ.Position, 5);
             Civs.Add(Civ);
@@ -2012,12 +2012,12 @@ namespace ThePayday
 
                         if (TruckC != null)
                         {
-                            TruckC.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(TruckA, TruckB.Position, 60, 60);
+                            TruckC.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(TruckC, TruckB.Position, 60, 60);
                         }
 
                         if (TruckA != null)
                         {
-                            TruckA.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(TruckC, TruckB.Position, 60, 60);
+                            TruckA.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(TruckA, TruckB.Position, 60, 60);
                         }
 
 

@@ -45,6 +45,22 @@ namespace ThePayday.Tests
         }
 
         [Fact]
+        public void TrucksAAndCFollowTruckB()
+        {
+            using (var s = new Session())
+            {
+                s.Stage("PALETOJOB", 2);
+                s.StartHeist(1);
+                s.Run("wait 3", "goto blip Convoy Truck B", "tick");
+                var escorts = World.AllEntities.OfType<Vehicle>().Where(v => v.Model == new Model("crusader")).ToList();
+                var from = escorts.Select(v => v.Position).ToList();
+                s.Run("wait 1");
+                Assert.Equal(2, escorts.Count);
+                Assert.All(escorts.Zip(from, (v, p) => World.GetDistance(v.Position, p)), moved => Assert.True(moved > 5));
+            }
+        }
+
+        [Fact]
         public void WreckingTheThermiteTruckKeepsStageTwo()
         {
             using (var s = new Session())
