@@ -134,8 +134,12 @@ namespace ThePayday.Tests
             s.Stage(Section, 6);
             s.StartHeist(4);
             s.Press("FrontendAccept", 2);
-            if (!again) s.Press("FrontendRight", 5);
-            s.Run(again ? "tick" : "press FrontendUp", "press FrontendAccept", "wait 1");
+            if (!again)
+            {
+                s.Press("FrontendRight", 5);
+                s.Run("press FrontendUp");
+            }
+            s.Run("press FrontendAccept", "wait 1");
             Assert.DoesNotContain("Your cut", s.Run(Factory, "tick 60"));
             s.Run("goto -3.63722 -687.673 15.1", "tick 10");
         }
