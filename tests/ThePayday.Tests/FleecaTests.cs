@@ -7,7 +7,6 @@ namespace ThePayday.Tests
     /// <summary>FleecaJob.cs with the shipped [FLEECA] HeistStage=1, through the heists menu.</summary>
     public class FleecaTests
     {
-        const string Factory = "goto 718 -981 22";
 
         [Fact]
         public void ChoosingTheHeistStartsStageOneScouting()
@@ -28,7 +27,7 @@ namespace ThePayday.Tests
                 var patrol = World.AllEntities.OfType<Vehicle>().Single();
                 Assert.True(World.GetDistance(patrol.Position, s.Player().Position) > 90);
                 Assert.Contains("head back to the factory", s.Run("wait 3")); // once it is within 30 m
-                s.Run(Factory, "tick");
+                s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=2", s.Settings);
             }
         }
@@ -43,7 +42,7 @@ namespace ThePayday.Tests
                 Assert.Contains("\"Jammer\" sprite PoliceStation, White, at (451.39, -973.4, 29.5), route", s.Run("blips"));
                 s.Run("goto blip Jammer", "tick", "press Context");
                 Assert.Equal(3, Game.Player.WantedLevel);
-                Assert.Contains("Lose the cops!", s.Run(Factory, "tick"));
+                Assert.Contains("Lose the cops!", s.Run(Session.Factory, "tick"));
                 Assert.Contains("HeistStage=2", s.Settings);
                 s.Run("wanted 0", "tick");
                 Assert.Contains("HeistStage=3", s.Settings);
@@ -66,7 +65,7 @@ namespace ThePayday.Tests
                 s.Run("enter", "tick");
                 Assert.Contains("VehicleChoosen=KURUMA2", s.Settings);
                 Assert.False(insurgent.Exists);
-                s.Run(Factory, "tick");
+                s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=4", s.Settings);
             }
         }
@@ -117,10 +116,8 @@ namespace ThePayday.Tests
         {
             using (var s = new Session())
             {
-                long first = Rob(s);
-                string back = s.Run("goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick", Factory, "tick 30");
-                Assert.DoesNotContain("Passed", back);
-                Assert.Equal(first, Game.Player.Money);
+                Rob(s);
+                s.AssertNothingPaidAtTheFactory("goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick");
                 Rob(s);
             }
         }

@@ -8,7 +8,6 @@ namespace ThePayday.Tests
     /// <summary>JewelStoreJob.cs with the shipped [VANGELICO] HeistStage=1, through the heists menu.</summary>
     public class JewelStoreTests
     {
-        const string Factory = "goto 718 -981 22";
         const string Store = "goto -634.214 -239.491 37";
 
         [Fact]
@@ -23,7 +22,7 @@ namespace ThePayday.Tests
                 Assert.NotEmpty(swat);
                 Assert.All(swat, p => Assert.InRange(World.GetDistance(p.Position, new GTA.Math.Vector3(-584, -326, 34)), 0, 6));
                 Assert.Contains("head back to the factory", s.Run("wait 25"));
-                s.Run(Factory, "tick");
+                s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=2", s.Settings);
             }
         }
@@ -41,7 +40,7 @@ namespace ThePayday.Tests
                     s.Run("goto blip Transponder " + "ABC"[i], "tick", "press Context");
                     Assert.Equal(i + 2, Game.Player.WantedLevel);
                 }
-                s.Run(Factory, "tick", "wanted 0", "tick");
+                s.Run(Session.Factory, "tick", "wanted 0", "tick");
                 Assert.Contains("HeistStage=3", s.Settings);
             }
         }
@@ -107,10 +106,9 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                long first = Rob(s);
+                Rob(s);
                 StartRobbery(s);
-                Assert.DoesNotContain("Passed", s.Run(Factory, "tick 60"));
-                Assert.Equal(first, Game.Player.Money);
+                s.AssertNothingPaidAtTheFactory();
                 Assert.Contains("\"Vangelico Jewel Store\"", s.Run("blips"));
                 Rob(s);
             }

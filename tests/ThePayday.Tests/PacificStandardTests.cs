@@ -7,7 +7,6 @@ namespace ThePayday.Tests
     /// <summary>Pacific_Standard.cs with the shipped [Pacific_Standard] HeistStage=1, through the heists menu.</summary>
     public class PacificStandardTests
     {
-        const string Factory = "goto 718 -981 22";
         const string Vault = "goto 265.6021 213.6013 100";
 
         [Fact]
@@ -20,7 +19,7 @@ namespace ThePayday.Tests
                 s.Run("goto 217.19 207.67 104.5", "tick");
                 Assert.Equal(3, World.AllEntities.OfType<Vehicle>().Count());
                 Assert.Contains("Head back to the Factory when ready", s.Run("wait 20"));
-                s.Run(Factory, "tick");
+                s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=2", s.Settings);
             }
         }
@@ -34,7 +33,7 @@ namespace ThePayday.Tests
                 s.StartHeist(2);
                 s.Run("goto 455 -987 25", "tick");
                 Assert.Equal(3, Game.Player.WantedLevel);
-                Assert.Contains("Lose the cops!", s.Run(Factory, "tick"));
+                Assert.Contains("Lose the cops!", s.Run(Session.Factory, "tick"));
                 s.Run("wanted 0", "tick");
                 Assert.Contains("HeistStage=3", s.Settings);
             }
@@ -51,7 +50,7 @@ namespace ThePayday.Tests
                 s.Run("goto blip Insurgent", "tick", "enter", "tick");
                 Assert.Contains("VehicleChoosen=INSURGENT2", s.Settings);
                 Assert.False(kuruma.Exists);
-                s.Run(Factory, "tick");
+                s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=4", s.Settings);
             }
         }
@@ -111,9 +110,8 @@ namespace ThePayday.Tests
         {
             using (var s = new Session())
             {
-                long first = Rob(s);
-                Assert.DoesNotContain("Passed", s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 500 200 100", "wanted 0", "tick", Factory, "tick 30"));
-                Assert.Equal(first, Game.Player.Money);
+                Rob(s);
+                s.AssertNothingPaidAtTheFactory(Vault, "hold Context", "tick 20", "release Context", "goto 500 200 100", "wanted 0", "tick");
                 Rob(s, true);
             }
         }

@@ -7,7 +7,6 @@ namespace ThePayday.Tests
     /// <summary>ThePaletoJob2.cs with the shipped [PALETOJOB] HeistStage=1, through the heists menu.</summary>
     public class PaletoTests
     {
-        const string Factory = "goto 718 -981 22";
         const string Vault = "goto -103.666 6477.78 30.5";
 
         [Fact]
@@ -23,7 +22,7 @@ namespace ThePayday.Tests
                 Assert.Equal(2, vans.Count);
                 Assert.All(vans, v => Assert.True(World.GetDistance(v.Position, s.Player().Position) > 300));
                 Assert.Contains("head back to the factory", s.Run("wait 3"));
-                s.Run(Factory, "tick");
+                s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=2", s.Settings);
             }
         }
@@ -39,7 +38,7 @@ namespace ThePayday.Tests
                 // The marker 5 m behind the truck, which stands now
                 Assert.Contains("that is Thermite we need!", s.Run(s.GoToNearestMarker(), "tick"));
                 Assert.Equal(4, Game.Player.WantedLevel);
-                s.Run(Factory, "tick", "wanted 0", "tick");
+                s.Run(Session.Factory, "tick", "wanted 0", "tick");
                 Assert.Contains("HeistStage=3", s.Settings);
             }
         }
@@ -128,9 +127,8 @@ namespace ThePayday.Tests
         {
             using (var s = new Session())
             {
-                long first = Rob(s);
-                Assert.DoesNotContain("Passed", s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick", Factory, "tick 30"));
-                Assert.Equal(first, Game.Player.Money);
+                Rob(s);
+                s.AssertNothingPaidAtTheFactory(Vault, "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick");
                 Rob(s);
             }
         }

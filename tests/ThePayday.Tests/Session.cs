@@ -64,6 +64,18 @@ namespace ThePayday.Tests
             return FormattableString.Invariant($"goto {m.X} {m.Y} {m.Z}");
         }
 
+        public const string Factory = "goto 718 -981 22";
+
+        /// <summary>After those commands, 60 frames at the factory show no pass screen and pay nothing.</summary>
+        public void AssertNothingPaidAtTheFactory(params string[] first)
+        {
+            long before = Game.Player.Money;
+            string shown = Run(first.Concat(new[] { Factory, "tick 60" }).ToArray());
+            Assert.DoesNotContain("Passed", shown);
+            Assert.DoesNotContain("Your cut", shown);
+            Assert.Equal(before, Game.Player.Money);
+        }
+
         /// <summary>
         /// At the factory with the cops lost: the pass screen shows once, the player is paid their
         /// cut and the heist is back at stage 1. Returns that cut.
@@ -71,7 +83,7 @@ namespace ThePayday.Tests
         public long AssertPaidAtTheFactory(string heist, string section)
         {
             long before = Game.Player.Money;
-            string paid = Run("goto 718 -981 22", "tick 30");
+            string paid = Run(Factory, "tick 30");
             Assert.Contains("[notify] ~g~" + heist + " Passed~w~", paid);
             Assert.Single(Regex.Matches(paid, "Passed~w~").Cast<Match>());
             long cut = long.Parse(paid.Split('$')[1].Split(' ')[0].Replace(",", ""));

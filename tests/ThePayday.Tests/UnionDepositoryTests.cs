@@ -7,7 +7,6 @@ namespace ThePayday.Tests
     /// <summary>The four UnionDeposityHeist files with the shipped [UNION_DEPOSITORY] HeistStage=1, through the heists menu.</summary>
     public class UnionDepositoryTests
     {
-        const string Factory = "goto 718 -981 22";
         const string Section = "UNION_DEPOSITORY";
         const string Loot = "goto 3.171 -678.3488 15.1";
         const int LootPiles = 19;
@@ -22,7 +21,7 @@ namespace ThePayday.Tests
                 Assert.Equal(2, World.AllEntities.Count(e => e.Model == new Model("prop_sec_gate_01d")));
                 foreach (var next in new[] { "lower enterance", "Side enterance", "Back enterance", "head back to the factory" })
                     Assert.Contains(next, s.Run("goto blip Union Depostiory", "wait 7"));
-                string chosen = s.Run(Factory, "wait 8");
+                string chosen = s.Run(Session.Factory, "wait 8");
                 Assert.Contains("[input] EnterMessage20", chosen);
                 Assert.Contains("Ok you have choosen the Back Enterance", chosen);
                 Assert.Contains("ENT_Used=2", s.Settings);
@@ -37,7 +36,7 @@ namespace ThePayday.Tests
             {
                 s.StartHeist(4);
                 for (int i = 0; i < 4; i++) s.Run("goto blip Union Depostiory", "wait 7");
-                Assert.Contains("Ok you have choosen the Side Enterance", s.Run(Factory, "wait 8"));
+                Assert.Contains("Ok you have choosen the Side Enterance", s.Run(Session.Factory, "wait 8"));
                 Assert.Contains("ENT_Used=1", s.Settings);
             }
         }
@@ -54,7 +53,7 @@ namespace ThePayday.Tests
                 Assert.Equal(0, Game.Player.WantedLevel);
                 Assert.Contains("Those are the plans we need!", s.Run(s.GoToNearestMarker(), "tick"));
                 Assert.Equal(3, Game.Player.WantedLevel);
-                s.Run(Factory, "tick", "wanted 0", "tick");
+                s.Run(Session.Factory, "tick", "wanted 0", "tick");
                 Assert.Contains("HeistStage=3", s.Settings);
             }
         }
@@ -67,7 +66,7 @@ namespace ThePayday.Tests
                 s.Stage(Section, 2);
                 s.StartHeist(4);
                 s.Run("wait 2", "goto blip Vault Plans Vehicle", "tick");
-                string played = s.Run(s.GoToNearestMarker(), "tick", Factory, "tick", "wanted 0", "tick 2");
+                string played = s.Run(s.GoToNearestMarker(), "tick", Session.Factory, "tick", "wanted 0", "tick 2");
                 Assert.Contains("HeistStage=3", s.Settings);
                 played += s.StartHeist(4) + s.Run("wait 3", "goto 461.5811 -3257.675 5.1", "tick 10");
                 Assert.Equal(7, World.AllEntities.Count(e => e.Model == new Model((int)0x613E626C) && e.Exists));
@@ -84,9 +83,9 @@ namespace ThePayday.Tests
                 s.StartHeist(4);
                 s.Run("wait 3", "goto 461.5811 -3257.675 5.1", "tick 10");
                 Assert.Contains(World.AllEntities, e => e.Model == new Model((int)0x613E626C)); // the guards
-                s.Run(Factory, "tick", "wanted 0", "tick");
+                s.Run(Session.Factory, "tick", "wanted 0", "tick");
                 Assert.Contains("HeistStage=3", s.Settings);
-                s.Run("goto 461.5811 -3245.603 5.1", "tick 10", Factory, "tick", "wanted 0", "tick");
+                s.Run("goto 461.5811 -3245.603 5.1", "tick 10", Session.Factory, "tick", "wanted 0", "tick");
                 Assert.Contains("HeistStage=4", s.Settings);
             }
         }
@@ -102,7 +101,7 @@ namespace ThePayday.Tests
                 Assert.Equal(2, World.AllEntities.Count(e => e.Model == new Model("prop_c4_final")));
                 Assert.Contains("Nice one, head back to the factory", s.Run("press ThrowGrenade", "wait 10"));
                 Assert.Equal(new Model("buffalo2"), s.Player().CurrentVehicle.Model);
-                s.Run(Factory, "tick");
+                s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=5", s.Settings);
             }
         }
@@ -140,7 +139,7 @@ namespace ThePayday.Tests
                 s.Run("press FrontendUp");
             }
             s.Run("press FrontendAccept", "wait 1");
-            Assert.DoesNotContain("Your cut", s.Run(Factory, "tick 60"));
+            s.AssertNothingPaidAtTheFactory();
             s.Run("goto -3.63722 -687.673 15.1", "tick 10");
         }
 
@@ -174,9 +173,8 @@ namespace ThePayday.Tests
             using (var s = new Session())
             {
                 StartRobbery(s);
-                long first = Rob(s);
-                Assert.DoesNotContain("Passed", s.Run(Loot, "hold Context", "tick 40", "release Context", "goto 400 -687 15", "wanted 0", "tick", Factory, "tick 30"));
-                Assert.Equal(first, Game.Player.Money);
+                Rob(s);
+                s.AssertNothingPaidAtTheFactory(Loot, "hold Context", "tick 40", "release Context", "goto 400 -687 15", "wanted 0", "tick");
                 StartRobbery(s, true);
                 Rob(s);
             }
@@ -190,7 +188,7 @@ namespace ThePayday.Tests
                 StartRobbery(s);
                 s.AssertDyingFails("The Union Depository", "UNION_DEPOSITORY", 6);
                 Assert.Equal(0, Game.Player.WantedLevel); // no escape after the fail
-                Assert.DoesNotContain("Your cut", s.Run(Factory, "tick 60"));
+                s.AssertNothingPaidAtTheFactory();
                 StartRobbery(s, true);
                 Rob(s);
             }
