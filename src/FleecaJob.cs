@@ -396,14 +396,12 @@ namespace ThePayday
                             TeamAI3Cost = 135000 + ((135000 * T3S.Index * T3S.Index) / 10);
                         }
                         else TeamAI3Cost = 135000;
-
-
-                        // TotalCost, the amount deducted at payout, is updated only when a list
-                        // changes or Start is chosen. The CrewCut label shows the same sum.
-                        TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
-                        return;
                     }
+                    else TeamAI3Cost = 0;
+                    // TotalCost, the amount deducted at payout, is updated only when a list
+                    // changes or Start is chosen. The CrewCut label shows the same sum.
+                    TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     return;
                 }
                 if (item == T2S || item == T2)
@@ -415,11 +413,10 @@ namespace ThePayday
                             TeamAI2Cost = 135000 + ((135000 * T2S.Index * T2S.Index) / 10);
                         }
                         else TeamAI2Cost = 135000;
-
-                        TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
-                        return;
                     }
+                    else TeamAI2Cost = 0;
+                    TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     return;
                 }
                 if (item == T1S || item == T1)
@@ -431,12 +428,10 @@ namespace ThePayday
                             TeamAI1Cost = 135000 + ((135000 * T1S.Index * T1S.Index) / 10);
                         }
                         else TeamAI1Cost = 135000;
-
-
-                        TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
-                        return;
                     }
+                    else TeamAI1Cost = 0;
+                    TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     return;
                 }
                 if (item == Hacker)
@@ -2970,6 +2965,10 @@ namespace ThePayday
                 // location arms the patrol test.
                 mainMenu2.Visible = true;
 
+                if (Lester != null)
+                {
+                    Lester.Delete();
+                }
                 Lester = World.CreatePed(new Model(1302784073), this.LesterSpawn);
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Lester, Game.Player.Character.CurrentPedGroup);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Lester, 100);
@@ -3028,13 +3027,12 @@ namespace ThePayday
                 KurumaBlip.ShowRoute = true;
                 CreateEnemy = false;
             }
-            // Only stage 4 reaches the menu toggle. Each call flips its visibility, so a second
-            // call closes it.
+            // Only stage 4 reaches the crew menu, which each call shows.
             if (HeistStage != 4)
                 {
                     return;
                 }
-                this.mainMenu.Visible = !this.mainMenu.Visible;
+                this.mainMenu.Visible = true;
             }
     }
 }

@@ -247,9 +247,9 @@ namespace ThePayday
             UIMenuItem Start = new UIMenuItem("Start");
             VangelioHeist.AddItem(Start);
 
-            // Costs are only recalculated when a team mate is set to "AI" (index 1). Switching a
-            // slot back to "No AI" leaves its previous cost in place. TotalCost is what the payout
-            // later subtracts, so it has to be refreshed here as well as on Start.
+            // A team mate is priced while set to "AI" (index 1). Switching a slot back to "No AI"
+            // sets its cost to 0. TotalCost is what the payout later subtracts, so it has to be
+            // refreshed here as well as on Start.
             VangelioHeist.OnListChange += delegate (UIMenu sender, UIMenuListItem item, int index)
             {
                 if (item == Teammate3Skill || item == Teammate3)
@@ -268,9 +268,13 @@ namespace ThePayday
                         {
                             TeamAI3Cost = 135000;
                         }
-                        TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     }
+                    else
+                    {
+                        TeamAI3Cost = 0;
+                    }
+                    TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                 }
                 if (item == Teammate2Skill || item == Teammate2)
                 {
@@ -284,9 +288,13 @@ namespace ThePayday
                         {
                             TeamAI2Cost = 135000;
                         }
-                        TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     }
+                    else
+                    {
+                        TeamAI2Cost = 0;
+                    }
+                    TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                 }
                 if (item == Teammate1Skill || item == Teammate1)
                 {
@@ -300,9 +308,13 @@ namespace ThePayday
                         {
                             TeamAI1Cost = 135000;
                         }
-                        TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     }
+                    else
+                    {
+                        TeamAI1Cost = 0;
+                    }
+                    TotalCost = HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost;
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                 }
                 if (item == ListItem2)
                 {
@@ -2098,6 +2110,10 @@ namespace ThePayday
                 {
                     Bank.Remove();
                 }
+                if (Lester != null)
+                {
+                    Lester.Delete();
+                }
                 Lester = World.CreatePed(PedHash.LesterCrest, LesterSpawn);
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Lester, GTA.Game.Player.Character.CurrentPedGroup);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Lester, 100);
@@ -2179,8 +2195,8 @@ namespace ThePayday
             }
             if (HeistStage == 4)
             {
-                // Stage 4 only toggles the crew menu. Choosing Start in it calls EndofHiest.
-                mainMenu.Visible = !mainMenu.Visible;
+                // Stage 4 only shows the crew menu. Choosing Start in it calls EndofHiest.
+                mainMenu.Visible = true;
             }
         }
 

@@ -79,11 +79,15 @@ namespace ThePayday
                             // always cost the flat base.
                             TeamAI3Cost = 135000;
                         }
-                        // TotalCost is the value later taken from the player's take at the
-                        // factory, so it has to track every change to a crew slot.
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     }
+                    else
+                    {
+                        TeamAI3Cost = 0;
+                    }
+                    // TotalCost is the value later taken from the player's take at the
+                    // factory, so it has to track every change to a crew slot.
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                 }
                 // Each slot is handled on its own, so changing one row never re-prices the other
                 // crew members.
@@ -99,9 +103,13 @@ namespace ThePayday
                         {
                             TeamAI2Cost = 135000;
                         }
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     }
+                    else
+                    {
+                        TeamAI2Cost = 0;
+                    }
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                 }
                 if (item == Rob1skill || item == Rob1yn)
                 {
@@ -115,9 +123,13 @@ namespace ThePayday
                         {
                             TeamAI1Cost = 135000;
                         }
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     }
+                    else
+                    {
+                        TeamAI1Cost = 0;
+                    }
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                 }
                 if (item == Hackerspeed)
                 {
@@ -2735,6 +2747,10 @@ namespace ThePayday
                 }
                 // Lester is spawned only in the scouting stage; the tick logic keeps him with the
                 // player.
+                if (Lester != null)
+                {
+                    Lester.Delete();
+                }
                 Lester = World.CreatePed(PedHash.LesterCrest, LesterSpawn);
                 Ped Robber10 = Lester;
                 PedGroup group10 = Game.Player.Character.CurrentPedGroup;
@@ -2818,9 +2834,9 @@ namespace ThePayday
             }
             if (HeistStage == 4)
             {
-                // Stage 4 only toggles the menu. The robbery starts from the crew menu's Start
+                // Stage 4 only shows the menu. The robbery starts from the crew menu's Start
                 // item.
-                mainMenu.Visible=!mainMenu.Visible;
+                mainMenu.Visible=true;
             }
         }
     }

@@ -322,9 +322,8 @@ namespace ThePayday
             {
                 if (item == Team3Skill || item == Team3)
                 {
-                    // Index 1 of the "items" list is "AI", so the cost is only recomputed while
-                    // this slot is hired. Switching the slot back to "No AI" leaves the previous
-                    // TeamAI3Cost in place.
+                    // Index 1 of the "items" list is "AI", so the cost is priced while this slot
+                    // is hired. Switching the slot back to "No AI" sets TeamAI3Cost to 0.
                     if (Team3.Index == 1)
                     {
                         if (Team3Skill.Index != 0)
@@ -341,15 +340,18 @@ namespace ThePayday
                         {
                             TeamAI3Cost = 135000;
                         }
-
-                        // TotalCost is the crew cut that is later taken out of the loot. It must
-                        // be kept in step with the label text, so both are recomputed together
-                        // after every change.
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = "CrewCut : $" +
-                                       (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString(
-                                           "N");
                     }
+                    else
+                    {
+                        TeamAI3Cost = 0;
+                    }
+                    // TotalCost is the crew cut that is later taken out of the loot. It must
+                    // be kept in step with the label text, so both are recomputed together
+                    // after every change.
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = "CrewCut : $" +
+                                   (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString(
+                                       "N");
                 }
 
                 if (item == Team2Skill || item == Team2)
@@ -365,12 +367,15 @@ namespace ThePayday
                         {
                             TeamAI2Cost = 135000;
                         }
-
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = "CrewCut : $" +
-                                       (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString(
-                                           "N");
                     }
+                    else
+                    {
+                        TeamAI2Cost = 0;
+                    }
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = "CrewCut : $" +
+                                   (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString(
+                                       "N");
                 }
 
                 if (item == Team1Skill || item == Team1)
@@ -386,12 +391,15 @@ namespace ThePayday
                         {
                             TeamAI1Cost = 135000;
                         }
-
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = "CrewCut : $" +
-                                       (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString(
-                                           "N");
                     }
+                    else
+                    {
+                        TeamAI1Cost = 0;
+                    }
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = "CrewCut : $" +
+                                   (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString(
+                                       "N");
                 }
 
                 if (item == HackerLvl)
@@ -1034,7 +1042,12 @@ namespace ThePayday
                 }
 
                 // Lester joins the player's group. onTick keeps re-adding him and calls him back
-                // whenever he is more than 50 units away.
+                // whenever he is more than 50 units away. A Lester from an earlier call is
+                // deleted first.
+                if (Lester != null)
+                {
+                    Lester.Delete();
+                }
                 Lester = World.CreatePed(PedHash.LesterCrest, LesterSpawn);
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Lester, Game.Player.Character.CurrentPedGroup);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Lester, 100);
@@ -1175,9 +1188,9 @@ namespace ThePayday
 
             if (HeistStage == 4)
             {
-                // Stage 4 only toggles the menu. Standing on the trigger for several ticks flips
-                // it again on each tick.
-                mainMenu.Visible = !mainMenu.Visible;
+                // Stage 4 only shows the menu, so standing on the trigger for several ticks
+                // keeps it open.
+                mainMenu.Visible = true;
             }
 
         }

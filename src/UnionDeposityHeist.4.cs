@@ -195,6 +195,11 @@ namespace ThePayday
                     P2.Delete();
                 }
 
+                if (Lester != null)
+                {
+                    Lester.Delete();
+                }
+
                 Lester = World.CreatePed(PedHash.LesterCrest, LesterSpawn);
                 Ped lester = Lester;
                 PedGroup group = Game.Player.Character.CurrentPedGroup;
@@ -460,9 +465,8 @@ namespace ThePayday
             }
             if (HeistStage == 6)
             {
-                // Stage 6 has no world setup of its own. Each call flips the menu between shown
-                // and hidden.
-                mainMenu.Visible = !mainMenu.Visible;
+                // Stage 6 has no world setup of its own. Each call shows the menu.
+                mainMenu.Visible = true;
             }
         }
     }

@@ -294,8 +294,8 @@ namespace ThePayday
                 // one reprices that mate.
                 if (item == TeamMemberCSkill || item == TeamMemberC)
                 {
-                    // A mate's cost only changes while that slot is set to "AI"; switching a slot
-                    // back to "No AI" leaves its earlier cost in the total.
+                    // A mate is priced while that slot is set to "AI"; switching a slot back to
+                    // "No AI" sets its cost to 0.
                     if (TeamMemberC.Index == 1)
                     {
                         if (TeamMemberCSkill.Index != 0)
@@ -310,13 +310,16 @@ namespace ThePayday
                         {
                             TeamAI3Cost = (4250000);
                         }
-
-                        // TotalCost and the label are recomputed from all five parts each time, so
-                        // they stay equal to the current sum; TeamAI4Cost is never changed here
-                        // and stays 0.
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = ("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
                     }
+                    else
+                    {
+                        TeamAI3Cost = 0;
+                    }
+                    // TotalCost and the label are recomputed from all five parts each time, so
+                    // they stay equal to the current sum; TeamAI4Cost is never changed here
+                    // and stays 0.
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = ("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
 
                 }
 
@@ -332,10 +335,13 @@ namespace ThePayday
                         {
                             TeamAI2Cost = (4250000);
                         }
-
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = ("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
                     }
+                    else
+                    {
+                        TeamAI2Cost = 0;
+                    }
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = ("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
 
                 }
                 if (item == TeamMemberASkill || item == TeamMemberA)
@@ -350,10 +356,13 @@ namespace ThePayday
                         {
                             TeamAI1Cost = (4250000);
                         }
-
-                        TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
-                        CrewCut.Text = ("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
                     }
+                    else
+                    {
+                        TeamAI1Cost = 0;
+                    }
+                    TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
+                    CrewCut.Text = ("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
 
                 }
                 if (item == Hacker)

@@ -82,7 +82,9 @@ namespace ThePayday.Tests
                 s.Press("FrontendDown", 2);
                 s.Run("press FrontendRight", "press FrontendDown"); // team mate 1: AI
                 s.Press("FrontendRight", 3); // skill 3: 135,000 + 135,000 * 3² / 10
-                Assert.Contains("[menu] > CrewCut : $382,500.00", s.Press("FrontendDown", 8));
+                s.Press("FrontendDown", 2);
+                s.Press("FrontendRight", 2); // team mate 2: AI, then No AI again
+                Assert.Contains("[menu] > CrewCut : $382,500.00", s.Press("FrontendDown", 6));
                 s.Run("press FrontendDown", "press FrontendAccept");
                 Assert.Contains("\"Fleeca Bank #0\" sprite 500", s.Run("blips"));
                 Assert.Contains(World.AllEntities, e => e is Vehicle && e.Model == new Model("kuruma2"));

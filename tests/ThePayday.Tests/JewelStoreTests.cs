@@ -57,7 +57,9 @@ namespace ThePayday.Tests
                 s.StartHeist(3);
                 s.Press("FrontendAccept", 2);
                 s.Press("FrontendRight", 2);
-                Assert.Contains("[menu]   CrewCut : $126,000.00", s.Run("press FrontendUp"));
+                s.Press("FrontendDown", 2);
+                s.Press("FrontendRight", 2); // team mate 1: AI, then No AI again
+                Assert.Contains("[menu]   CrewCut : $126,000.00", s.Press("FrontendUp", 3));
                 s.Run("press FrontendAccept");
                 Assert.Contains("\"Getaway Car\" sprite GetawayCar, Yellow, at (718, -981, 22)", s.Run("blips"));
                 Assert.Equal(2, World.AllEntities.Count(e => e.Model == new Model("banshee")));

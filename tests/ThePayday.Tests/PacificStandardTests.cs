@@ -64,7 +64,9 @@ namespace ThePayday.Tests
             if (!again)
             {
                 s.Press("FrontendRight", 5);
-                Assert.Contains("[menu]   CrewCut : $315,000.00", s.Run("press FrontendUp"));
+                s.Press("FrontendDown", 2);
+                s.Press("FrontendRight", 2); // team mate 1: AI, then No AI again
+                Assert.Contains("[menu]   CrewCut : $315,000.00", s.Press("FrontendUp", 3));
             }
             s.Run("press FrontendAccept");
         }

@@ -86,7 +86,9 @@ namespace ThePayday.Tests
                 s.StartHeist(1);
                 s.Press("FrontendAccept", 2);
                 s.Press("FrontendRight", 3); // hacker: 90,000 + 90,000 * 3² / 10
-                Assert.Contains("[menu] > CrewCut : $171,000.00", s.Press("FrontendUp", 2));
+                s.Press("FrontendDown", 2);
+                s.Press("FrontendRight", 2); // team mate 1: AI, then No AI again
+                Assert.Contains("[menu] > CrewCut : $171,000.00", s.Press("FrontendUp", 4));
                 s.Run("press FrontendDown", "press FrontendAccept");
                 var car = World.AllEntities.OfType<Vehicle>().Single(v => v.Model == new Model("sultan") && v != s.Player().LastVehicle);
                 Assert.Equal(0, World.GetDistance(car.Position, new GTA.Math.Vector3(718, -981, 22)));

@@ -55,6 +55,29 @@ namespace ThePayday.Tests
             }
         }
 
+        [Theory]
+        [InlineData(2000, "FLEECA", 4)]
+        [InlineData(1600, "PALETOJOB", 4)]
+        [InlineData(1800, "Pacific_Standard", 4)]
+        [InlineData(1200, "VANGELICO", 4)]
+        [InlineData(1100, "UNION_DEPOSITORY", 6)]
+        public void StandingOnATriggerPointKeepsOneLesterAndTheCrewMenuOpen(int point, string section, int crewStage)
+        {
+            string trigger = "goto " + point + " " + point + " " + point;
+            using (var s = new Session())
+            {
+                s.Run(trigger, "tick 3");
+                Assert.Single(World.AllEntities.OfType<Ped>(), p => p != s.Player()); // Lester
+            }
+            using (var s = new Session())
+            {
+                s.Stage(section, crewStage);
+                string shown = s.Run(trigger, "tick 3");
+                Assert.Contains("[menu] > ", shown);
+                Assert.DoesNotContain(" closed", shown);
+            }
+        }
+
         [Fact]
         public void KeyEFreezesTheVaultGatesThatStandThere()
         {

@@ -120,7 +120,9 @@ namespace ThePayday.Tests
                 s.Press("FrontendRight", 1); // hacker: 3,500,000 + 3,500,000 / 10
                 s.Press("FrontendDown", 2);
                 s.Run("press FrontendRight"); // team mate 1: 4,250,000
-                Assert.Contains("[menu] > CrewCut : $8,100,000.00", s.Press("FrontendDown", 9));
+                s.Press("FrontendDown", 3);
+                s.Press("FrontendRight", 2); // team mate 2: AI, then No AI again
+                Assert.Contains("[menu] > CrewCut : $8,100,000.00", s.Press("FrontendDown", 6));
                 s.Run("press FrontendDown", "press FrontendAccept");
                 Assert.Equal(2, World.AllEntities.Count(e => e.Model == new Model("sultan")));
                 Assert.Contains(World.AllEntities, e => e.Model == new Model(-1067576423)); // team mate 1
