@@ -2330,19 +2330,21 @@ namespace ThePayday
                         }
                     }
                 }
+            }
 
-                // Once sent there, each van is deleted within 70 units of its drop-off point, which
-                // ends the cleanup block above. The drop-off lies 110 units from the first van's
-                // spawn, so it is not checked on the way in.
-                if (!PatrolCarEnitiated && World.GetDistance(PatrolCar2.Position, PatrolCarDeletePos2) < 70)
-                {
-                    if (PatrolCar2 != null) PatrolCar2.Delete();
-                }
+            // Once sent there, each van is deleted within 70 units of its drop-off point and its
+            // field cleared, which ends the cleanup block above. The drop-off lies 110 units from
+            // the first van's spawn, so it is not checked on the way in.
+            if (PatrolCar2 != null && !PatrolCarEnitiated && World.GetDistance(PatrolCar2.Position, PatrolCarDeletePos2) < 70)
+            {
+                if (PatrolCar2 != null) PatrolCar2.Delete();
+                PatrolCar2 = null;
+            }
 
-                if (!PatrolCarEnitiated && World.GetDistance(PatrolCar1.Position, PatrolCarDeletePos1) < 70)
-                {
-                    if (PatrolCar1 != null) PatrolCar1.Delete();
-                }
+            if (PatrolCar1 != null && !PatrolCarEnitiated && World.GetDistance(PatrolCar1.Position, PatrolCarDeletePos1) < 70)
+            {
+                if (PatrolCar1 != null) PatrolCar1.Delete();
+                PatrolCar1 = null;
             }
 
            

@@ -22,6 +22,9 @@ namespace ThePayday.Tests
                 Assert.Equal(2, vans.Count);
                 Assert.All(vans, v => Assert.True(World.GetDistance(v.Position, s.Player().Position) > 300));
                 Assert.Contains("head back to the factory", s.Run("wait 3"));
+                // Once both vans are gone at their drop-off, traffic there stays while the player drives.
+                s.Run("wait 30", "spawn vehicle sultan", "enter", "spawn vehicle sultan -300 6230 30", "tick");
+                Assert.Equal(2, World.AllEntities.OfType<Vehicle>().Count());
                 s.Run(Session.Factory, "tick");
                 Assert.Contains("HeistStage=2", s.Settings);
             }
