@@ -1773,7 +1773,9 @@ namespace ThePayday
 
                                 }
                             }
-                            UI.Notify("~y~ Lester ~w~ : Load up as much money as you can, then head to the getaway car and escape the cops!");
+                            // The notice shows once, on the tick the escape phase is armed.
+                            if (!escapingcops)
+                                UI.Notify("~y~ Lester ~w~ : Load up as much money as you can, then head to the getaway car and escape the cops!");
 
                             // The escape phase is armed as soon as the player is at the money
                             // after drilling, whether or not any cash was grabbed.

@@ -1200,7 +1200,7 @@ namespace ThePayday
                                 Audio.SetAudioFlag("LoadMPData", false);
                             }
                         }
-                        UI.Notify("~y~ Lester ~w~ : Load up as much as you can and then head to the getaway car and escape the cops");
+                        if (!escapingcops) UI.Notify("~y~ Lester ~w~ : Load up as much as you can and then head to the getaway car and escape the cops");
                         escapingcops = true;
                         Bank.ShowRoute = false;
                     }

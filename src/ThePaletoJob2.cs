@@ -1542,10 +1542,11 @@ namespace ThePayday
                         }
                     }
 
-                    // This notice and the escape flag are set on every tick the player stands at
-                    // the money marker, not just once.
-                    UI.Notify(
-                        "~y~ Lester ~w~ : Load up as much as you can and then head to the getaway car and escape the cops");
+                    // The escape flag is set on every tick the player stands at the money marker;
+                    // the notice shows only on the first.
+                    if (!escapingcops)
+                        UI.Notify(
+                            "~y~ Lester ~w~ : Load up as much as you can and then head to the getaway car and escape the cops");
                     escapingcops = true;
                     Bank.ShowRoute = false;
                 }

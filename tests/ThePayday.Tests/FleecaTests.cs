@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using GTA;
 using Xunit;
 
@@ -135,7 +136,8 @@ namespace ThePayday.Tests
             for (int i = 0; i < 8 && !drilled.Contains("grab money"); i++)
                 drilled += s.Run("hold MoveUpOnly MoveDownOnly", "tick 15", "release MoveUpOnly MoveDownOnly", "tick 20");
             Assert.Contains("Press ~INPUT_CONTEXT~ to grab money, Cash Secured : $0.00", drilled);
-            s.Run("release VehicleHandbrake", "goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick");
+            drilled += s.Run("release VehicleHandbrake", "goto 312.319 -288.876 53.5", "hold Context", "tick 20", "release Context", "goto 400 -300 50", "wanted 0", "tick");
+            Assert.Single(Regex.Matches(drilled, "Load up as much money").Cast<Match>()); // once, not every tick at the money
             return s.AssertPaidAtTheFactory("The Fleeca Heist", "FLEECA");
         }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using GTA;
 using Xunit;
 
@@ -116,7 +117,8 @@ namespace ThePayday.Tests
             string opened = s.Run("wait 65");
             Assert.Contains("cops are on their way!", opened);
             Assert.Contains("Ok head to the vault to grab the money!", opened);
-            s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick");
+            string grabbed = s.Run(Vault, "hold Context", "tick 20", "release Context", "goto 0 6000 30", "wanted 0", "tick");
+            Assert.Single(Regex.Matches(grabbed, "Load up as much").Cast<Match>()); // once, not every tick at the money
             return s.AssertPaidAtTheFactory("The Paleto Job", "PALETOJOB");
         }
 
