@@ -787,7 +787,7 @@ namespace ThePayday
                                                 Script.Wait(500);
                                             }
 
-                                            int rand_val = rand.Next(5, 33) / 100;
+                                            float rand_val = rand.Next(5, 33) / 100f;
 
                                             JewelMarker[i] = JewelMarker[i] - rand_val;
                                             Script.Wait(1);

@@ -82,7 +82,7 @@ namespace ThePayday.Tests
             Assert.Equal(14, World.Markers.Count(m => World.GetDistance(m, s.Player().Position) < 20));
             string grabbed = s.Run("goto -626.769 -235.702 37.2", "hold Context", "tick 600", "release Context");
             int grabs = Regex.Matches(grabbed, @"grab money, Cash Secured : \$[1-9]").Count;
-            Assert.InRange(grabs, 12, 24);
+            Assert.InRange(grabs, 2, 13); // the case's 0.7 marker shrinks by 0.05 to 0.32 a grab
             Assert.Contains("The Alarm has been Tripped!", s.Run("wait 30"));
             Assert.Equal(4, Game.Player.WantedLevel);
             Assert.Contains(World.AllEntities, e => e.Model == new Model("Swat01SMY"));
