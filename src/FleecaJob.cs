@@ -196,8 +196,8 @@ namespace ThePayday
 
         /// <summary>
         /// This draws the DRILLING movie with the current Temp, Pos and Speed, plus a freshly built
-        /// button strip. The drawing lasts a single frame, so it is called on every tick while
-        /// drilling.
+        /// button strip that is unloaded and disposed once drawn. The drawing lasts a single frame,
+        /// so it is called on every tick while drilling.
         /// </summary>
         public void DrillScreen(float z)
         {
@@ -224,6 +224,8 @@ namespace ThePayday
             Screen.CallFunction("DRAW_INSTRUCTIONAL_BUTTONS", -1);
 
             Screen.Render2D();
+            Screen.Unload();
+            Screen.Dispose();
         }
         /// <summary>
         /// This zeros Speed, Temp and Pos, pushes those zeros to the drilling movie, draws the
@@ -1576,15 +1578,17 @@ namespace ThePayday
                                 if (Isdrilliing)
                                 {
 
-                                    // With no drilling keys held, the sounds are released and the
-                                    // idle pose is played. This is also what lets the handbrake
-                                    // branch below start the effect again on the next press.
+                                    // With no drilling keys held, the sounds are released, the
+                                    // debris effect is removed and the idle pose is played. This
+                                    // is also what lets the handbrake branch below start the
+                                    // effect again on the next press.
                                     if ((!Game.IsControlPressed(2, GTA.Control.VehicleHandbrake) && ((!(Game.IsControlPressed(2, GTA.Control.MoveDownOnly))) && (!(Game.IsControlPressed(2, GTA.Control.MoveUpOnly))))))
                                     {
                                         Function.Call(Hash.STOP_SOUND, FailSound);
                                         Function.Call(Hash.STOP_SOUND, Sound);
                                         Function.Call(Hash.RELEASE_SOUND_ID, Sound);
                                         Function.Call(Hash.RELEASE_SOUND_ID, FailSound);
+                                        Function.Call(Hash.REMOVE_PARTICLE_FX, DrillFX, 0);
                                         Game.Player.Character.Task.PlayAnimation("anim@heists@fleeca_bank@drilling", "drill_straight_idle", 6f, -1, true, -1f);
 
                                     }
@@ -1612,7 +1616,7 @@ namespace ThePayday
                                         else
                                         {
                                             Function.Call(Hash.STOP_SOUND, Sound);
-                                            Function.Call(Hash.RELEASE_SOUND_ID, FailSound);
+                                            Function.Call(Hash.RELEASE_SOUND_ID, Sound);
                                             Function.Call(Hash.REMOVE_PARTICLE_FX, DrillFX, 0);
                                             Function.Call(Hash.PLAY_SOUND_FROM_ENTITY, FailSound, "Drill_Jam", Game.Player.Character, "DLC_HEIST_FLEECA_SOUNDSET", 1, 20);
                                             Game.Player.Character.Task.PlayAnimation("anim@heists@fleeca_bank@drilling", "drill_straight_fail", 1f, -1, true, -1f);
@@ -1648,7 +1652,7 @@ namespace ThePayday
                                                 // check at the top of the tick.
                                                 Zone = 551f;
                                                 Function.Call(Hash.STOP_SOUND, Sound);
-                                                Function.Call(Hash.RELEASE_SOUND_ID, FailSound);
+                                                Function.Call(Hash.RELEASE_SOUND_ID, Sound);
                                                 Function.Call(Hash.REMOVE_PARTICLE_FX, DrillFX, 0);
                                                 Function.Call(Hash.PLAY_SOUND_FROM_ENTITY, FailSound, "Drill_Jam", Game.Player.Character, "DLC_HEIST_FLEECA_SOUNDSET", 1, 20);
                                                 Game.Player.Character.Task.PlayAnimation("anim@heists@fleeca_bank@drilling", "drill_straight_fail", 1f, -1, true, -1f);
@@ -1676,7 +1680,7 @@ namespace ThePayday
                                             {
                                                 Zone = 551f;
                                                 Function.Call(Hash.STOP_SOUND, Sound);
-                                                Function.Call(Hash.RELEASE_SOUND_ID, FailSound);
+                                                Function.Call(Hash.RELEASE_SOUND_ID, Sound);
                                                 Function.Call(Hash.REMOVE_PARTICLE_FX, DrillFX, 0);
                                                 Function.Call(Hash.PLAY_SOUND_FROM_ENTITY, FailSound, "Drill_Jam", Game.Player.Character, "DLC_HEIST_FLEECA_SOUNDSET", 1, 20);
                                                 Game.Player.Character.Task.PlayAnimation("anim@heists@fleeca_bank@drilling", "drill_straight_fail", 1f, -1, true, -1f);

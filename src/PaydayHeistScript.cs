@@ -321,10 +321,12 @@ namespace ThePayday
             buttons.CallFunction("SET_DATA_SLOT", 2, Function.Call<string>((Hash)331533201183454215, 2, 76, 0), "Use Drill");
             buttons.CallFunction("DRAW_INSTRUCTIONAL_BUTTONS", -1);
             buttons.Render2D();
+            buttons.Unload();
+            buttons.Dispose();
         }
 
         /// <summary>
-        /// Zeroes Speed, Temp and Pos before pushing them, so the gauge starts empty. Unlike
+        /// Zeroes Speed, Temp and Pos before pushing them, so the gauge starts empty. Like
         /// DrillScreen, it frees its button scaleform afterwards.
         /// </summary>
         public void DrillScreenStart()
@@ -579,6 +581,7 @@ namespace ThePayday
                     {
                         Function.Call(Hash.STOP_SOUND, FailSound);
                         Function.Call(Hash.STOP_SOUND, Sound);
+                        Function.Call(Hash.REMOVE_PARTICLE_FX, DrillFX, 0);
                         Game.Player.Character.Task.PlayAnimation("anim@heists@fleeca_bank@drilling", "drill_straight_idle", 6f, -1, true, -1);
                     }
 
@@ -615,8 +618,8 @@ namespace ThePayday
                                 // The particle asset applies only to the next particle call, so it
                                 // must sit immediately before the looped effect start.
                                 Function.Call(Hash._SET_PTFX_ASSET_NEXT_CALL, "fm_mission_controler");
-                                // The returned handle is stored in DrillFX so that jams and
-                                // Dispose can remove the effect.
+                                // The returned handle is stored in DrillFX so that jams, the
+                                // release of the handbrake and Dispose can remove the effect.
                                 DrillFX = Function.Call<int>((Hash)8025670286167043613, "scr_drill_debris", Drill, 0f, -0.55f, 0.010f, 90f, 90f, 90f, 0.8f, false, false, false);
                                 // The "power" evolution at 0.7 sets the debris intensity on the
                                 // looped effect just created.
