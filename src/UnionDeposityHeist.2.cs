@@ -180,9 +180,10 @@ namespace ThePayday
                                                 if (World.GetDistance(s.Position, v.Position) < 200f)
                                                 {
                                                     s.SirenActive = true;
-                                                    // This inner loop does not test for a driver, unlike
-                                                    // the outer loop.
-                                                    s.GetPedOnSeat(VehicleSeat.Driver).Task.FightAgainst(Game.Player.Character);
+                                                    // Like the outer loop, only a car with a driver
+                                                    // is told to fight.
+                                                    if (s.GetPedOnSeat(VehicleSeat.Driver) != null)
+                                                        s.GetPedOnSeat(VehicleSeat.Driver).Task.FightAgainst(Game.Player.Character);
                                                 }
 
 
@@ -1400,9 +1401,9 @@ namespace ThePayday
                     // this frame's loot loop is skipped. The exit checks below still run.
                     try
                     {
-                        // Only indices 0 through Count minus 2 are visited, so the last entry in
-                        // TokenMarker is never drawn or looted.
-                        for (int i = 0; i < TokenMarker.Count - 1; i++)
+                        // Every entry in TokenMarker is visited, so each pile is drawn and can be
+                        // looted.
+                        for (int i = 0; i < TokenMarker.Count; i++)
                         {
                             // A pile can be looted while its marker scale is at least 0.1 and it
                             // has at least one grab left.
@@ -1628,12 +1629,11 @@ namespace ThePayday
 
                         // 51 Police4 cars are placed 250 to 2999 m from the marker and moved to
                         // the nearest street. Each gets a driver sent wandering within 500 m, to
-                        // be woken by the chase logic at the top.
+                        // be woken by the chase logic at the top. One Random serves every pass, so
+                        // the cars get a spread of distances.
+                        var randomnumber = new System.Random();
                         for (int i = 0; i < 51; i++)
                         {
-                            // A new Random is made on every pass, so cars made in the same moment
-                            // can get the same distance.
-                            var randomnumber = new System.Random();
                             float dist = randomnumber.Next(250, 3000);
                             v1 = World.CreateVehicle(VehicleHash.Police4, FleecaBankMarker.Around(dist));
 

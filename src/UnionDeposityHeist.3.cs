@@ -49,9 +49,8 @@ namespace ThePayday
             CurrentPay = 0;
             MaxPay = 0;
             CreateProps = false;
-            // Guards, Tellers and Civs are only emptied of live peds here, not cleared, so each
-            // reset leaves the old deleted entries in the lists and the new guards are appended
-            // after them.
+            // Guards, Tellers and Civs are deleted and the lists emptied here, so each reset
+            // starts the lists again with the new guards.
             foreach (var item in Guards)
             {
                 if (item != null)
@@ -59,6 +58,7 @@ namespace ThePayday
                     item.Delete();
                 }
             }
+            Guards.Clear();
             foreach (var item in Tellers)
             {
                 if (item != null)
@@ -66,6 +66,7 @@ namespace ThePayday
                     item.Delete();
                 }
             }
+            Tellers.Clear();
 
             foreach (var item in Civs)
             {
@@ -74,6 +75,7 @@ namespace ThePayday
                     item.Delete();
                 }
             }
+            Civs.Clear();
             // Seven guards share one model and heading, each given an SMG with 9999 rounds; five
             // are on the upper floor at height 33 and two on the vault floor at height 16.
             Ped AGuard = World.CreatePed((PedHash)1669696074, new Vector3(2.732f, -659.698f, 33f), -60f);
@@ -105,10 +107,12 @@ namespace ThePayday
             if (RobberC != null)
             {
                 RobberC.Delete();
+                RobberC = null;
             }
             if (RobberB != null)
             {
                 RobberB.Delete();
+                RobberB = null;
             }
             // LockedDoors is set false again further down, so the second assignment has no extra
             // effect.
@@ -118,6 +122,7 @@ namespace ThePayday
             if (RobberA != null)
             {
                 RobberA.Delete();
+                RobberA = null;
             }
             if (Manager != null)
             {
@@ -147,6 +152,10 @@ namespace ThePayday
                 Bank.Remove();
             }
             LockedDoors = false;
+            if (GetawayCar != null)
+            {
+                GetawayCar.Delete();
+            }
 
             // Vehicle creation depends on a name read from a separate ini file, so a bad name is
             // caught and reported instead of stopping the reset halfway; everything after this
@@ -181,9 +190,8 @@ namespace ThePayday
             Bank.Name = "Union Depository #2";
             Bank.ShowRoute = true;
             placedJammer = true;
-            // A skill of 0 means the crew slot stays empty; the Robber field is not reassigned
-            // then and keeps the ped deleted above, which is why later null checks do not fully
-            // guard it.
+            // A skill of 0 means the crew slot stays empty; the Robber field was cleared above, so
+            // the null checks below skip it.
             if (RobberAskill != 0)
             {
                 // Skills 1 to 6 share one ped model, while skill 7 uses the freemode model so that

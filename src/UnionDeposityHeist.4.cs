@@ -250,12 +250,13 @@ namespace ThePayday
                 Script.Wait(1000);
                 UI.Notify("~y~ Lester ~w~ :  Apparently the plans are located in the trunk of his car");
 
-                // Enemies left over from earlier stages are cleared before this stage fills Peds
-                // again.
+                // Enemies left over from earlier stages are deleted and the list emptied before
+                // this stage fills Peds again.
                 foreach (Ped ped in Peds)
                 {
                     if (ped != null) ped.Delete();
                 }
+                Peds.Clear();
 
 
                 if (ExBankPedVehicle != null) ExBankPedVehicle.Delete();
@@ -331,6 +332,7 @@ namespace ThePayday
                 {
                     if (veh != null) veh.Delete();
                 }
+                Veh.Clear();
 
 
                 Crate_1 = World.CreateProp("p_secret_weapon_02", new Vector3(461.5811f, -3257.675f, 5.1f), true, false);

@@ -151,7 +151,7 @@ namespace ThePayday.Tests
             Assert.Equal(5, Game.Player.WantedLevel);
             string opened = s.Run("wait 125");
             Assert.Contains("head into the vault and secure as much loot as you can!", opened);
-            Assert.Equal(LootPiles - 1, World.Markers.Count(m => m.Z == 15.1f)); // the last pile is never drawn
+            Assert.Equal(LootPiles, World.Markers.Count(m => m.Z == 15.1f)); // every pile is drawn
             string grabbed = s.Run(Loot, "hold Context", "tick 40", "release Context");
             Assert.Contains("to grab loot, Value accumalated: $", grabbed);
             Assert.DoesNotContain("Error 1", opened + grabbed);
