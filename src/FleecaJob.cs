@@ -1973,7 +1973,6 @@ namespace ThePayday
                     escapingcops = false;
                     VaultOpen = false;
 
-                    HeistTime = 0;
                     DisplayHelpTextThisFrame("~y~ Lester ~w~ : Fleeca Heist #" + Bank_Location + " Failed");
                     // This blocks this script's ticks for 20 s, so menus and every stage check
                     // pause until the fail screen is created.
@@ -1982,6 +1981,7 @@ namespace ThePayday
                     MissionScreen Score = new MissionScreen();
 
                     Score.SetFail("", 0, 0, "you Died!", 0, HeistTime, 1);
+                    HeistTime = 0;
                 }
 
 
@@ -2878,6 +2878,7 @@ namespace ThePayday
                 {
                     Function.Call(Hash.STOP_SOUND, Alarm_Sound);
                 }
+                Function.Call(Hash.RELEASE_SOUND_ID, Alarm_Sound);
                 if (Lester != null)
                 {
                     Lester.Delete();

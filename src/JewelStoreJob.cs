@@ -645,18 +645,18 @@ namespace ThePayday
                 }
                 if (DefendingCops)
                 {
-
-                    if (Waittime == 60)
+                    // Each warning shows once, on the tick its value is reached (timer is 0 then).
+                    if (Waittime == 60 && timer == 0)
                         GTA.UI.Notify("~y~ Lester ~w~ : 60 Second Left!");
-                    if (Waittime == 50)
+                    if (Waittime == 50 && timer == 0)
                         GTA.UI.Notify("~y~ Lester ~w~ : 50 Second Left!");
-                    if (Waittime == 40)
+                    if (Waittime == 40 && timer == 0)
                         GTA.UI.Notify("~y~ Lester ~w~ : 40 Second Left!");
-                    if (Waittime == 30)
+                    if (Waittime == 30 && timer == 0)
                         GTA.UI.Notify("~y~ Lester ~w~ : 30 Second Left!");
-                    if (Waittime == 20)
+                    if (Waittime == 20 && timer == 0)
                         GTA.UI.Notify("~y~ Lester ~w~ : 20 Second Left!");
-                    if (Waittime == 10)
+                    if (Waittime == 10 && timer == 0)
                         GTA.UI.Notify("~y~ Lester ~w~ : 10 Second Left!");
                     // Waittime drops by one every 7 ticks rather than by real seconds. A hacker at
                     // skill 0 starts at 100, so the alarm trips after about 700 ticks. The number
@@ -1104,7 +1104,6 @@ namespace ThePayday
                     HeadingtoFactory = false;
                     escapingcops = false;
                     VaultOpen = false;
-                    HeistTime = 0;
 
                     DisplayHelpTextThisFrame("~y~ Lester ~w~ : The Jewel Store Heist Failed");
                     // This blocks the script for 20 seconds before the failure notice appears. No
@@ -1113,6 +1112,7 @@ namespace ThePayday
                     GTA.UI.Notify("~b~ The Jewel Store Heist was failed!~w~");
                     MissionScreen Test = new MissionScreen();
                     Test.SetFail("", 0, 0, "you Died!", 0, HeistTime, 4);
+                    HeistTime = 0;
 
 
 
@@ -2000,7 +2000,8 @@ namespace ThePayday
 
         /// <summary>
         /// Cleanup only runs when scripts are reloaded at runtime. It removes every entity and blip
-        /// the mission may have created and stops the alarm if it is still playing.
+        /// the mission may have created, stops the alarm if it is still playing and releases its
+        /// sound id.
         /// </summary>
         protected override void Dispose(bool is_runtime_reload)
         {
@@ -2010,6 +2011,7 @@ namespace ThePayday
                 {
                     Function.Call(Hash.STOP_SOUND, Alarm_Sound);
                 }
+                Function.Call(Hash.RELEASE_SOUND_ID, Alarm_Sound);
                 if (Lester != null)
                 {
                     Lester.Delete();

@@ -785,7 +785,7 @@ namespace ThePayday
                                     {
                                         CivsAreFreakingOut = true;
                                     }
-                                    if (p.IsInCombatAgainst(p))
+                                    if (p.IsInCombatAgainst(Game.Player.Character))
                                     {
                                         CivsAreFreakingOut = true;
                                     }
@@ -1585,14 +1585,14 @@ namespace ThePayday
                     HeadingtoFactory = false;
                     escapingcops = false;
                     VaultOpen = false;
-                    HeistTime = 0;
                     DisplayHelpTextThisFrame("~y~ Lester ~w~ : Pacific Standard Job #2 Failed");
                     // Blocks this script for 20 seconds so the failure notice lands after respawn.
                     Script.Wait(20000);
                     UI.Notify("~b~ The Pacific Standard Heist was failed!~w~");
                     MissionScreen MissionReport = new MissionScreen();
-                    // HeistTime is zeroed above, so the fail screen always reports 0.
+                    // HeistTime is zeroed once the fail screen has reported it.
                     MissionReport.SetFail("", 0, 0, "you Died!", 0, HeistTime, 3);
+                    HeistTime = 0;
                 }
             }
             if (SecuringVehicle)
@@ -2627,6 +2627,7 @@ namespace ThePayday
                 {
                     Function.Call(Hash.STOP_SOUND, Alarm_Sound);
                 }
+                Function.Call(Hash.RELEASE_SOUND_ID, Alarm_Sound);
                 if (Lester != null)
                 {
                     Lester.Delete();

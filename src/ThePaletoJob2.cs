@@ -1817,14 +1817,13 @@ namespace ThePayday
                     escapingcops = false;
                     VaultOpen = false;
                    
-                    // HeistTime is reset before SetFail reads it, so the fail screen always
-                    // receives 0 here.
-                    HeistTime = 0;
                     DisplayHelpTextThisFrame("~y~ Lester ~w~ : Paleto Heist #2 Failed");
                         Script.Wait(20000);
                     UI.Notify("~b~ The Paleto Heist was failed!~w~");
                     MissionScreen MissionScreen = new MissionScreen();
+                    // HeistTime is reset once SetFail has read it.
                     MissionScreen.SetFail("", 0, 0, "you Died!", 0, HeistTime, 2);
+                    HeistTime = 0;
                 }
             }
 
@@ -2458,6 +2457,7 @@ namespace ThePayday
                 {
                     Function.Call(Hash._STOP_SOUND, Alarm_Sound);
                 }
+                Function.Call(Hash.RELEASE_SOUND_ID, Alarm_Sound);
 
                 if (Lester != null)
                 {

@@ -2070,9 +2070,10 @@ namespace ThePayday
 
                     MissionScreen Background = new MissionScreen();
 
-                    // The failure screen gets the frame count in HeistTime. HeistTime is not reset
-                    // on this path, so a later run keeps counting from it.
+                    // The failure screen gets the frame count in HeistTime, which is then reset so
+                    // a later run counts from 0.
                     Background.SetFail("", 0, 0, "you Died!", 0, HeistTime, 5);
+                    HeistTime = 0;
 
                 }
             }

@@ -27,6 +27,7 @@ namespace ThePayday
                 {
                     Function.Call(Hash.STOP_SOUND, Alarm_Sound);
                 }
+                Function.Call(Hash.RELEASE_SOUND_ID, Alarm_Sound);
 
                 if (Lester != null) Lester.Delete();
                 // Component slot 9 of the player character is reset to drawable 0, texture 0 and
