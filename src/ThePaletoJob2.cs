@@ -2337,13 +2337,13 @@ namespace ThePayday
             // the first van's spawn, so it is not checked on the way in.
             if (PatrolCar2 != null && !PatrolCarEnitiated && World.GetDistance(PatrolCar2.Position, PatrolCarDeletePos2) < 70)
             {
-                if (PatrolCar2 != null) PatrolCar2.Delete();
+                PatrolCar2.Delete();
                 PatrolCar2 = null;
             }
 
             if (PatrolCar1 != null && !PatrolCarEnitiated && World.GetDistance(PatrolCar1.Position, PatrolCarDeletePos1) < 70)
             {
-                if (PatrolCar1 != null) PatrolCar1.Delete();
+                PatrolCar1.Delete();
                 PatrolCar1 = null;
             }
 
