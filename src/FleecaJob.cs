@@ -114,7 +114,7 @@ namespace ThePayday
 
         /// <summary>
         /// MaxPay is the soft cap on grabbed cash. It is drawn when the jammer is placed and reset
-        /// to 0 by EndofHiest.
+        /// to 0 by StartRobbery.
         /// </summary>
         public int MaxPay;
         public int CurrentPay;
@@ -518,7 +518,7 @@ namespace ThePayday
                     if (T1.Index != 0)
                     {
                         // Crew skill is the list index plus one, so 0 means no teammate and 1..7
-                        // select the stat tiers in EndofHiest.
+                        // select the stat tiers in StartRobbery.
                         RobberAskill = T1S.Index + 1;
 
                     }
@@ -552,12 +552,12 @@ namespace ThePayday
                     if (Hacker.Index == 6) Hackerskill = 5;
 
                     // Bank_Location is read back from the file and GetBank is applied before
-                    // EndofHiest, because EndofHiest places the bank blip at FleecaBankMarker and
+                    // StartRobbery, because StartRobbery places the bank blip at FleecaBankMarker and
                     // that must match the saved location.
                     Bank_Location = Config.GetValue<int>("FLEECA", "Bank_Location", Bank_Location);
                     GetBank(Bank_Location);
 
-                    EndofHiest();
+                    StartRobbery();
 
                 }
 
@@ -2097,7 +2097,7 @@ namespace ThePayday
                 {
                     // Whichever vehicle the player drives first becomes the getaway choice. The
                     // other vehicle and its blip are removed, and the choice is saved for
-                    // EndofHiest.
+                    // StartRobbery.
                     if (Kuruma.GetPedOnSeat(VehicleSeat.Driver).IsPlayer)
                     {
 
@@ -2466,7 +2466,7 @@ namespace ThePayday
         /// This resets all run state, spawns the saved getaway vehicle and the chosen crew at the
         /// factory, and marks the bank. It is called when crew setup is started.
         /// </summary>
-        public void EndofHiest()
+        public void StartRobbery()
         {
             StartDrill = false;
             DrillDone = false;
@@ -2865,13 +2865,13 @@ namespace ThePayday
 
         }
         /// <summary>
-        /// With A_0 true, every sound, effect, prop, ped, vehicle and blip this class created is
+        /// With disposing true, every sound, effect, prop, ped, vehicle and blip this class created is
         /// removed, and appearance slot 9 is reset, so nothing it spawned stays in the world after
         /// the script ends.
         /// </summary>
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // Alarm_Sound is stopped only if it is still playing.
                 if(!Function.Call<bool>(Hash.HAS_SOUND_FINISHED, Alarm_Sound))
@@ -2954,12 +2954,12 @@ namespace ThePayday
 
 
 
-            this.SetuptHeist();
+            this.SetupHeist();
 
 
 
         }
-        public void SetuptHeist()
+        public void SetupHeist()
             {
             
 

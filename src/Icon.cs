@@ -21,8 +21,8 @@ class Icon : Script {
     /// Removes the blip only on an explicit dispose, so a finalizer-driven call leaves it in place;
     /// the null check covers construction failing before assignment.
     /// </summary>
-    protected override void Dispose(bool A_0) {
-        if (A_0) {
+    protected override void Dispose(bool disposing) {
+        if (disposing) {
             if (HeistBlip != null) {
                 HeistBlip.Remove();
             }

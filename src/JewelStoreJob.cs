@@ -22,7 +22,7 @@ namespace ThePayday
 
         /// <summary>
         /// Persisted mission step, read from and written to the VANGELICO section of Payday.ini.
-        /// SetuptHeist maps it as follows: 1 is scouting the store, 2 is rewiring the transponders,
+        /// SetupHeist maps it as follows: 1 is scouting the store, 2 is rewiring the transponders,
         /// 3 is delivering the getaway car, and 4 opens the crew menu. Completing the robbery
         /// writes 1 again, so the chain can be replayed.
         /// </summary>
@@ -399,7 +399,7 @@ namespace ThePayday
                     {
 
                         // A robber's skill is the list index plus one, giving 1..7. Zero is
-                        // reserved for "no robber", and EndofHiest skips spawning that slot. Skill
+                        // reserved for "no robber", and StartRobbery skips spawning that slot. Skill
                         // 7 is the Juggernaut tier with its own model and outfit.
                         RobberAskill = Teammate1Skill.Index + 1;
 
@@ -433,7 +433,7 @@ namespace ThePayday
                     // The store location is read from the ini at start time, falling back to the
                     // current value when the key is absent.
                     Bank_Location = Config.GetValue<int>("VANGELICO", "Bank_Location", Bank_Location);
-                    EndofHiest();
+                    StartRobbery();
 
                 }
 
@@ -703,7 +703,7 @@ namespace ThePayday
                         }
                         // Two squads of five spawn near two different points around the store and
                         // run to the store blip. Bank must be non-null here, since it is created
-                        // in EndofHiest before this stage can start.
+                        // in StartRobbery before this stage can start.
                         for (int i = 0; i < 5; i++)
                         {
                             Vector3 bankpos = new Vector3(-584, -326, 34).Around(5);
@@ -1139,7 +1139,7 @@ namespace ThePayday
                             {
                                 DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok good, we can finaly move on the Jewel Store  ~y~|| Mission Complete ||~w~");
                                 // The current vehicle is written to Payday_GetawayCar.ini.
-                                // EndofHiest reads it back from that file to respawn the getaway
+                                // StartRobbery reads it back from that file to respawn the getaway
                                 // car.
                                 SaveCar.LoadIniFile("scripts//Payday_GetawayCar.ini");
                                 SaveCar.Save();
@@ -1460,7 +1460,7 @@ namespace ThePayday
                         Vector3 bankpos = new Vector3(-584, -326, 34).Around(5);
                         Ped ped1 = World.CreatePed(PedHash.Swat01SMY, bankpos, 24);
                         ped1.Weapons.Give(WeaponHash.CarbineRifle, 9999, true, true);
-                        // Bank is created in SetuptHeist for stage 1 before triggerPatrol is set,
+                        // Bank is created in SetupHeist for stage 1 before triggerPatrol is set,
                         // so it exists here.
                         ped1.Task.RunTo(Bank.Position, false);
                         Peds.Add(ped1);
@@ -1497,7 +1497,7 @@ namespace ThePayday
         /// the saved getaway car, the store blip, the crew, the guards and the display cases, and
         /// then sets placedJammer so OnTick waits for the player at the store marker.
         /// </summary>
-        public void EndofHiest()
+        public void StartRobbery()
         {
             
             // Component slot 9 is set to variation 6 for the run. The finish, death and reload
@@ -2003,9 +2003,9 @@ namespace ThePayday
         /// the mission may have created, stops the alarm if it is still playing and releases its
         /// sound id.
         /// </summary>
-        protected override void Dispose(bool is_runtime_reload)
+        protected override void Dispose(bool disposing)
         {
-            if (is_runtime_reload)
+            if (disposing)
             {
                 if (Function.Call<bool>(Hash.HAS_SOUND_FINISHED, Alarm_Sound) == false)
                 {
@@ -2097,14 +2097,14 @@ namespace ThePayday
 
         public void START()
         {
-            SetuptHeist();
+            SetupHeist();
 
         }
         /// <summary>
         /// Each HeistStage sets up the objective for that step. Stages 1 to 3 recreate their blips,
         /// removing any earlier ones first so repeated starts do not stack them.
         /// </summary>
-        public void SetuptHeist()
+        public void SetupHeist()
         {
             if (HeistStage == 1)
             {
@@ -2197,7 +2197,7 @@ namespace ThePayday
             }
             if (HeistStage == 4)
             {
-                // Stage 4 only shows the crew menu. Choosing Start in it calls EndofHiest.
+                // Stage 4 only shows the crew menu. Choosing Start in it calls StartRobbery.
                 mainMenu.Visible = true;
             }
         }

@@ -207,7 +207,7 @@ namespace ThePayday
                     TotalCost = (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost);
                     CrewCut.Text = "CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N");
                     // Stored skill is the list index plus one, so 0 always means the slot is empty
-                    // and 1..7 map Poor..Juggernaut. EndofHiest relies on this offset to decide
+                    // and 1..7 map Poor..Juggernaut. StartRobbery relies on this offset to decide
                     // whether to spawn a robber and which loadout to give.
                     if (Rob1yn.Index != 0)
                     {
@@ -239,9 +239,9 @@ namespace ThePayday
                         Hackerskill = Hackerspeed.Index;
                     if (Hackerspeed.Index == 6)
                         Hackerskill = 5;
-                    // EndofHiest both clears the bank and spawns the new crew, so the skills above
+                    // StartRobbery both clears the bank and spawns the new crew, so the skills above
                     // must be set before this call.
-                    EndofHiest();
+                    StartRobbery();
                 }
             };
             //End of Crew Setup Menu
@@ -307,7 +307,7 @@ namespace ThePayday
         public bool GotVehicle = false;
         public bool placedJammer = false;
         /// <summary>
-        /// Either "KURUMA2" or "INSURGENT2" once a getaway vehicle is taken. EndofHiest spawns
+        /// Either "KURUMA2" or "INSURGENT2" once a getaway vehicle is taken. StartRobbery spawns
         /// nothing at the factory for any other value.
         /// </summary>
         public string VehicleChoosen;
@@ -556,7 +556,7 @@ namespace ThePayday
                 {
                     HeistTime++;
                 }
-                // placedJammer is the active-robbery flag. It stays true from EndofHiest until the
+                // placedJammer is the active-robbery flag. It stays true from StartRobbery until the
                 // player reaches the vault marker.
                 if (placedJammer)
                 {
@@ -713,7 +713,7 @@ namespace ThePayday
                     }
                     if (GotKeyCard == false)
                     {
-                        // Manager is created in EndofHiest before placedJammer is set, so it
+                        // Manager is created in StartRobbery before placedJammer is set, so it
                         // exists whenever this block runs.
                         if (World.GetDistance(Game.Player.Character.Position, Manager.Position) < 5f)
                         {
@@ -1364,7 +1364,7 @@ namespace ThePayday
                                 Lester.Delete();
                             }
                             Function.Call(Hash.STOP_SOUND, Alarm_Sound);
-                            // Component 9 is cleared again here; EndofHiest set it to variation 6
+                            // Component 9 is cleared again here; StartRobbery set it to variation 6
                             // for the robbery.
                             Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Game.Player.Character, 9, 0, 0, 1);
                             // Counts the player plus each living crew member for the mission
@@ -2092,7 +2092,7 @@ namespace ThePayday
         /// getaway vehicle and the hired crew. It then sets placedJammer to start the robbery tick
         /// logic.
         /// </summary>
-        public void EndofHiest()
+        public void StartRobbery()
         {
             // Gives the player component 9 variation 6 for the robbery. The factory, death and
             // unload paths all reset it to 0.
@@ -2732,13 +2732,13 @@ namespace ThePayday
         }
         public void START()
         {
-            SetuptHeist();
+            SetupHeist();
         }
         /// <summary>
         /// Runs the setup for the saved stage. Each stage clears its own earlier objects first so a
         /// restart does not duplicate them.
         /// </summary>
-        public void SetuptHeist()
+        public void SetupHeist()
         {
             if(HeistStage == 1)
             {

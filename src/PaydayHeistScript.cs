@@ -727,9 +727,9 @@ namespace ThePayday
         /// sounds, removes the drill particles and deletes the drill prop so they do not stay in
         /// the world.
         /// </summary>
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 if (Isdrilliing)
                 {

@@ -201,10 +201,10 @@ namespace ThePayday
             // from the file before SetupHeists runs.
             LoadIniFile(@"scripts//Payday.ini");
          
-            Tick += onTick;
+            Tick += OnTick;
             KeyDown += OnKeyDown;
 
-            // Interval = 1 runs onTick on nearly every frame. The counters that drive the vault
+            // Interval = 1 runs OnTick on nearly every frame. The counters that drive the vault
             // wait and HeistTime assume this rate.
             Interval = 1;
             modMenuPool = new MenuPool();
@@ -534,9 +534,8 @@ namespace ThePayday
 
 
                     #endregion
-                    // EndofHiest is also what sets up the bank robbery itself. Starting from the
-                    // menu resets the previous run and spawns the new one.
-                    EndofHiest();
+                    // Starting from the menu resets the previous run and spawns the new one.
+                    StartRobbery();
                   
 
                 }
@@ -560,7 +559,7 @@ namespace ThePayday
             Function.Call((Hash)0xD75ACCF5E0FB5367, ped, true, -1, 0);
         }
 
-        public void EndofHiest()
+        public void StartRobbery()
         {
             // The player's component 9 variation is changed for the run. Every exit path sets it
             // back to 0.
@@ -968,7 +967,7 @@ namespace ThePayday
             }
 
 
-            // Robbers join the player's group. onTick re-applies this every tick they are within
+            // Robbers join the player's group. OnTick re-applies this every tick they are within
             // 50 units, and sends them running back when they are further away.
             if (RobberA != null)
             {
@@ -1031,7 +1030,7 @@ namespace ThePayday
         /// 3 is delivering the getaway car, and 4 opens the crew menu. The robbery is started from
         /// the menu, not from here.
         /// </summary>
-        private void StartHiest()
+        private void SetupHeist()
         { 
           if (HeistStage == 1)
           {
@@ -1041,7 +1040,7 @@ namespace ThePayday
                     Bank.Remove();
                 }
 
-                // Lester joins the player's group. onTick keeps re-adding him and calls him back
+                // Lester joins the player's group. OnTick keeps re-adding him and calls him back
                 // whenever he is more than 50 units away. A Lester from an earlier call is
                 // deleted first.
                 if (Lester != null)
@@ -1197,11 +1196,11 @@ namespace ThePayday
         #endregion
         public void START()
         {
-            StartHiest();
+            SetupHeist();
 
         }
 
-        private void onTick(object sender, EventArgs e)
+        private void OnTick(object sender, EventArgs e)
         {
             if (modMenuPool != null)
                 modMenuPool.ProcessMenus();
@@ -1337,7 +1336,7 @@ namespace ThePayday
                         // takes over the countdown.
                         placedJammer = false;
                         
-                        // This second table replaces the one set in EndofHiest, so these shorter
+                        // This second table replaces the one set in StartRobbery, so these shorter
                         // values are the ones the vault countdown actually uses.
                         if (Hackerskill == 0)
                             Waittime = 220;
@@ -1594,7 +1593,7 @@ namespace ThePayday
                             // The alarm sound ID is reused for the whole script lifetime, so it is
                             // stopped here instead of being released.
                             Function.Call(Hash._STOP_SOUND, Alarm_Sound);
-                            // Component 9 on the player is changed for the robbery in EndofHiest
+                            // Component 9 on the player is changed for the robbery in StartRobbery
                             // and put back to 0 here, on failure and in Dispose.
                             Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Game.Player.Character, 9, 0, 0, 1);
 
@@ -1850,7 +1849,7 @@ namespace ThePayday
                                 this.SaveCar.Save();
                                 UI.Notify("~y~ Lester ~w~ : Ok we will use this car in the Paleto Heist");
                                 // Stage 4 is saved only after SaveCar has written the current
-                                // vehicle, so the later EndofHiest spawn reads the car chosen
+                                // vehicle, so the later StartRobbery spawn reads the car chosen
                                 // here.
                                 HeistStage = 4;
                                 Config.SetValue<int>("PALETOJOB", "HeistStage", HeistStage);

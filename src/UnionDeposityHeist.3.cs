@@ -17,7 +17,7 @@ namespace ThePayday
         /// a fresh attempt is wanted: it deletes and recreates guards, crew, vehicles and blips,
         /// and replaces the loot entries with a new set.
         /// </summary>
-        public void EndofHiest()
+        public void StartRobbery()
         {
 
             Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Game.Player.Character, 9, 6, 0, 1);

@@ -13,13 +13,13 @@ namespace ThePayday
     partial class UnionDeposityHeist : Script
     {
         /// <summary>
-        /// Runs only for a managed dispose (A_0 true). It removes every entity, blip and camera the
+        /// Runs only for a managed dispose (disposing true). It removes every entity, blip and camera the
         /// stages may have created, so mod objects are not left in the world after the script
         /// unloads.
         /// </summary>
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // The alarm is stopped only while it is still playing. A sound that already
                 // finished needs no STOP_SOUND call.
@@ -172,7 +172,7 @@ namespace ThePayday
         /// </summary>
         public void START()
         {
-            SetuptHeist();
+            SetupHeist();
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace ThePayday
         /// what it is about to recreate, so running the same stage again does not stack duplicates.
         /// A stage outside 1 to 6 does nothing.
         /// </summary>
-        public void SetuptHeist()
+        public void SetupHeist()
         {
             if (HeistStage == 1)
             {

@@ -478,7 +478,7 @@ namespace ThePayday
                         Hackerskill = (Hacker.Index);
                     if (Hacker.Index == 6)
                         Hackerskill = (5);
-                    EndofHiest();
+                    StartRobbery();
                 }
 
             };
