@@ -29,7 +29,7 @@ namespace ThePayday
         /// fleeca - vars
 
         public Blip Bank;
-        public Blip InsurgentBLip;
+        public Blip InsurgentBlip;
          public Vehicle Insurgent;
         public  Blip KurumaBlip;
         public Vehicle Kuruma;
@@ -38,13 +38,13 @@ namespace ThePayday
         public int VaultDoorTimer = 0;
         public bool triggerPatrol = false;
         public Vehicle PatrolCar;
-        public bool PatrolCarEnitiated = false;
+        public bool PatrolCarInitiated = false;
        
         public bool headingbacktofactory = false;
        
-        public bool SecutingJammer = false;
+        public bool SecuringJammer = false;
        
-        public bool returningtofactroy = false;
+        public bool returningtofactory = false;
         public bool SecuringVehicle = false;
         public bool GotVehicle = false;
         public bool placedJammer = false;
@@ -64,7 +64,7 @@ namespace ThePayday
         public bool escapingcops = false;
         public bool HeadingtoFactory = false;
         public bool TriggerUINotify = false;
-        public int HeistMissson = 1;
+        public int HeistMission = 1;
 
         /// <summary>
         /// The factory is the drop-off for every setup stage and for the payout. The getaway
@@ -93,7 +93,7 @@ namespace ThePayday
         public int Hackerskill;
 
         public Vector3 FleecaBankMarker = new Vector3(318.565f, -267f, 52f);
-        public Vector3 FleecaJammerSpawm = new Vector3(451.388f, -973.4039f, 29.5f);
+        public Vector3 FleecaJammerSpawn = new Vector3(451.388f, -973.4039f, 29.5f);
         public Vector3 FleecaJammerPos = new Vector3(311.815f, -283.3f, 52f);
         public Vector3 FleecaInsurgentSpawn = new Vector3(-1731.9f, 2838f, 33f);
         public Vector3 FleecaKurumaSpawn = new Vector3(-13.62394f, -1067.724f, 38f);
@@ -137,7 +137,7 @@ namespace ThePayday
         /// </summary>
         public int HeistTime = 0;
         public Prop Drill;
-        public bool Isdrilliing = false;
+        public bool IsDrilling = false;
 
         public int DrillFX;
         public int Sound;
@@ -611,7 +611,7 @@ namespace ThePayday
                     {
                         Bank.Remove();
                     }
-                    HeistMissson = 1;
+                    HeistMission = 1;
                     Bank = World.CreateBlip(FleecaBankMarker);
                     Bank.Sprite = (BlipSprite)500;
                     Bank.Name = "Fleeca Bank #" + L.Index;
@@ -883,9 +883,9 @@ namespace ThePayday
                     }
 
                     InHeist = true;
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Position = Insurgent.Position;
+                        InsurgentBlip.Position = Insurgent.Position;
                     }
                     if (KurumaBlip != null)
                     {
@@ -1102,7 +1102,7 @@ namespace ThePayday
                                     {
                                         Drill.Delete();
                                     }
-                                    if (Isdrilliing)
+                                    if (IsDrilling)
                                     {
                                 
                                         DrillScreenStart();
@@ -1121,7 +1121,7 @@ namespace ThePayday
                                     Function.Call((Hash)0xD0837058AE2E4BEE, scale, "SET_TEMPERATURE", Temp, -1082130432, -1082130432, -1082130432, -1082130432);
                                     Function.Call((Hash)0xD0837058AE2E4BEE, scale, "SET_DRILL_POSITION", Pos, -1082130432, -1082130432, -1082130432, -1082130432);
                                     Function.Call((Hash)0xD0837058AE2E4BEE, scale, "SET_SPEED", Speed, -1082130432, -1082130432, -1082130432, -1082130432);
-                                    Isdrilliing = false;
+                                    IsDrilling = false;
 
                                     // The tasks are cleared both ways, and the freeze is lifted,
                                     // so the player can move again after the looped drilling
@@ -1186,7 +1186,7 @@ namespace ThePayday
                                     Speed = 0f;
                                     Temp = 0f;
                                     Pos = 0f;
-                                    if (Isdrilliing)
+                                    if (IsDrilling)
                                     {
                                         DrillScreenStart();
                                     }
@@ -1270,7 +1270,7 @@ namespace ThePayday
                                     // off and its position frozen, and it is kept in Drill so that
                                     // every stop path and Dispose can delete it.
                                     Prop prop = World.CreateProp(drillModel, Game.Player.Character.Position, false, false);
-                                    Isdrilliing = true;
+                                    IsDrilling = true;
 
                                     prop.FreezePosition = true;
                                     prop.HasCollision = false;
@@ -1363,7 +1363,7 @@ namespace ThePayday
                                     Game.Player.Character.Task.PlayAnimation("anim@heists@fleeca_bank@drilling", "drill_straight_fail", 1f, -1, true, -1f);
 
                                 }
-                                if (Isdrilliing)
+                                if (IsDrilling)
                                 {
                                     // The drill works only while Zone stays strictly between 349
                                     // and 752. This check runs every tick before any key handling.
@@ -1575,7 +1575,7 @@ namespace ThePayday
                                     }
                                 }
 
-                                if (Isdrilliing)
+                                if (IsDrilling)
                                 {
 
                                     // With no drilling keys held, the sounds are released, the
@@ -1692,18 +1692,18 @@ namespace ThePayday
                                 }
                             }
                         }
-                        // The teardown inside runs once, because it clears Isdrilliing. Everything
+                        // The teardown inside runs once, because it clears IsDrilling. Everything
                         // after it runs on every tick the player stands within 2 m of
                         // MoneyPosition once the drill is done.
                         if (DrillDone)
                         {
-                            if (Isdrilliing)
+                            if (IsDrilling)
                             {
                                 if (Drill != null)
                                 {
                                     Drill.Delete();
                                 }
-                                if (Isdrilliing)
+                                if (IsDrilling)
                                 {
                                    
                                  // DrillScreenStart serves here as teardown. It zeros the drill
@@ -1723,7 +1723,7 @@ namespace ThePayday
                                 Function.Call((Hash)0xD0837058AE2E4BEE, scale, "SET_TEMPERATURE", Temp, -1082130432, -1082130432, -1082130432, -1082130432);
                                 Function.Call((Hash)0xD0837058AE2E4BEE, scale, "SET_DRILL_POSITION", Pos, -1082130432, -1082130432, -1082130432, -1082130432);
                                 Function.Call((Hash)0xD0837058AE2E4BEE, scale, "SET_SPEED", Speed, -1082130432, -1082130432, -1082130432, -1082130432);
-                                Isdrilliing = false;
+                                IsDrilling = false;
 
                                 Game.Player.Character.Task.ClearAll();
                                 Game.Player.Character.Task.ClearAllImmediately();
@@ -1731,7 +1731,7 @@ namespace ThePayday
 
                                 Game.Player.Character.FreezePosition = false;
                                 Function.Call(Hash.STOP_SOUND, Sound);
-                                Isdrilliing = false;
+                                IsDrilling = false;
                             }
                             // Waittime is reset here from the same skill table used when the
                             // jammer is placed. Wanted level 4 is reasserted on every tick the
@@ -1792,9 +1792,9 @@ namespace ThePayday
                 if (escapingcops)
                 {
 
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Position = Insurgent.Position;
+                        InsurgentBlip.Position = Insurgent.Position;
                     }
                     if (KurumaBlip != null)
                     {
@@ -1816,9 +1816,9 @@ namespace ThePayday
                 if (HeadingtoFactory)
                 {
                     Bank.ShowRoute = false;
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Position = Insurgent.Position;
+                        InsurgentBlip.Position = Insurgent.Position;
                     }
                     if (KurumaBlip != null)
                     {
@@ -1893,9 +1893,9 @@ namespace ThePayday
                             {
                                 Kuruma.Delete();
                             }
-                            if (InsurgentBLip != null)
+                            if (InsurgentBlip != null)
                             {
-                                InsurgentBLip.Remove();
+                                InsurgentBlip.Remove();
                             }
                             if (KurumaBlip != null)
                             {
@@ -1957,9 +1957,9 @@ namespace ThePayday
                     {
                         Kuruma.Delete();
                     }
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Remove();
+                        InsurgentBlip.Remove();
                     }
                     if (KurumaBlip != null)
                     {
@@ -2106,9 +2106,9 @@ namespace ThePayday
                         {
                             KurumaBlip.Position = Kuruma.Position;
                         }
-                        if (InsurgentBLip != null)
+                        if (InsurgentBlip != null)
                         {
-                            InsurgentBLip.Remove();
+                            InsurgentBlip.Remove();
                         }
                         if (Insurgent != null)
                         {
@@ -2129,9 +2129,9 @@ namespace ThePayday
                     {
 
                         SecuringVehicle = false;
-                        if (InsurgentBLip != null)
+                        if (InsurgentBlip != null)
                         {
-                            InsurgentBLip.Position = Insurgent.Position;
+                            InsurgentBlip.Position = Insurgent.Position;
                         }
                         if (KurumaBlip != null)
                         {
@@ -2208,9 +2208,9 @@ namespace ThePayday
 
 
 
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Position = Insurgent.Position;
+                    InsurgentBlip.Position = Insurgent.Position;
                 }
                 if (KurumaBlip != null)
                 {
@@ -2243,9 +2243,9 @@ namespace ThePayday
                                 Heli.Delete();
                             }
                         }
-                        if (InsurgentBLip != null)
+                        if (InsurgentBlip != null)
                         {
-                            InsurgentBLip.Remove();
+                            InsurgentBlip.Remove();
                         }
                         if (Insurgent != null)
                         {
@@ -2273,15 +2273,15 @@ namespace ThePayday
 
 
 
-            if (SecutingJammer)
+            if (SecuringJammer)
             {
 
-                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawm) < 20f)
+                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawn) < 20f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaJammerSpawm, Vector3.Zero, Vector3.Zero,
+                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaJammerSpawn, Vector3.Zero, Vector3.Zero,
                    new Vector3(1f, 1f, 2f), Color.Green);
                 }
-                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawm) < 2f)
+                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawn) < 2f)
                 {
                     DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to pickup the jammer");
                     if (Game.IsControlJustPressed(2, GTA.Control.Context))
@@ -2290,11 +2290,11 @@ namespace ThePayday
                         Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Game.Player.Character, 9, 1, 0, true);
 
                         DisplayHelpTextThisFrame("~y~ Lester ~w~ :Ok good, you have got the Jammer, return to the Factory");
-                        SecutingJammer = false;
+                        SecuringJammer = false;
                         // Picking up the jammer raises the wanted level to 3, and the factory
                         // check below will not accept the drop-off until it is back to 0.
                         Game.Player.WantedLevel = 3;
-                        returningtofactroy = true;
+                        returningtofactory = true;
                         if (Bank != null)
                         {
                             Bank.Remove();
@@ -2303,7 +2303,7 @@ namespace ThePayday
                 }
 
             }
-            if (returningtofactroy)
+            if (returningtofactory)
             {
 
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 100f)
@@ -2323,7 +2323,7 @@ namespace ThePayday
 
                         DisplayHelpTextThisFrame("~y~ Lester ~w~ :Ok good, we can get a getaway vehicle now  ~y~|| Mission Complete ||~w~");
 
-                        returningtofactroy = false;
+                        returningtofactory = false;
                         // Each completed setup stage is saved at once, so quitting resumes at the
                         // next stage.
                         HeistStage = 3;
@@ -2365,16 +2365,16 @@ namespace ThePayday
             if (PatrolCar != null)
             {
                 // When the patrol car gets within 30 m of the bank, it is sent to
-                // PatrolCarDeletePos and the scouting stage moves on. PatrolCarEnitiated makes
+                // PatrolCarDeletePos and the scouting stage moves on. PatrolCarInitiated makes
                 // this run once.
                 if (World.GetDistance(PatrolCar.Position, FleecaBankMarker) < 30)
                 {
 
 
-                    if (PatrolCarEnitiated)
+                    if (PatrolCarInitiated)
                     {
                         PatrolCar.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar, PatrolCarDeletePos, 30f, 80f);
-                        PatrolCarEnitiated = false;
+                        PatrolCarInitiated = false;
                         DisplayHelpTextThisFrame("~y~ Lester ~w~ :ok not bad of a responce time, head back to the factory");
                         headingbacktofactory = true;
                         if (Bank != null)
@@ -2410,7 +2410,7 @@ namespace ThePayday
                     PatrolCar.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar, FleecaBankMarker, 30f, 80f, 786468);
 
 
-                    PatrolCarEnitiated = true;
+                    PatrolCarInitiated = true;
                     PatrolCar.AddBlip();
 
                     triggerPatrol = false;
@@ -2434,7 +2434,7 @@ namespace ThePayday
                 {
                     PatrolCar.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar, PatrolCarDeletePos, 30f, 80f);
                 }
-                PatrolCarEnitiated = false;
+                PatrolCarInitiated = false;
                 DisplayHelpTextThisFrame("~y~ Lester ~w~ :ok not bad of a responce time, head back to the factory");
                 headingbacktofactory = true;
                 if (Bank != null)
@@ -2498,9 +2498,9 @@ namespace ThePayday
             {
                 Kuruma.Delete();
             }
-            if (InsurgentBLip != null)
+            if (InsurgentBlip != null)
             {
-                InsurgentBLip.Remove();
+                InsurgentBlip.Remove();
             }
             if (KurumaBlip != null)
             {
@@ -2529,13 +2529,13 @@ namespace ThePayday
                 GTA.UI.Notify("~y~ Lester ~w~ :  OK it is time to move on the bank, get in the insurgent, and place the jammer on the vault door");
 
                 Insurgent = GTA.World.CreateVehicle(VehicleHash.Insurgent2, FactoryPos);
-                InsurgentBLip = GTA.World.CreateBlip(FactoryPos);
-                InsurgentBLip.Name = "Insurgent";
-                InsurgentBLip.Color = BlipColor.Blue;
+                InsurgentBlip = GTA.World.CreateBlip(FactoryPos);
+                InsurgentBlip.Name = "Insurgent";
+                InsurgentBlip.Color = BlipColor.Blue;
                 Insurgent.Heading = -90.00f;
             }
 
-            HeistMissson = 1;
+            HeistMission = 1;
                 Bank = GTA.World.CreateBlip(FleecaBankMarker);
                 Bank.Sprite = (BlipSprite)500;
                 Bank.Name = "Fleeca Bank #" + Bank_Location;
@@ -2883,7 +2883,7 @@ namespace ThePayday
                 {
                     Lester.Delete();
                 }
-                if (Isdrilliing)
+                if (IsDrilling)
                 {
 
                     DrillScreenStart();
@@ -2937,9 +2937,9 @@ namespace ThePayday
                 {
                     Kuruma.Delete();
                 }
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Remove();
+                    InsurgentBlip.Remove();
                 }
                 if (KurumaBlip != null)
                 {
@@ -2990,12 +2990,12 @@ namespace ThePayday
                     Bank.Remove();
                 }
                 UI.Notify("~y~ Lester ~w~ :  ok we will need a jammer for the heist, luckely there is one at the police station nearby, it should be located in the ~g~Managers~w~ office ");
-                HeistMissson = 1;
-                Bank = GTA.World.CreateBlip(FleecaJammerSpawm);
+                HeistMission = 1;
+                Bank = GTA.World.CreateBlip(FleecaJammerSpawn);
                 Bank.Sprite = BlipSprite.PoliceStation;
                 Bank.Name = "Jammer";
                 Bank.ShowRoute = true;
-                SecutingJammer = true;
+                SecuringJammer = true;
                 TriggerUINotify = true;
             }
             // Stage 3 clears any leftover vehicles and blips first, then spawns both candidates.
@@ -3010,27 +3010,27 @@ namespace ThePayday
                 {
                     Kuruma.Delete();
                 }
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Remove();
+                    InsurgentBlip.Remove();
                 }
                 if (KurumaBlip != null)
                 {
                     KurumaBlip.Remove();
                 }
                 UI.Notify("~y~ Lester ~w~ :  Ok we will either need to source a ~g~Kuruma~w~ or a ~b~Insurgent~w~ ");
-                HeistMissson = 1;
+                HeistMission = 1;
                 Kuruma = GTA.World.CreateVehicle(VehicleHash.Kuruma2, FleecaKurumaSpawn, -111.00f);
                 Insurgent = GTA.World.CreateVehicle(VehicleHash.Insurgent2, FleecaInsurgentSpawn);
                 KurumaBlip = GTA.World.CreateBlip(FleecaKurumaSpawn);
                 KurumaBlip.Name = "Kuruma";
                 KurumaBlip.Color = BlipColor.Green;
-                InsurgentBLip = GTA.World.CreateBlip(FleecaInsurgentSpawn);
-                InsurgentBLip.Name = "Insurgent";
-                InsurgentBLip.Color = BlipColor.Blue;
+                InsurgentBlip = GTA.World.CreateBlip(FleecaInsurgentSpawn);
+                InsurgentBlip.Name = "Insurgent";
+                InsurgentBlip.Color = BlipColor.Blue;
                 SecuringVehicle = true;
                 TriggerUINotify = true;
-                InsurgentBLip.ShowRoute = true;
+                InsurgentBlip.ShowRoute = true;
                 KurumaBlip.ShowRoute = true;
                 CreateEnemy = false;
             }

@@ -28,7 +28,7 @@ namespace ThePayday
         /// </summary>
         public int HeistStage = 0;
 
-        public int HeistMissson = 1;
+        public int HeistMission = 1;
         MenuPool modMenuPool;
         UIMenu mainMenu;
         UIMenu Heists;
@@ -41,7 +41,7 @@ namespace ThePayday
 
         public Vector3 FactoryPos = new Vector3(718, -981, 22);
         public Vector3 FleecaBankMarker = new Vector3(-634.214f, -239.491f, 37f);
-        public Vector3 FleecaJammerSpawm = new Vector3(455, -987, 25);
+        public Vector3 FleecaJammerSpawn = new Vector3(455, -987, 25);
         public Vector3 FleecaJammerPos = new Vector3(311.815f, -283.3f, 52f);
         public Vector3 FleecaInsurgentSpawn = new Vector3(-1731.9f, 2838, 33);
         public Vector3 FleecaKurumaSpawn = new Vector3(-13.62394f, -1067.724f, 38);
@@ -54,7 +54,7 @@ namespace ThePayday
         public bool missionCompleteYet;
 
         public Blip Bank;
-        public Blip InsurgentBLip;
+        public Blip InsurgentBlip;
         public Vehicle Insurgent;
         public Blip KurumaBlip;
         public Vehicle Kuruma;
@@ -68,12 +68,12 @@ namespace ThePayday
 
         public bool triggerPatrol;
         public Vehicle PatrolCar;
-        public bool PatrolCarEnitiated;
+        public bool PatrolCarInitiated;
 
         public bool headingbacktofactory;
-        public bool SecutingJammer;
+        public bool SecuringJammer;
 
-        public bool returningtofactroy;
+        public bool returningtofactory;
         public bool SecuringVehicle;
         public bool GotVehicle;
         public bool placedJammer;
@@ -203,7 +203,7 @@ namespace ThePayday
         private void SetupHeists()
         {
             // Menu Item In Payday
-            UIMenu VangelioHeist = modMenuPool.AddSubMenu(Heists, "Crew Setup");
+            UIMenu CrewSetup = modMenuPool.AddSubMenu(Heists, "Crew Setup");
             List<object> AiSelect = new List<object>();
             AiSelect.Add("No AI");
             AiSelect.Add("AI");
@@ -218,39 +218,39 @@ namespace ThePayday
             AiSkills.Add("Juggernaut");
 
             UIMenuListItem ListItem2 = new UIMenuListItem("Hacker Lvl : ", AiSkills, 0);
-            VangelioHeist.AddItem(ListItem2);
-            UIMenuItem Seperator = new UIMenuItem("-----------------------------------------------------------");
-            VangelioHeist.AddItem(Seperator);
+            CrewSetup.AddItem(ListItem2);
+            UIMenuItem Separator = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Separator);
 
             UIMenuListItem Teammate1 = new UIMenuListItem("Team Mate 1  : ", AiSelect, 0);
-            VangelioHeist.AddItem(Teammate1);
+            CrewSetup.AddItem(Teammate1);
             UIMenuListItem Teammate1Skill = new UIMenuListItem("Team Mate 1  Skill : ", AiSkills, 0);
-            VangelioHeist.AddItem(Teammate1Skill);
-            UIMenuItem Seperator1 = new UIMenuItem("-----------------------------------------------------------");
-            VangelioHeist.AddItem(Seperator1);
+            CrewSetup.AddItem(Teammate1Skill);
+            UIMenuItem Separator1 = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Separator1);
 
             UIMenuListItem Teammate2 = new UIMenuListItem("Team Mate 2  : ", AiSelect, 0);
-            VangelioHeist.AddItem(Teammate2);
+            CrewSetup.AddItem(Teammate2);
             UIMenuListItem Teammate2Skill = new UIMenuListItem("Team Mate 2  Skill : ", AiSkills, 0);
-            VangelioHeist.AddItem(Teammate2Skill);
+            CrewSetup.AddItem(Teammate2Skill);
 
-            UIMenuItem Seperator2 = new UIMenuItem("-----------------------------------------------------------");
-            VangelioHeist.AddItem(Seperator2);
+            UIMenuItem Separator2 = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Separator2);
             UIMenuListItem Teammate3 = new UIMenuListItem("Team Mate 3  : ", AiSelect, 0);
-            VangelioHeist.AddItem(Teammate3);
+            CrewSetup.AddItem(Teammate3);
             UIMenuListItem Teammate3Skill = new UIMenuListItem("Team Mate 3  Skill : ", AiSkills, 0);
-            VangelioHeist.AddItem(Teammate3Skill);
-            UIMenuItem Seperator3 = new UIMenuItem("-----------------------------------------------------------");
-            VangelioHeist.AddItem(Seperator3);
+            CrewSetup.AddItem(Teammate3Skill);
+            UIMenuItem Separator3 = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Separator3);
             UIMenuItem CrewCut = new UIMenuItem("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
-            VangelioHeist.AddItem(CrewCut);
+            CrewSetup.AddItem(CrewCut);
             UIMenuItem Start = new UIMenuItem("Start");
-            VangelioHeist.AddItem(Start);
+            CrewSetup.AddItem(Start);
 
             // A team mate is priced while set to "AI" (index 1). Switching a slot back to "No AI"
             // sets its cost to 0. TotalCost is what the payout later subtracts, so it has to be
             // refreshed here as well as on Start.
-            VangelioHeist.OnListChange += delegate (UIMenu sender, UIMenuListItem item, int index)
+            CrewSetup.OnListChange += delegate (UIMenu sender, UIMenuListItem item, int index)
             {
                 if (item == Teammate3Skill || item == Teammate3)
                 {
@@ -335,7 +335,7 @@ namespace ThePayday
 
 
             };
-            VangelioHeist.OnItemSelect += delegate (UIMenu sender, UIMenuItem item, int index)
+            CrewSetup.OnItemSelect += delegate (UIMenu sender, UIMenuItem item, int index)
             {
                 // Start recomputes every cost before turning the menu choices into skills. This
                 // way TotalCost matches the final selection even if the player never changed a
@@ -962,9 +962,9 @@ namespace ThePayday
                                 {
                                     Kuruma.Delete();
                                 }
-                                if (InsurgentBLip != null)
+                                if (InsurgentBlip != null)
                                 {
-                                    InsurgentBLip.Remove();
+                                    InsurgentBlip.Remove();
                                 }
                                 if (KurumaBlip != null)
                                 {
@@ -1073,9 +1073,9 @@ namespace ThePayday
                     {
                         Kuruma.Delete();
                     }
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Remove();
+                        InsurgentBlip.Remove();
                     }
                     if (KurumaBlip != null)
                     {
@@ -1363,10 +1363,10 @@ namespace ThePayday
             // Lester, the patrol peds and the patrol car are removed, and the stage is saved as 2.
             if (headingbacktofactory)
             {
-                if (PatrolCarEnitiated)
+                if (PatrolCarInitiated)
                 {
                     DisplayHelpTextThisFrame("~y~ Lester ~w~ :ok not bad of a responce time, head back to the factory");
-                    PatrolCarEnitiated = false;
+                    PatrolCarInitiated = false;
                 }
                 if (World.GetDistance(GTA.Game.Player.Character.Position, FactoryPos) < 100f)
                 {
@@ -1408,7 +1408,7 @@ namespace ThePayday
             // removes the store blip and arms the return to the factory.
             if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 30f)
             {
-                if (PatrolCarEnitiated)
+                if (PatrolCarInitiated)
                 {
                     foreach (Ped peds in Peds)
                     {
@@ -1446,7 +1446,7 @@ namespace ThePayday
             {
                 if (triggerPatrol)
                 {
-                    PatrolCarEnitiated = true;
+                    PatrolCarInitiated = true;
                     triggerPatrol = false;
                     foreach (Ped peds in Peds)
                     {
@@ -1559,7 +1559,7 @@ namespace ThePayday
             {
                 GTA.UI.Notify("~r~ Error ~w~ : Could not spawn in vehicle, please check ini for incorrect name");
             }
-            HeistMissson = 1;
+            HeistMission = 1;
             Bank = World.CreateBlip(FleecaBankMarker);
             Bank.Sprite = (BlipSprite)617;
             Bank.Name = "Vangelico Jewel Store";
@@ -2083,9 +2083,9 @@ namespace ThePayday
                 {
                     Kuruma.Delete();
                 }
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Remove();
+                    InsurgentBlip.Remove();
                 }
                 if (KurumaBlip != null)
                 {
@@ -2119,7 +2119,7 @@ namespace ThePayday
                 Lester = World.CreatePed(PedHash.LesterCrest, LesterSpawn);
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Lester, GTA.Game.Player.Character.CurrentPedGroup);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Lester, 100);
-                HeistMissson = 1;
+                HeistMission = 1;
                 Bank = World.CreateBlip(FleecaBankMarker);
                 Bank.Sprite = (BlipSprite)617;
                 Bank.Name = "Vangelico Jewel Store";

@@ -267,7 +267,7 @@ namespace ThePayday
         /// <summary>
         /// Set to 1 by every stage setup; nothing shown reads it back.
         /// </summary>
-        public int HeistMissson = 3;
+        public int HeistMission = 3;
         /// <summary>
         /// Saved progress. 1 = scout the bank, 2 = steal the jammer, 3 = take a getaway vehicle, 4
         /// = crew menu and the robbery itself. A finished robbery resets it to 1.
@@ -277,7 +277,7 @@ namespace ThePayday
         public bool missionCompleteYet = false;
         public Vector3 FactoryPos = new Vector3(718.0f, -981.0f, 22.0f);
         public Vector3 FleecaBankMarker = new Vector3(217.19f, 207.67f, 104.50f);
-        public Vector3 FleecaJammerSpawm = new Vector3(455.0f, -987.0f, 25.0f);
+        public Vector3 FleecaJammerSpawn = new Vector3(455.0f, -987.0f, 25.0f);
         public Vector3 FleecaJammerPos = new Vector3(254.3401f, 225.6263f, 100.5f);
         public Vector3 FleecaInsurgentSpawn = new Vector3(-1731.9f, 2838f, 33f);
         public Vector3 FleecaKurumaSpawn = new Vector3(-13.62394f, -1067.724f, 38f);
@@ -285,7 +285,7 @@ namespace ThePayday
         public Vector3 PatrolCarDeletePos = new Vector3(515.3660f, 83.88f, 95.000000f);
         /*Vehicles and peds and blips*/
         public Blip Bank;
-        public Blip InsurgentBLip;
+        public Blip InsurgentBlip;
         public Vehicle Insurgent;
         public Blip KurumaBlip;/*setup*/
         public Vehicle Kuruma;
@@ -299,10 +299,10 @@ namespace ThePayday
         public Vehicle PatrolCar1;
         public Vehicle PatrolCar2;
         public Ped TargetPed;
-        public bool PatrolCarEnitiated = false;
+        public bool PatrolCarInitiated = false;
         public bool headingbacktofactory = false;
-        public bool SecutingJammer = false;
-        public bool returningtofactroy = false;
+        public bool SecuringJammer = false;
+        public bool returningtofactory = false;
         public bool SecuringVehicle = false;
         public bool GotVehicle = false;
         public bool placedJammer = false;
@@ -409,8 +409,8 @@ namespace ThePayday
         /// </summary>
         public int HeistTime;/*Time it takes to finish the heist*/
         public int HeistTimer;
-        public bool DilledDoorE = false;
-        public bool DilledDoorF = false;
+        public bool DrilledDoorE = false;
+        public bool DrilledDoorF = false;
         public Vector3 LesterSpawn = new Vector3(721.7867f, -977.598300f, 24.00f);
         public Ped Lester;
 
@@ -850,9 +850,9 @@ namespace ThePayday
                             }
                         }
                     }
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Position = Insurgent.Position;
+                        InsurgentBlip.Position = Insurgent.Position;
                     }
                     if (KurumaBlip != null)
                     {
@@ -1306,9 +1306,9 @@ namespace ThePayday
                             DisplayHelpTextThisFrame("Door A has been unlocked");
                         }
                     }
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Position = Insurgent.Position;
+                        InsurgentBlip.Position = Insurgent.Position;
                     }
                     if (KurumaBlip != null)
                     {
@@ -1342,9 +1342,9 @@ namespace ThePayday
                         }
                     }
                     Bank.ShowRoute = false;
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Position = Insurgent.Position;
+                        InsurgentBlip.Position = Insurgent.Position;
                     }
                     if (KurumaBlip != null)
                     {
@@ -1462,9 +1462,9 @@ namespace ThePayday
                             {
                                 Kuruma.Delete();
                             }
-                            if (InsurgentBLip != null)
+                            if (InsurgentBlip != null)
                             {
-                                InsurgentBLip.Remove();
+                                InsurgentBlip.Remove();
                             }
                             if (KurumaBlip != null)
                             {
@@ -1570,9 +1570,9 @@ namespace ThePayday
                     {
                         Kuruma.Delete();
                     }
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Remove();
+                        InsurgentBlip.Remove();
                     }
                     if (KurumaBlip != null)
                     {
@@ -1706,9 +1706,9 @@ namespace ThePayday
                         {
                             KurumaBlip.Position = Kuruma.Position;
                         }
-                        if (InsurgentBLip != null)
+                        if (InsurgentBlip != null)
                         {
-                            InsurgentBLip.Remove();
+                            InsurgentBlip.Remove();
                         }
                         if (Insurgent != null)
                         {
@@ -1726,9 +1726,9 @@ namespace ThePayday
                     if (Insurgent.GetPedOnSeat(VehicleSeat.Driver).IsPlayer)
                     {
                         SecuringVehicle = false;
-                        if (InsurgentBLip != null)
+                        if (InsurgentBlip != null)
                         {
-                            InsurgentBLip.Position = Insurgent.Position;
+                            InsurgentBlip.Position = Insurgent.Position;
                         }
                         if (KurumaBlip != null)
                         {
@@ -1782,9 +1782,9 @@ namespace ThePayday
                         }
                     }
                 }
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Position = Insurgent.Position;
+                    InsurgentBlip.Position = Insurgent.Position;
                 }
                 if (KurumaBlip != null)
                 {
@@ -1811,9 +1811,9 @@ namespace ThePayday
                                 p.Delete();
                             }
                         }
-                        if (InsurgentBLip != null)
+                        if (InsurgentBlip != null)
                         {
-                            InsurgentBLip.Remove();
+                            InsurgentBlip.Remove();
                         }
                         if (Insurgent != null)
                         {
@@ -1838,25 +1838,25 @@ namespace ThePayday
             }
             // Stage 2. Reaching the jammer spot grants it and sets wanted level 3 to force an
             // escape.
-            if (SecutingJammer)
+            if (SecuringJammer)
             {
-                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawm) < 20f)
+                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawn) < 20f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaJammerSpawm, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaJammerSpawn, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
                 }
-                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawm) < 2f)
+                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawn) < 2f)
                 {
                     DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok good, you have got the Jammer, return to the Factory");
-                    SecutingJammer = false;
+                    SecuringJammer = false;
                     Game.Player.WantedLevel = 3;
-                    returningtofactroy = true;
+                    returningtofactory = true;
                     if (Bank != null)
                     {
                         Bank.Remove();
                     }
                 }
             }
-            if (returningtofactroy)
+            if (returningtofactory)
             {
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 100f)
                 {
@@ -1871,7 +1871,7 @@ namespace ThePayday
                     else
                     {
                         DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok good, we can get a getaway vehicle now  ~y~|| Mission Complete ||~w~");
-                        returningtofactroy = false;
+                        returningtofactory = false;
                         // Stage 3 is next: sourcing the getaway vehicle.
                         HeistStage = 3;
                         Config.SetValue("Pacific_Standard", "HeistStage", HeistStage);
@@ -1909,7 +1909,7 @@ namespace ThePayday
             }
             // Each patrol car sets its own flag on reaching within 20 units of the bank. The flags
             // stay set until the next scouting start.
-            if (PatrolCarEnitiated)
+            if (PatrolCarInitiated)
             {
                 if (PatrolCar != null)
                 {
@@ -1933,7 +1933,7 @@ namespace ThePayday
                     }
                 }
             }
-            // Only when all three cars have arrived does scouting end. PatrolCarEnitiated keeps
+            // Only when all three cars have arrived does scouting end. PatrolCarInitiated keeps
             // the cars from being sent off more than once.
             if (AtPosA == true)
             {
@@ -1941,9 +1941,9 @@ namespace ThePayday
                 {
                     if (AtPosC == true)
                     {
-                        if (PatrolCarEnitiated)
+                        if (PatrolCarInitiated)
                         {
-                            PatrolCarEnitiated = false;
+                            PatrolCarInitiated = false;
                             headingbacktofactory = true;
                             DisplayHelpTextThisFrame("~y~ Lester ~w~ : Looks like the responce time is fairly quick, we are going to need some better gear for this Heist");
                             // Blocks this script for 8 seconds between the two lines. No other
@@ -1966,7 +1966,7 @@ namespace ThePayday
             {
                 if (World.GetDistance(PatrolCar1.Position, FleecaBankMarker) < 10f)
                 {
-                    if (PatrolCarEnitiated)
+                    if (PatrolCarInitiated)
                     {
                         if (AtPosA == true)
                         {
@@ -1992,7 +1992,7 @@ namespace ThePayday
             {
                 if (World.GetDistance(PatrolCar2.Position, FleecaBankMarker) < 10f)
                 {
-                    if (PatrolCarEnitiated)
+                    if (PatrolCarInitiated)
                     {
                         if (AtPosA == true)
                         {
@@ -2016,7 +2016,7 @@ namespace ThePayday
             {
                 if (World.GetDistance(PatrolCar.Position, FleecaBankMarker) < 10f)
                 {
-                    if (PatrolCarEnitiated)
+                    if (PatrolCarInitiated)
                     {
                         if (AtPosA == true)
                         {
@@ -2058,7 +2058,7 @@ namespace ThePayday
                     PatrolCar2.PlaceOnNextStreet();
                     PatrolCar2.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar2, FleecaBankMarker, 10, 80, 786468);
 
-                    PatrolCarEnitiated = true;
+                    PatrolCarInitiated = true;
                     triggerPatrol = false;
                     PatrolCar.AddBlip();
                     PatrolCar.CurrentBlip.Sprite = BlipSprite.PoliceCarDot;
@@ -2258,9 +2258,9 @@ namespace ThePayday
             {
                 Kuruma.Delete();
             }
-            if (InsurgentBLip != null)
+            if (InsurgentBlip != null)
             {
-                InsurgentBLip.Remove();
+                InsurgentBlip.Remove();
             }
             if (KurumaBlip != null)
             {
@@ -2290,9 +2290,9 @@ namespace ThePayday
             {
                 UI.Notify("~y~ Lester ~w~ :  OK it is time to move on the bank, get in the insurgent, and place the jammer on the vault door");
                 Insurgent = World.CreateVehicle(VehicleHash.Insurgent2, FactoryPos);
-                InsurgentBLip = World.CreateBlip(FactoryPos);
-                InsurgentBLip.Name = "Insurgent";
-                InsurgentBLip.Color = BlipColor.Blue;
+                InsurgentBlip = World.CreateBlip(FactoryPos);
+                InsurgentBlip.Name = "Insurgent";
+                InsurgentBlip.Color = BlipColor.Blue;
                 Insurgent.Heading = -90f;
             }
             DoorALocked = false;
@@ -2301,7 +2301,7 @@ namespace ThePayday
             DoorCLocked = true;
             DoorDLocked = true;
             GotKeyCard = false;
-            HeistMissson = 1;
+            HeistMission = 1;
             Bank = World.CreateBlip(FleecaBankMarker);
             Bank.Sprite = BlipSprite.DollarMission;
             Bank.Name = "Pacific_Standard Bank #2";
@@ -2720,9 +2720,9 @@ namespace ThePayday
                 {
                     Kuruma.Delete();
                 }
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Remove();
+                    InsurgentBlip.Remove();
                 }
                 if (KurumaBlip != null)
                 {
@@ -2757,7 +2757,7 @@ namespace ThePayday
                 PedGroup group10 = Game.Player.Character.CurrentPedGroup;
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber10, group10);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber10, 100);
-                HeistMissson = 1;
+                HeistMission = 1;
                 Bank = World.CreateBlip(FleecaBankMarker);
                 Bank.Sprite = BlipSprite.DollarMission;
                 Bank.Name = "Pacific_Standard Bank #2";
@@ -2789,12 +2789,12 @@ namespace ThePayday
                     Bank.Remove();
                 }
                 UI.Notify("~y~ Lester ~w~ :  ok we will need a jammer for the heist, luckely there is one at the police station nearby ");
-                HeistMissson = 1;
-                Bank = World.CreateBlip(FleecaJammerSpawm);
+                HeistMission = 1;
+                Bank = World.CreateBlip(FleecaJammerSpawn);
                 Bank.Sprite = BlipSprite.PoliceStation;
                 Bank.Name = "Jammer";
                 Bank.ShowRoute = true;
-                SecutingJammer = true;
+                SecuringJammer = true;
                 TriggerUINotify = true;
             }
             if (HeistStage == 3)
@@ -2807,28 +2807,28 @@ namespace ThePayday
                 {
                     Kuruma.Delete();
                 }
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Remove();
+                    InsurgentBlip.Remove();
                 }
                 if (KurumaBlip != null)
                 {
                     KurumaBlip.Remove();
                 }
                 UI.Notify("~y~ Lester ~w~ :  Ok we will either need to source a ~g~Kuruma~w~ or a ~b~Insurgent~w~ ");
-                HeistMissson = 1;
+                HeistMission = 1;
                 // Both vehicles are spawned, and taking either one removes the other.
                 Kuruma = World.CreateVehicle(VehicleHash.Kuruma2, FleecaKurumaSpawn,-111f);
                 Insurgent = World.CreateVehicle(VehicleHash.Insurgent2, FleecaInsurgentSpawn);
                 KurumaBlip = World.CreateBlip(FleecaKurumaSpawn);
                 KurumaBlip.Name = "Kuruma";
                 KurumaBlip.Color = BlipColor.Green;
-                InsurgentBLip = World.CreateBlip(FleecaInsurgentSpawn);
-                InsurgentBLip.Name = "Insurgent";
-                InsurgentBLip.Color = BlipColor.Blue;
+                InsurgentBlip = World.CreateBlip(FleecaInsurgentSpawn);
+                InsurgentBlip.Name = "Insurgent";
+                InsurgentBlip.Color = BlipColor.Blue;
                 SecuringVehicle = true;
                 TriggerUINotify = true;
-                InsurgentBLip.ShowRoute = true;
+                InsurgentBlip.ShowRoute = true;
                 KurumaBlip.ShowRoute = true;
                 // Allows the vehicle guards to spawn again for this attempt.
                 CreateEnemy = false;

@@ -49,7 +49,7 @@ namespace ThePayday
         public int PacificStandardBestTime;
         public int PaletoBestTime;
         public int VangelicoBestTime;
-        public int UnionDelpositioryBestTime;
+        public int UnionDepositoryBestTime;
         #endregion
 
         #region Doors
@@ -61,7 +61,7 @@ namespace ThePayday
         public Prop VaultD;
         #endregion
 
-        #region UnionDeopository
+        #region UnionDepository
         private Prop ElvDoor1;
         private Prop ElvDoor2;
         private Prop ElvDoor3;
@@ -75,7 +75,7 @@ namespace ThePayday
         public Prop Drill;
         private Vector3 Vault = new Vector3(0f, 0f, 0f);
 
-        public bool Isdrilliing = false;
+        public bool IsDrilling = false;
 
         public int DrillFX = 0;
         public int Sound = 0;
@@ -141,7 +141,7 @@ namespace ThePayday
                 PaletoBestTime = Config.GetValue<int>("BEST_TIMES", "PALETO", PaletoBestTime);
                 PacificStandardBestTime = Config.GetValue<int>("BEST_TIMES", "PACIFICSTANDARD", PacificStandardBestTime);
                 VangelicoBestTime = Config.GetValue<int>("BEST_TIMES", "VANGELICO", VangelicoBestTime);
-                UnionDelpositioryBestTime = Config.GetValue<int>("BEST_TIMES", "UNIONDEPOSITORY", UnionDelpositioryBestTime);
+                UnionDepositoryBestTime = Config.GetValue<int>("BEST_TIMES", "UNIONDEPOSITORY", UnionDepositoryBestTime);
             }
             catch (Exception)
             {
@@ -189,9 +189,9 @@ namespace ThePayday
             Heistsub.AddItem(PaletoJob);
             PaletoJob.Description = "The Paleto Job, Expected Payout : " + 6000000.ToString("N") + " to " + 24000000.ToString("N") + " Recreated from Story";
 
-            UIMenuItem PeletoScore2 = new UIMenuItem("The Pacific Standard #2");
-            Heistsub.AddItem(PeletoScore2);
-            PeletoScore2.Description = "The Pacific Standard, Expected Payout : " + 12000000.ToString("N") + " to " + 34000000.ToString("N") + " Recreated from GTAO";
+            UIMenuItem PacificStandard2 = new UIMenuItem("The Pacific Standard #2");
+            Heistsub.AddItem(PacificStandard2);
+            PacificStandard2.Description = "The Pacific Standard, Expected Payout : " + 12000000.ToString("N") + " to " + 34000000.ToString("N") + " Recreated from GTAO";
 
             UIMenuItem JewelStoreJob = new UIMenuItem("The Jewel Store Job #2 ");
             Heistsub.AddItem(JewelStoreJob);
@@ -242,7 +242,7 @@ namespace ThePayday
                     Game.Player.Character.Position = i;
                 }
 
-                if (item == PeletoScore2)
+                if (item == PacificStandard2)
                 {
                     var i = Game.Player.Character.Position;
                     modMenuPool.CloseAllMenus();
@@ -392,7 +392,7 @@ namespace ThePayday
             #region Drill Scripts
             if (Drill != null)
             {
-                if (Isdrilliing)
+                if (IsDrilling)
                 {
                     // The safe band is 349 < Zone < 752 (551 − 202 to 551 + 201). Leaving it jams
                     // the drill and resets Zone to 551. At 1–2 units per frame, that takes 101 to
@@ -573,7 +573,7 @@ namespace ThePayday
 
                 // This second block runs after the Zone, Temp and Pos updates, so its band checks
                 // see this frame's values.
-                if (Isdrilliing)
+                if (IsDrilling)
                 {
                     // The IS_ENTITY_PLAYING_ANIM check keeps the idle animation from restarting
                     // every tick once it is already playing.
@@ -731,7 +731,7 @@ namespace ThePayday
         {
             if (disposing)
             {
-                if (Isdrilliing)
+                if (IsDrilling)
                 {
                     DrillScreenStart();
                 }

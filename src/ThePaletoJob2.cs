@@ -20,7 +20,7 @@ namespace ThePayday
         public int HeistStage = 0;
 
         public Vector3 FactoryPos = new Vector3(718, -981, 22);
-        public Vector3 PeletoBankMarker = new Vector3(-128, 6443.71f, 31);
+        public Vector3 PaletoBankMarker = new Vector3(-128, 6443.71f, 31);
         public bool HasntFailed;
         public bool missionCompleteYet;
         public Blip Bank;
@@ -32,10 +32,10 @@ namespace ThePayday
         public bool TriggerPatrol;
         public Vehicle PatrolCar1;
         public Vehicle PatrolCar2;
-        public bool PatrolCarEnitiated;
+        public bool PatrolCarInitiated;
         public bool headingbacktofactory;
-        public bool SecutingJammer;
-        public bool returningtofactroy;
+        public bool SecuringJammer;
+        public bool returningtofactory;
         public bool SecuringVehicle;
         public bool GotVehicle;
         public bool placedJammer = false;
@@ -52,13 +52,13 @@ namespace ThePayday
         public bool PatrolCar;
 
         public int CopTime;
-        public Vector3 PeletoJammerSpawm = new Vector3(455, -987f, 25);
-        public Vector3 PeletoJammerPos = new Vector3(-104.086f, 6471.71f, 30.5f);
+        public Vector3 PaletoJammerSpawn = new Vector3(455, -987f, 25);
+        public Vector3 PaletoJammerPos = new Vector3(-104.086f, 6471.71f, 30.5f);
 
-        public Vector3 PeletoVaultDoor = new Vector3();
+        public Vector3 PaletoVaultDoor = new Vector3();
 
         public Vector3 PatrolCarDeletePos1 = new Vector3(-303, 6231, 30);
-        public Blip InsurgentBLip;
+        public Blip InsurgentBlip;
         public Vehicle Insurgent;
         public Blip KurumaBlip;
         public Vehicle Kuruma;
@@ -68,14 +68,14 @@ namespace ThePayday
         public Ped TargetPed;
         #endregion
 
-        #region Varible Decelerations
+        #region Variable Declarations
 
 
 
               
         public Vector3 FleecaBankMarker = new Vector3(217.19f, 207.67f, 104.5f);
 
-        public Vector3 FleecaJammerSpawm = new Vector3(455, -987f, 25);
+        public Vector3 FleecaJammerSpawn = new Vector3(455, -987f, 25);
         public Vector3 FleecaJammerPos = new Vector3(254.3401f, 225.6263f, 100.5f);
 
        
@@ -88,7 +88,7 @@ namespace ThePayday
 
         #endregion
 
-        #region Variable Decelerations for jobstart
+        #region Variable Declarations for jobstart
 
         private MenuPool modMenuPool;
         private UIMenu mainMenu;
@@ -190,7 +190,7 @@ namespace ThePayday
         public Vector3 LesterSpawn = new Vector3(721.7867f, -977.5983f, 24);
 
         public int EndTimer;
-        public int HeistMissson = 1;
+        public int HeistMission = 1;
         #endregion
 
         #region Configuration
@@ -707,9 +707,9 @@ namespace ThePayday
                 }
             }
 
-            HeistMissson = 1;
+            HeistMission = 1;
             
-            Bank = World.CreateBlip(PeletoBankMarker);
+            Bank = World.CreateBlip(PaletoBankMarker);
             Bank.Sprite = (BlipSprite)500;
             Bank.Name = "Paleto Bank";
             Bank.ShowRoute = true;
@@ -1051,8 +1051,8 @@ namespace ThePayday
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Lester, Game.Player.Character.CurrentPedGroup);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Lester, 100);
                 TriggerUINotify = true;
-                HeistMissson = 2;
-                Bank = World.CreateBlip(PeletoBankMarker);
+                HeistMission = 2;
+                Bank = World.CreateBlip(PaletoBankMarker);
                 Bank.Sprite = (BlipSprite)500;
                 Bank.Name = "Paleto Bank";
                 Bank.ShowRoute = true;
@@ -1322,16 +1322,16 @@ namespace ThePayday
                 // InHeist is set the first tick the jammer stage runs, so dying from that point on
                 // goes through the failure cleanup.
                 InHeist = true;
-                    if (World.GetDistance(Game.Player.Character.Position, PeletoJammerPos) < 30)
+                    if (World.GetDistance(Game.Player.Character.Position, PaletoJammerPos) < 30)
                     {
-                        World.DrawMarker(MarkerType.VerticalCylinder, PeletoJammerPos, Vector3.Zero, Vector3.Zero,
+                        World.DrawMarker(MarkerType.VerticalCylinder, PaletoJammerPos, Vector3.Zero, Vector3.Zero,
                             new Vector3(1, 1, 2), System.Drawing.Color.Red);
                     }
 
-                    if (World.GetDistance(Game.Player.Character.Position, PeletoJammerPos) < 3)
+                    if (World.GetDistance(Game.Player.Character.Position, PaletoJammerPos) < 3)
                     {
-                        Function.Call(Hash.PLAY_SOUND_FROM_COORD, Alarm_Sound, "Burglar_Bell", PeletoJammerPos.X,
-                            PeletoJammerPos.Y, PeletoJammerPos.Z, "Generic_Alarms", 0, 0, 0);
+                        Function.Call(Hash.PLAY_SOUND_FROM_COORD, Alarm_Sound, "Burglar_Bell", PaletoJammerPos.X,
+                            PaletoJammerPos.Y, PaletoJammerPos.Z, "Generic_Alarms", 0, 0, 0);
                         // Clearing placedJammer makes this block run once. DefendingCops then
                         // takes over the countdown.
                         placedJammer = false;
@@ -1690,9 +1690,9 @@ namespace ThePayday
                                 Kuruma.Delete();
                             }
 
-                            if (InsurgentBLip != null)
+                            if (InsurgentBlip != null)
                             {
-                                InsurgentBLip.Remove();
+                                InsurgentBlip.Remove();
                             }
 
                             if (KurumaBlip != null)
@@ -1797,9 +1797,9 @@ namespace ThePayday
                         Kuruma.Delete();
                     }
 
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Remove();
+                        InsurgentBlip.Remove();
                     }
 
                     if (KurumaBlip != null)
@@ -2307,18 +2307,18 @@ namespace ThePayday
             if (PatrolCar1 != null && PatrolCar2 != null)
             {
                 // Once the first van reaches the bank, both vans are sent to the drop-off point
-                // and the scouting step ends with a trip back to the factory. PatrolCarEnitiated
+                // and the scouting step ends with a trip back to the factory. PatrolCarInitiated
                 // stops this from firing again.
                 if (World.GetDistance(PatrolCar1.Position, new Vector3(-128f, 6443.71f, 31f)) < 30)
                 {
-                    if (PatrolCarEnitiated)
+                    if (PatrolCarInitiated)
                     {
                         PatrolCar1.GetPedOnSeat(VehicleSeat.Driver).Task
                             .DriveTo(PatrolCar1, PatrolCarDeletePos1, 30, 80);
                         PatrolCar2.
                             GetPedOnSeat(VehicleSeat.Driver).Task
                             .DriveTo(PatrolCar2, PatrolCarDeletePos1, 30, 80);
-                        PatrolCarEnitiated = false;
+                        PatrolCarInitiated = false;
 
                             DisplayHelpTextThisFrame(
                                 "~y~ Lester ~w~ : ok looks like there is going to be some serious heat in this one, head back to the factory, and ill think it over");
@@ -2334,13 +2334,13 @@ namespace ThePayday
             // Once sent there, each van is deleted within 70 units of its drop-off point and its
             // field cleared, which ends the cleanup block above. The drop-off lies 110 units from
             // the first van's spawn, so it is not checked on the way in.
-            if (PatrolCar2 != null && !PatrolCarEnitiated && World.GetDistance(PatrolCar2.Position, PatrolCarDeletePos2) < 70)
+            if (PatrolCar2 != null && !PatrolCarInitiated && World.GetDistance(PatrolCar2.Position, PatrolCarDeletePos2) < 70)
             {
                 PatrolCar2.Delete();
                 PatrolCar2 = null;
             }
 
-            if (PatrolCar1 != null && !PatrolCarEnitiated && World.GetDistance(PatrolCar1.Position, PatrolCarDeletePos1) < 70)
+            if (PatrolCar1 != null && !PatrolCarInitiated && World.GetDistance(PatrolCar1.Position, PatrolCarDeletePos1) < 70)
             {
                 PatrolCar1.Delete();
                 PatrolCar1 = null;
@@ -2397,7 +2397,7 @@ namespace ThePayday
                     PatrolCar2.GetPedOnSeat(VehicleSeat.Driver).Task
                         .DriveTo(PatrolCar2, new Vector3(-128f, 6443.71f, 31),
                             30, 200, 786468);
-                    PatrolCarEnitiated = true;
+                    PatrolCarInitiated = true;
                     PatrolCar1.AddBlip();
                     PatrolCar1.CurrentBlip.Sprite = (BlipSprite)42;
                     PatrolCar2.AddBlip();
@@ -2422,9 +2422,9 @@ namespace ThePayday
 
             if (PatrolCar)
             {
-                if (World.GetDistance(Game.Player.Character.Position, PeletoBankMarker) < 100)
+                if (World.GetDistance(Game.Player.Character.Position, PaletoBankMarker) < 100)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, PeletoBankMarker, Vector3.Zero,
+                    World.DrawMarker(MarkerType.VerticalCylinder, PaletoBankMarker, Vector3.Zero,
                         Vector3.Zero, new Vector3(6, 6, 2),
                         System.Drawing.Color.Red);
                     }

@@ -1857,9 +1857,9 @@ namespace ThePayday
                                 {
                                     Kuruma.Delete();
                                 }
-                                if (InsurgentBLip != null)
+                                if (InsurgentBlip != null)
                                 {
-                                    InsurgentBLip.Remove();
+                                    InsurgentBlip.Remove();
                                 }
                                 if (KurumaBlip != null)
                                 {
@@ -2014,9 +2014,9 @@ namespace ThePayday
                     {
                         Kuruma.Delete();
                     }
-                    if (InsurgentBLip != null)
+                    if (InsurgentBlip != null)
                     {
-                        InsurgentBLip.Remove();
+                        InsurgentBlip.Remove();
                     }
                     if (KurumaBlip != null)
                     {

@@ -154,9 +154,9 @@ namespace ThePayday
                 }
 
 
-                if (InsurgentBLip != null)
+                if (InsurgentBlip != null)
                 {
-                    InsurgentBLip.Remove();
+                    InsurgentBlip.Remove();
                 }
 
                 if (KurumaBlip != null)
@@ -224,7 +224,7 @@ namespace ThePayday
                     Bank.Remove();
                 }
                 FirstStage = 0;
-                HeistMissson = 1;
+                HeistMission = 1;
 
                 FleecaBankMarker = Ent_FrontUp;
 

@@ -22,7 +22,7 @@ namespace ThePayday
         public bool missionCompleteYet = false;
 
         public Blip Bank;
-        public Blip InsurgentBLip;
+        public Blip InsurgentBlip;
         public Vehicle Insurgent;
         public Blip KurumaBlip;
         public Vehicle Kuruma;
@@ -38,11 +38,11 @@ namespace ThePayday
         public Vehicle PatrolCar2;
 
         public Ped TargetPed;
-        public bool PatrolCarEnitiated = false;
+        public bool PatrolCarInitiated = false;
 
         public bool headingbacktofactory = false;
-        public bool SecutingJammer = false;
-        public bool returningtofactroy = false;
+        public bool SecuringJammer = false;
+        public bool returningtofactory = false;
         public bool SecuringVehicle = false;
         public bool GotVehicle = false;
         public bool placedJammer = false;
@@ -85,12 +85,12 @@ namespace ThePayday
         public bool GotKeyCard = false;
 
         public Ped Manager;
-        public int HeistMissson = 3;
+        public int HeistMission = 3;
 
         public Vector3 FactoryPos = new Vector3(718, -981, 22);
 
         public Vector3 FleecaBankMarker = new Vector3(-13.7145f, -687.805f, 32);
-        public Vector3 FleecaJammerSpawm = new Vector3(455, -987, 25);
+        public Vector3 FleecaJammerSpawn = new Vector3(455, -987, 25);
         public Vector3 FleecaJammerPos = new Vector3(-3.63722f, -687.673f, 15.1000004f);
         public Vector3 FleecaInsurgentSpawn = new Vector3(-1731.9f, 2838.0f, 33f);
         public Vector3 FleecaKurumaSpawn = new Vector3(-13.6239376f, -1067.72388f, 38);
@@ -238,7 +238,7 @@ namespace ThePayday
 
         private void SetupHeists()
         {
-            UIMenu Fleeca = modMenuPool.AddSubMenu(Heists, "Crew Setup");
+            UIMenu CrewSetup = modMenuPool.AddSubMenu(Heists, "Crew Setup");
 
             // Index 0 is "No AI" and 1 is "AI"; the handlers test Index == 1 for an AI mate.
             List<dynamic> Action = new List<dynamic>();
@@ -257,37 +257,37 @@ namespace ThePayday
             SkillLevel.Add("Juggernaut");
 
             UIMenuListItem Hacker = new UIMenuListItem("Hacker Lvl : ", SkillLevel, 0);
-            Fleeca.AddItem(Hacker);
+            CrewSetup.AddItem(Hacker);
 
-            UIMenuItem Boarder1 = new UIMenuItem("-----------------------------------------------------------");
-            Fleeca.AddItem(Boarder1);
+            UIMenuItem Border1 = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Border1);
 
             UIMenuListItem TeamMemberA = new UIMenuListItem("Team Mate 1  : ", Action, 0);
-            Fleeca.AddItem(TeamMemberA);
+            CrewSetup.AddItem(TeamMemberA);
             UIMenuListItem TeamMemberASkill = new UIMenuListItem("Team Mate 1  Skill : ", SkillLevel, 0);
-            Fleeca.AddItem(TeamMemberASkill);
-            UIMenuItem Boarder2 = new UIMenuItem("-----------------------------------------------------------");
-            Fleeca.AddItem(Boarder2);
+            CrewSetup.AddItem(TeamMemberASkill);
+            UIMenuItem Border2 = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Border2);
             UIMenuListItem TeamMemberB = new UIMenuListItem("Team Mate 2  : ", Action, 0);
-            Fleeca.AddItem(TeamMemberB);
+            CrewSetup.AddItem(TeamMemberB);
             UIMenuListItem TeamMemberBSkill = new UIMenuListItem("Team Mate 2  Skill : ", SkillLevel, 0);
-            Fleeca.AddItem(TeamMemberBSkill);
-            UIMenuItem Boarder3 = new UIMenuItem("-----------------------------------------------------------");
-            Fleeca.AddItem(Boarder3);
+            CrewSetup.AddItem(TeamMemberBSkill);
+            UIMenuItem Border3 = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Border3);
             UIMenuListItem TeamMemberC = new UIMenuListItem("Team Mate 3  : ", Action, 0);
-            Fleeca.AddItem(TeamMemberC);
+            CrewSetup.AddItem(TeamMemberC);
             UIMenuListItem TeamMemberCSkill = new UIMenuListItem("Team Mate 3  Skill : ", SkillLevel, 0);
-            Fleeca.AddItem(TeamMemberCSkill);
-            UIMenuItem Boarder4 = new UIMenuItem("-----------------------------------------------------------");
-            Fleeca.AddItem(Boarder4);
+            CrewSetup.AddItem(TeamMemberCSkill);
+            UIMenuItem Border4 = new UIMenuItem("-----------------------------------------------------------");
+            CrewSetup.AddItem(Border4);
             // Built once with the defaults: hacker at 3,500,000 and no AI mates, so the label
             // starts at the hacker's base cost.
             UIMenuItem CrewCut = new UIMenuItem("CrewCut : $" + (HackerCost + TeamAI1Cost + TeamAI2Cost + TeamAI3Cost + TeamAI4Cost).ToString("N"));
-            Fleeca.AddItem(CrewCut);
+            CrewSetup.AddItem(CrewCut);
             UIMenuItem Start = new UIMenuItem("Start");
-            Fleeca.AddItem(Start);
+            CrewSetup.AddItem(Start);
 
-            Fleeca.OnListChange += delegate (UIMenu sender, UIMenuListItem item, int index)
+            CrewSetup.OnListChange += delegate (UIMenu sender, UIMenuListItem item, int index)
             {
 
                 // Both the on/off list and the skill list of a slot route here, so changing either
@@ -387,7 +387,7 @@ namespace ThePayday
             // Start recomputes every cost from the current list indexes rather than trusting
             // values left by OnListChange, so the total matches the menu even if no list was
             // touched.
-            Fleeca.OnItemSelect += delegate (UIMenu sender, UIMenuItem item, int index)
+            CrewSetup.OnItemSelect += delegate (UIMenu sender, UIMenuItem item, int index)
             {
                 if (item == Start)
                 {
