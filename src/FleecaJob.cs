@@ -201,8 +201,6 @@ namespace ThePayday
         /// </summary>
         public void DrillScreen(float z)
         {
-            SizeF res = UIMenu.GetScreenResolutionMantainRatio();
-            int screenw = Convert.ToInt32(res.Width / 2);
 
             Scaleform Screen;
             Screen = new Scaleform(0);
@@ -234,8 +232,6 @@ namespace ThePayday
         /// </summary>
         public void DrillScreenStart()
         {
-            SizeF res = UIMenu.GetScreenResolutionMantainRatio();
-            int screenw = Convert.ToInt32(res.Width / 2);
 
             Scaleform Screen;
             Screen = new Scaleform(0);
@@ -291,7 +287,6 @@ namespace ThePayday
             SetupHeists();
             GetLocation();
 
-            Prop[] Objects = World.GetNearbyProps(Game.Player.Character.Position, 1f);
             // This is the same hold-at-OpenValue step that the tick runs. GetBank has not run yet
             // during construction, so VaultPosition still holds location 0's coordinates.
             if (World.GetDistance(Game.Player.Character.Position, VaultPosition) < 3f)
@@ -307,7 +302,6 @@ namespace ThePayday
 
                             if (prop.Rotation.Z >= CloseValue)
                             {
-                                float Rotata = prop.Rotation.Z;
                                 prop.Rotation = new Vector3(0, 0, OpenValue);
                             }
                         }
@@ -854,7 +848,6 @@ namespace ThePayday
                 if (placedJammer)
                 {
 
-                    Prop[] Objects = World.GetNearbyProps(Game.Player.Character.Position, 1f);
                     if (World.GetDistance(Game.Player.Character.Position, VaultPosition) < 3f)
                     {
                         Prop[] Props = World.GetNearbyProps(VaultPosition, 1f);
@@ -872,7 +865,6 @@ namespace ThePayday
                                     // set.
                                     if (prop.Rotation.Z >= CloseValue)
                                     {
-                                        float Rotata = prop.Rotation.Z;
                                         prop.Rotation = new Vector3(0, 0, OpenValue);
                                     }
                                 }
@@ -930,7 +922,6 @@ namespace ThePayday
                 if (DefendingCops)
                 {
 
-                    Prop[] Objects = World.GetNearbyProps(Game.Player.Character.Position, 1f);
                     if (World.GetDistance(Game.Player.Character.Position, VaultPosition) < 3f)
                     {
                         Prop[] Props = World.GetNearbyProps(VaultPosition, 1f);
@@ -944,7 +935,6 @@ namespace ThePayday
 
                                     if (prop.Rotation.Z >= CloseValue)
                                     {
-                                        float Rotata = prop.Rotation.Z;
                                         prop.Rotation = new Vector3(0, 0, OpenValue);
                                     }
                                 }
@@ -988,7 +978,6 @@ namespace ThePayday
                 }
                 if (VaultOpen)
                 {
-                    Prop[] Objects = World.GetNearbyProps(Game.Player.Character.Position, 1f);
                     if (World.GetDistance(Game.Player.Character.Position, VaultPosition) < 3f)
                     {
                         Prop[] Props = World.GetNearbyProps(VaultPosition, 1f);
@@ -1007,8 +996,7 @@ namespace ThePayday
                                     // takes 277 ticks.
                                     if (prop.Rotation.Z >= CloseValue)
                                     {
-                                        float Rotata = prop.Rotation.Z;
-                                        prop.Rotation = new Vector3(0, 0, Rotata += CloseAmt);
+                                        prop.Rotation = new Vector3(0, 0, prop.Rotation.Z + CloseAmt);
                                     }
                                 }
                             }
@@ -1281,7 +1269,6 @@ namespace ThePayday
                                     drillModel.MarkAsNoLongerNeeded();
                                     Drill = prop;
 
-                                    Vector3 GetDirectionFrontOfPed = Game.Player.Character.Position + Game.Player.Character.ForwardVector * 1f;
 
                                     // The drilling session opens on drill_right_end. This means
                                     // the first press does nothing until the keys have been

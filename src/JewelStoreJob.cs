@@ -194,7 +194,6 @@ namespace ThePayday
             SetupHeists();
 
 
-            var nearProps = World.GetNearbyProps(Game.Player.Character.Position, 1f);
 
           
 

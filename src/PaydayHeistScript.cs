@@ -302,8 +302,6 @@ namespace ThePayday
         /// </summary>
         public void DrillScreen(float z)
         {
-            SizeF resolution = UIMenu.GetScreenResolutionMantainRatio();
-            int screenw = Convert.ToInt32((resolution.Width) / 2);
 
             Scaleform buttons = new Scaleform(0);
             buttons.Load("instructional_buttons");
@@ -331,8 +329,6 @@ namespace ThePayday
         /// </summary>
         public void DrillScreenStart()
         {
-            SizeF resolution = UIMenu.GetScreenResolutionMantainRatio();
-            int screenw = Convert.ToInt32((resolution.Width) / 2);
 
             Scaleform buttons = new Scaleform(0);
             buttons.Load("instructional_buttons");

@@ -1314,7 +1314,6 @@ namespace ThePayday
                         }
                     }
                
-                    Prop[] b = World.GetNearbyProps(Game.Player.Character.Position, 1);
                 if (World.GetDistance(Game.Player.Character.Position, new Vector3(312.0821f, -283.3166f, 54)) < 3)
                 {
                 }
@@ -1369,7 +1368,6 @@ namespace ThePayday
 
             if (DefendingCops)
             {
-                    Prop[] a = World.GetNearbyProps(Game.Player.Character.Position, 1);
                     Prop[] y = World.GetNearbyProps(new Vector3(-104.6049f, 6473.4443f, 31.73f), 1);
                     if (y.Length > 0)
                 {
@@ -1440,7 +1438,6 @@ namespace ThePayday
 
             if (VaultOpen)
             {
-                    Prop[] a = World.GetNearbyProps(Game.Player.Character.Position, 1);
                     if (World.GetDistance(Game.Player.Character.Position, new Vector3(-104.6049f, 6473.4443f, 31.73f)) <
                         5)
                     {
@@ -1530,7 +1527,7 @@ namespace ThePayday
                         if (CurrentPay <= MaxPay)
                         {
                             Random ran = new Random();
-                            CurrentPay = CurrentPay += ran.Next(25000, 125000);
+                            CurrentPay += ran.Next(25000, 125000);
                             Script.Wait(100);
                             GTA.Audio.SetAudioFlag("LoadMPData", true);
                             GTA.Audio.PlaySoundFrontend("LOCAL_PLYR_CASH_COUNTER_COMPLETE", "DLC_HEISTS_GENERAL_FRONTEND_SOUNDS");
@@ -1553,7 +1550,6 @@ namespace ThePayday
 
             if (escapingcops)
             {
-                    Prop[] a = World.GetNearbyProps(Game.Player.Character.Position, 1);
                     Prop[] y = World.GetNearbyProps(new Vector3(-104.6049f, 6473.4443f, 31.73f), 1);
                     if (y.Length > 0)
                 {
@@ -1709,7 +1705,6 @@ namespace ThePayday
                             GTA.Script.Wait(300);
                             Game.FadeScreenIn(300);
                             DisplayHelpTextThisFrame("~y~ Lester ~w~ : Paleto Heist #2 Complete");
-                            Random ran = new Random();
 
                             InHeist = false;
 

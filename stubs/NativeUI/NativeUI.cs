@@ -2,7 +2,6 @@
 // OnItemSelect and OnListChange, driven each tick by the game's frontend controls. Drawing is
 // printing: a menu is printed as tagged text when it opens or its state changes.
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using GTA;
 
@@ -73,8 +72,6 @@ namespace NativeUI
         }
 
         public void AddItem(UIMenuItem item) => items.Add(item);
-
-        public static SizeF GetScreenResolutionMantainRatio() => new SizeF(1280, 720);
 
         internal void ProcessControls()
         {
