@@ -737,7 +737,7 @@ namespace ThePayday
                
                 Bank_Location = Config.GetValue<int>("FLEECA", "Bank_Location", Bank_Location);
             }
-            catch (Exception weapons)
+            catch (Exception)
             {
                 GTA.UI.Notify("~r~Error~w~: Config.ini Failed To Load.");
             }
@@ -1852,11 +1852,10 @@ namespace ThePayday
                             // teammate at Pro (351,000), the player is paid 3,523,000. If less
                             // cash was grabbed than TotalCost, the result is negative and is
                             // subtracted from Game.Player.Money.
-                            var Player = CurrentPay - TotalCost;
-                            var Crew = TotalCost;
-                            MissionScreen Pass = new MissionScreen();
+                            float PlayerCut = CurrentPay - TotalCost;
+                            MissionScreen MissionScreen = new MissionScreen();
                             // The (int) casts drop any fraction of the float cuts.
-                            Pass.SetPass("", (int)Player, (int)Crew, "The Player has died", CrewAlive, HeistTime, 1);
+                            MissionScreen.SetPass("", (int)PlayerCut, (int)TotalCost, "The Player has died", CrewAlive, HeistTime, 1);
                             HeistTime = 0;
                             Game.FadeScreenOut(300);
                             Script.Wait(300);
@@ -1895,7 +1894,7 @@ namespace ThePayday
                             // The payout is added after the fade and the cleanup, and then
                             // HeistStage is set back to 1 and saved, so the next trigger starts a
                             // new scouting run.
-                            Game.Player.Money += (int)Player;
+                            Game.Player.Money += (int)PlayerCut;
                             HeadingtoFactory = false;
                             VaultOpen = false;
                             HeistStage = 1;
@@ -1903,7 +1902,7 @@ namespace ThePayday
                             Config.SetValue<int>("FLEECA", "HeistStage", HeistStage);
                             Config.Save();
                             GTA.UI.Notify("~b~ Heist Complete ~w~");
-                            GTA.UI.Notify("~b~ Player Cut ~w~ : $" + Player.ToString("N"));
+                            GTA.UI.Notify("~b~ Player Cut ~w~ : $" + PlayerCut.ToString("N"));
                             GTA.UI.Notify("~b~ Crew Cut ~w~ : $" + TotalCost.ToString("N"));
 
                         }
@@ -1965,9 +1964,9 @@ namespace ThePayday
                     // pause until the fail screen is created.
                     Script.Wait(20000);
                     GTA.UI.Notify("~b~ The Fleeca Heist was failed!~w~");
-                    MissionScreen Score = new MissionScreen();
+                    MissionScreen MissionScreen = new MissionScreen();
 
-                    Score.SetFail("", 0, 0, "you Died!", 0, HeistTime, 1);
+                    MissionScreen.SetFail("", 0, 0, "you Died!", 0, HeistTime, 1);
                     HeistTime = 0;
                 }
 

@@ -893,12 +893,12 @@ namespace ThePayday
                                 // The count starts at 1 for the player and adds one for each crew
                                 // member still alive, giving 1 to 4. It is shown on the mission
                                 // pass screen.
-                                int HeistComplete = 1;
+                                int CrewAlive = 1;
                                 if (RobberA != null)
                                 {
                                     if (RobberA.IsAlive)
                                     {
-                                        HeistComplete++;
+                                        CrewAlive++;
                                         
                                     }
                                 }
@@ -906,7 +906,7 @@ namespace ThePayday
                                 {
                                     if (RobberB.IsAlive)
                                     {
-                                        HeistComplete++;
+                                        CrewAlive++;
                                         
                                     }
                                 }
@@ -914,18 +914,16 @@ namespace ThePayday
                                 {
                                     if (RobberC.IsAlive)
                                     {
-                                        HeistComplete++;
+                                        CrewAlive++;
                                         
                                     }
                                 }
-                                float OverAllPay = CurrentPay;
                                 // The player's share is the haul minus the crew cut, and it can go
                                 // negative when the haul is smaller than the crew cost. For
                                 // example, 1,500,000 - (90,000 + 256,500) = 1,153,500.
-                                float NewJewelStorePay = OverAllPay = OverAllPay - TotalCost;
-                                float TotalCrewCut = TotalCost;
-                                MissionScreen Test = new MissionScreen();
-                                Test.SetPass("", (int)NewJewelStorePay, (int)TotalCrewCut, "The Player has died", HeistComplete, HeistTime, 4);
+                                float PlayerCut = CurrentPay - TotalCost;
+                                MissionScreen MissionScreen = new MissionScreen();
+                                MissionScreen.SetPass("", (int)PlayerCut, (int)TotalCost, "The Player has died", CrewAlive, HeistTime, 4);
                                 HeistTime = 0;
                                 // The cleanup runs behind a screen fade so entities vanish out of
                                 // view. The Wait gives the fade time to finish.
@@ -1003,7 +1001,7 @@ namespace ThePayday
                                 DisplayHelpTextThisFrame("~y~ Lester ~w~ :The Jewel Store Heist Complete");
 
                                 InHeist = false;
-                                GTA.Game.Player.Money = GTA.Game.Player.Money + (int)NewJewelStorePay;
+                                GTA.Game.Player.Money = GTA.Game.Player.Money + (int)PlayerCut;
                                 HeadingtoFactory = false;
                                 VaultOpen = false;
                                 // The stage is saved as 1 after a successful run, so the next
@@ -1012,7 +1010,7 @@ namespace ThePayday
                                 Config.SetValue<int>("VANGELICO", "HeistStage", this.HeistStage);
                                 Config.Save();
                                 GTA.UI.Notify("~b~ Heist Complete ~w~");
-                                GTA.UI.Notify("~b~ Player Cut ~w~ : $" + NewJewelStorePay.ToString("N"));
+                                GTA.UI.Notify("~b~ Player Cut ~w~ : $" + PlayerCut.ToString("N"));
                                 GTA.UI.Notify("~b~ Crew Cut ~w~ : $" + TotalCost.ToString("N"));
 
 
@@ -1109,8 +1107,8 @@ namespace ThePayday
                     // other mission logic runs during that time.
                     Script.Wait(20000);
                     GTA.UI.Notify("~b~ The Jewel Store Heist was failed!~w~");
-                    MissionScreen Test = new MissionScreen();
-                    Test.SetFail("", 0, 0, "you Died!", 0, HeistTime, 4);
+                    MissionScreen MissionScreen = new MissionScreen();
+                    MissionScreen.SetFail("", 0, 0, "you Died!", 0, HeistTime, 4);
                     HeistTime = 0;
 
 

@@ -1369,27 +1369,25 @@ namespace ThePayday
                             Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Game.Player.Character, 9, 0, 0, 1);
                             // Counts the player plus each living crew member for the mission
                             // screen.
-                            int NumberofHeistsers = 1;
+                            int CrewAlive = 1;
                             if (RobberA != null)
                             {
-                                if (RobberA.IsAlive) { NumberofHeistsers++; }
+                                if (RobberA.IsAlive) { CrewAlive++; }
                             }
                             if (RobberB != null)
                             {
-                                if (RobberB.IsAlive) { NumberofHeistsers++; }
+                                if (RobberB.IsAlive) { CrewAlive++; }
                             }
                             if (RobberC != null)
                             {
-                                if (RobberC.IsAlive) { NumberofHeistsers++; }
+                                if (RobberC.IsAlive) { CrewAlive++; }
                             }
-                            float HeistscoreA = CurrentPay;
                             // Player cut is grabbed cash minus crew cost. With 500,000 grabbed and
                             // a 390,000 crew the player gets 110,000. It goes negative when the
                             // crew costs more than the grab.
-                            float HeistscoreB = HeistscoreA = HeistscoreA - TotalCost;
-                            float HeistscoreCr = TotalCost;
-                            MissionScreen MissionReport = new MissionScreen();
-                            MissionReport.SetPass("", (int)HeistscoreB, (int)HeistscoreCr, "The Player has died", NumberofHeistsers, HeistTime, 3);
+                            float PlayerCut = CurrentPay - TotalCost;
+                            MissionScreen MissionScreen = new MissionScreen();
+                            MissionScreen.SetPass("", (int)PlayerCut, (int)TotalCost, "The Player has died", CrewAlive, HeistTime, 3);
                             HeistTime = 0;
                             // Fading out hides the cleanup. The 300 ms wait matches the fade time.
                             Game.FadeScreenOut(300);
@@ -1476,7 +1474,7 @@ namespace ThePayday
                             InHeist = false;
                             // The float cut is cast to int before it is added to the player's
                             // money.
-                            Game.Player.Money = Game.Player.Money + (int)HeistscoreB;
+                            Game.Player.Money = Game.Player.Money + (int)PlayerCut;
                             HeadingtoFactory = false;
                             VaultOpen = false;
                             // A finished robbery saves stage 1, so the next start begins again at
@@ -1485,7 +1483,7 @@ namespace ThePayday
                             Config.SetValue("Pacific_Standard", "HeistStage", HeistStage);
                             Config.Save();
                             UI.Notify("~b~ Heist Complete ~w~");
-                            UI.Notify("~b~ Player Cut ~w~ : $" + HeistscoreB.ToString("N"));
+                            UI.Notify("~b~ Player Cut ~w~ : $" + PlayerCut.ToString("N"));
                             UI.Notify("~b~ Crew Cut ~w~ : $" + TotalCost.ToString("N"));
                         }
                     }
@@ -1589,9 +1587,9 @@ namespace ThePayday
                     // Blocks this script for 20 seconds so the failure notice lands after respawn.
                     Script.Wait(20000);
                     UI.Notify("~b~ The Pacific Standard Heist was failed!~w~");
-                    MissionScreen MissionReport = new MissionScreen();
+                    MissionScreen MissionScreen = new MissionScreen();
                     // HeistTime is zeroed once the fail screen has reported it.
-                    MissionReport.SetFail("", 0, 0, "you Died!", 0, HeistTime, 3);
+                    MissionScreen.SetFail("", 0, 0, "you Died!", 0, HeistTime, 3);
                     HeistTime = 0;
                 }
             }

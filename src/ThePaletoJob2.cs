@@ -232,7 +232,7 @@ namespace ThePayday
                 Config = ScriptSettings.Load(iniName);
                 HeistStage = Config.GetValue<int>("PALETOJOB", "HeistStage", HeistStage);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 GTA.UI.Notify("~r~Error~w~: Config.ini Failed To Load.");
                
@@ -1593,14 +1593,14 @@ namespace ThePayday
                             // and put back to 0 here, on failure and in Dispose.
                             Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Game.Player.Character, 9, 0, 0, 1);
 
-                            // Survived starts at 1 to count the player, then adds one for each
+                            // CrewAlive starts at 1 to count the player, then adds one for each
                             // hired robber who is still alive.
-                            int Survived = 1;
+                            int CrewAlive = 1;
                             if (RobberA != null)
                             {
                                 if (RobberA.IsAlive)
                                 {
-                                    Survived++;
+                                    CrewAlive++;
                                 }
                             }
 
@@ -1608,7 +1608,7 @@ namespace ThePayday
                             {
                                 if (RobberB.IsAlive)
                                 {
-                                    Survived++;
+                                    CrewAlive++;
                                 }
                             }
 
@@ -1616,7 +1616,7 @@ namespace ThePayday
                             {
                                 if (RobberC.IsAlive)
                                 {
-                                    Survived++;
+                                    CrewAlive++;
                                 }
                             }
 
@@ -1624,14 +1624,10 @@ namespace ThePayday
                             // negative. For example, 3,000,000 grabbed with TotalCost 1,000,000
                             // gives 2,000,000, but 500,000 grabbed would give -500,000, which is
                             // then added to Game.Player.Money.
-                            float HeistPay = CurrentPay;
-                            float YouGotMoney = HeistPay -= TotalCost;
-                            // YourCut holds the crew cut, and it is passed to the mission screen
-                            // next to the player's share.
-                            float YourCut = TotalCost;
+                            float PlayerCut = CurrentPay - TotalCost;
 
                             MissionScreen MissionScreen = new MissionScreen();
-                            MissionScreen.SetPass("", (int)YouGotMoney, (int)YourCut, "The Player has died", Survived,
+                            MissionScreen.SetPass("", (int)PlayerCut, (int)TotalCost, "The Player has died", CrewAlive,
                                 HeistTime, 2);
 
                             HeistTime = 0;
@@ -1708,7 +1704,7 @@ namespace ThePayday
 
                             InHeist = false;
 
-                            Game.Player.Money += (int) YouGotMoney;
+                            Game.Player.Money += (int)PlayerCut;
                             HeadingtoFactory = false;
                             VaultOpen = false;
                             // Finishing the robbery writes stage 1 back to the ini, so the next
@@ -1718,7 +1714,7 @@ namespace ThePayday
                             Config.Save();
                             UI.Notify("~b~ Heist Complete ~w~");
 
-                            UI.Notify("~b~ Player Cut ~w~ : $" + YouGotMoney.ToString("N"));
+                            UI.Notify("~b~ Player Cut ~w~ : $" + PlayerCut.ToString("N"));
                             UI.Notify("~b~ Crew Cut ~w~ : $" + TotalCost.ToString("N"));
                         }
                     }

@@ -1732,44 +1732,38 @@ namespace ThePayday
                                 HeadingtoFactory = false;
 
 
-                                // CrewCount starts at 1 for the player and adds one for each
+                                // CrewAlive starts at 1 for the player and adds one for each
                                 // living robber. It only feeds the result screen and does not
                                 // change the split.
-                                int CrewCount = 1;
+                                int CrewAlive = 1;
                                 if (RobberA != null)
                                 {
-                                    if (RobberA.IsAlive) { CrewCount++; }
+                                    if (RobberA.IsAlive) { CrewAlive++; }
 
                                 }
                                 if (RobberB != null)
                                 {
-                                    if (RobberB.IsAlive) { CrewCount++; }
+                                    if (RobberB.IsAlive) { CrewAlive++; }
 
                                 }
                                 if (RobberC != null)
                                 {
-                                    if (RobberC.IsAlive) { CrewCount++; }
+                                    if (RobberC.IsAlive) { CrewAlive++; }
 
                                 }
 
 
-
-                                float totality = CurrentPay;
 
                                 // The crew takes a fixed TotalCost and the player gets the rest.
                                 // Example: 100,000,000 looted minus 20,000,000 cost gives the
                                 // player 80,000,000. If TotalCost is more than the loot, the
                                 // player's cut is negative and the money added at the end is below
                                 // zero.
-                                float Player_Cash = totality = totality - TotalCost;
+                                float PlayerCut = CurrentPay - TotalCost;
 
 
 
-                                float Crew_Cash = TotalCost;
-
-
-
-                                MissionScreen Background = new MissionScreen();
+                                MissionScreen MissionScreen = new MissionScreen();
 
 
 
@@ -1777,7 +1771,7 @@ namespace ThePayday
                                 // 224,999,999 plus a last grab under 30,000,000, stays below the
                                 // int limit. Float keeps about 7 significant digits, so sums this
                                 // large lose their last digits.
-                                Background.SetPass("", (int)Player_Cash, (int)Crew_Cash, "The Player has died", CrewCount, HeistTime, 5);
+                                MissionScreen.SetPass("", (int)PlayerCut, (int)TotalCost, "The Player has died", CrewAlive, HeistTime, 5);
 
 
 
@@ -1913,7 +1907,7 @@ namespace ThePayday
 
                                 // Money is added once. HeadingtoFactory is cleared at the start of
                                 // this block, so the branch can't run again.
-                                Game.Player.Money += (int)Player_Cash;
+                                Game.Player.Money += (int)PlayerCut;
                                 HeadingtoFactory = false;
                                 // Stage 1 is saved so the next start begins the planning again
                                 // from the top.
@@ -1924,7 +1918,7 @@ namespace ThePayday
 
                                 GTA.UI.Notify("~b~ Heist Complete ~w~");
 
-                                GTA.UI.Notify("~b~ Player Cut ~w~ : $" + Player_Cash.ToString("N"));
+                                GTA.UI.Notify("~b~ Player Cut ~w~ : $" + PlayerCut.ToString("N"));
                                 GTA.UI.Notify("~b~ Crew Cut ~w~ : $" + TotalCost.ToString("N"));
 
                             }
@@ -2068,11 +2062,11 @@ namespace ThePayday
                     Wait(20000);
                     UI.Notify("~b~ The Union Depository Heist was failed!~w~");
 
-                    MissionScreen Background = new MissionScreen();
+                    MissionScreen MissionScreen = new MissionScreen();
 
                     // The failure screen gets the frame count in HeistTime, which is then reset so
                     // a later run counts from 0.
-                    Background.SetFail("", 0, 0, "you Died!", 0, HeistTime, 5);
+                    MissionScreen.SetFail("", 0, 0, "you Died!", 0, HeistTime, 5);
                     HeistTime = 0;
 
                 }
