@@ -40,7 +40,7 @@ namespace ThePayday
         public bool HasntFailed;
 
         public Vector3 FactoryPos = new Vector3(718, -981, 22);
-        public Vector3 FleecaBankMarker = new Vector3(-634.214f, -239.491f, 37f);
+        public Vector3 BankMarker = new Vector3(-634.214f, -239.491f, 37f);
         public Vector3 FleecaJammerSpawn = new Vector3(455, -987, 25);
         public Vector3 FleecaJammerPos = new Vector3(311.815f, -283.3f, 52f);
         public Vector3 FleecaInsurgentSpawn = new Vector3(-1731.9f, 2838, 33);
@@ -613,7 +613,7 @@ namespace ThePayday
                     // The robbery begins when the player reaches the store marker. Clearing
                     // placedJammer makes this a one-shot setup: the timer is reset from the hacker
                     // skill, and the loot cap is rolled.
-                    if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 3f)
+                    if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) < 3f)
                     {
 
                         placedJammer = false;
@@ -683,7 +683,7 @@ namespace ThePayday
                         }
 
                         GTA.UI.Notify("~y~ Lester ~w~: The Alarm has been Tripped!, the cops are on their way!");
-                        if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 200f)
+                        if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) < 200f)
                         {
                             if (Waittime == 0)
                                 GTA.Game.Player.WantedLevel = 4;
@@ -800,7 +800,7 @@ namespace ThePayday
                                         {
                                             DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to grab money, Cash Secured : $" + CurrentPay.ToString("N") + " (MAX) ");
                                         }
-                                        if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 200f)
+                                        if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) < 200f)
                                         {
                                             if (Waittime == 0)
                                                 GTA.Game.Player.WantedLevel = 4;
@@ -846,12 +846,12 @@ namespace ThePayday
                     // Getting more than 200 units from the store marker counts as leaving the
                     // scene, which switches to the escape phase. Inside that radius, the wanted
                     // level is held at 4 once the timer has run out.
-                    if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) > 200f)
+                    if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) > 200f)
                     {
                         escapingcops = true;
                         Bank.ShowRoute = false;
                     }
-                    else if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 200f)
+                    else if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) < 200f)
                     {
                         if (Waittime == 0)
                             GTA.Game.Player.WantedLevel = 4;
@@ -1403,7 +1403,7 @@ namespace ThePayday
             // While the player is within 30 units and the patrol is active, any patrol ped
             // reaching within 5 units of the marker sends the whole patrol wandering. It also
             // removes the store blip and arms the return to the factory.
-            if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 30f)
+            if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) < 30f)
             {
                 if (PatrolCarInitiated)
                 {
@@ -1411,7 +1411,7 @@ namespace ThePayday
                     {
                         if (peds != null)
                         {
-                            if (World.GetDistance(peds.Position, FleecaBankMarker) < 5)
+                            if (World.GetDistance(peds.Position, BankMarker) < 5)
                             {
                                 foreach (Ped guards in Peds)
                                 {
@@ -1439,7 +1439,7 @@ namespace ThePayday
 
             // Scouting trigger. On reaching the marker, seven SWAT peds are sent at the store
             // once. Clearing triggerPatrol prevents a second spawn.
-            if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 5f)
+            if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) < 5f)
             {
                 if (triggerPatrol)
                 {
@@ -1472,9 +1472,9 @@ namespace ThePayday
             }
             if (triggerPatrol)
             {
-                if (World.GetDistance(GTA.Game.Player.Character.Position, FleecaBankMarker) < 100f)
+                if (World.GetDistance(GTA.Game.Player.Character.Position, BankMarker) < 100f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaBankMarker, Vector3.Zero, Vector3.Zero, new Vector3(6f, 6f, 2f), System.Drawing.Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, BankMarker, Vector3.Zero, Vector3.Zero, new Vector3(6f, 6f, 2f), System.Drawing.Color.Red);
                 }
             }
         }
@@ -1557,7 +1557,7 @@ namespace ThePayday
                 GTA.UI.Notify("~r~ Error ~w~ : Could not spawn in vehicle, please check ini for incorrect name");
             }
             HeistMission = 1;
-            Bank = World.CreateBlip(FleecaBankMarker);
+            Bank = World.CreateBlip(BankMarker);
             Bank.Sprite = (BlipSprite)617;
             Bank.Name = "Vangelico Jewel Store";
             Bank.ShowRoute = true;
@@ -2117,7 +2117,7 @@ namespace ThePayday
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Lester, GTA.Game.Player.Character.CurrentPedGroup);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Lester, 100);
                 HeistMission = 1;
-                Bank = World.CreateBlip(FleecaBankMarker);
+                Bank = World.CreateBlip(BankMarker);
                 Bank.Sprite = (BlipSprite)617;
                 Bank.Name = "Vangelico Jewel Store";
                 Bank.ShowRoute = true;

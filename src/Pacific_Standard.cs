@@ -276,11 +276,11 @@ namespace ThePayday
         public bool HasntFailed = false;
         public bool missionCompleteYet = false;
         public Vector3 FactoryPos = new Vector3(718.0f, -981.0f, 22.0f);
-        public Vector3 FleecaBankMarker = new Vector3(217.19f, 207.67f, 104.50f);
-        public Vector3 FleecaJammerSpawn = new Vector3(455.0f, -987.0f, 25.0f);
-        public Vector3 FleecaJammerPos = new Vector3(254.3401f, 225.6263f, 100.5f);
-        public Vector3 FleecaInsurgentSpawn = new Vector3(-1731.9f, 2838f, 33f);
-        public Vector3 FleecaKurumaSpawn = new Vector3(-13.62394f, -1067.724f, 38f);
+        public Vector3 BankMarker = new Vector3(217.19f, 207.67f, 104.50f);
+        public Vector3 JammerSpawn = new Vector3(455.0f, -987.0f, 25.0f);
+        public Vector3 JammerPos = new Vector3(254.3401f, 225.6263f, 100.5f);
+        public Vector3 InsurgentSpawn = new Vector3(-1731.9f, 2838f, 33f);
+        public Vector3 KurumaSpawn = new Vector3(-13.62394f, -1067.724f, 38f);
         public Vector3 FleecaVaultDoor = new Vector3();
         public Vector3 PatrolCarDeletePos = new Vector3(515.3660f, 83.88f, 95.000000f);
         /*Vehicles and peds and blips*/
@@ -623,9 +623,8 @@ namespace ThePayday
                     }
                     if (VaultDoor != null)
                     {
-                        // Same spot as FleecaJammerPos. The last prop found within 3 units becomes
-                        // the tracked vault door.
-                        Prop[] Door = World.GetNearbyProps(new Vector3(254.3401f, 225.6263f, 100.50f), 3f);
+                        // The last prop found within 3 units becomes the tracked vault door.
+                        Prop[] Door = World.GetNearbyProps(JammerPos, 3f);
                         foreach (Prop p in Door) /*And, in the array*/
                         {
                             if (p != null)
@@ -797,7 +796,7 @@ namespace ThePayday
                             }
                         }
                     }
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 10f || World.GetDistance(Game.Player.Character.Position, DoorApos) < 10f || World.GetDistance(Game.Player.Character.Position, DoorBPos) < 10f)
+                    if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 10f || World.GetDistance(Game.Player.Character.Position, DoorApos) < 10f || World.GetDistance(Game.Player.Character.Position, DoorBPos) < 10f)
                     {
                         // First arrival at the bank creates the door blips and closes the inner
                         // gates. CreatedBlips keeps this to once per robbery.
@@ -911,17 +910,17 @@ namespace ThePayday
                             DisplayHelpTextThisFrame("Wait for the Door to Close, then Press E to Lock it");
                         }
                     }
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 30f)
+                    if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 30f)
                     {
-                        World.DrawMarker(MarkerType.VerticalCylinder, FleecaJammerPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                        World.DrawMarker(MarkerType.VerticalCylinder, JammerPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
                     }
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 9f)
+                    if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 9f)
                     {
                         // The vault door is grabbed and frozen on approach so the door swing later
                         // has a prop to move.
                         if (VaultDoor == null)
                         {
-                            Prop[] Door = World.GetNearbyProps(FleecaJammerPos, 3f);
+                            Prop[] Door = World.GetNearbyProps(JammerPos, 3f);
                             foreach (Prop p in Door) /*And, in the array*/
                             {
                                 if (p != null)
@@ -934,9 +933,9 @@ namespace ThePayday
                     }
                         // Reaching the vault starts the hack. The alarm sounds and placedJammer is
                         // cleared, so this runs once and the door-lock logic above stops.
-                        if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 3f)
+                        if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 3f)
                     {
-                        Function.Call(Hash.PLAY_SOUND_FROM_COORD, Alarm_Sound, "Burglar_Bell", FleecaJammerPos.X, FleecaJammerPos.Y, FleecaJammerPos.Z, "Generic_Alarms", false, 0, false);
+                        Function.Call(Hash.PLAY_SOUND_FROM_COORD, Alarm_Sound, "Burglar_Bell", JammerPos.X, JammerPos.Y, JammerPos.Z, "Generic_Alarms", false, 0, false);
                         placedJammer = false;
                         // Wait steps by hacker skill. Each step lasts 30 ticks, so skill 0 gives
                         // 275*30 ticks and skill 5 gives 120*30.
@@ -1045,7 +1044,7 @@ namespace ThePayday
                     {
                         // Every prop within 10 units of the vault is unfrozen so the door can be
                         // swung open.
-                        Prop[] Doors = World.GetNearbyProps(FleecaJammerPos, 10f);
+                        Prop[] Doors = World.GetNearbyProps(JammerPos, 10f);
                         foreach (Prop p in Doors) /*And, in the array*/
                         {
                             if (p != null)
@@ -1068,7 +1067,7 @@ namespace ThePayday
                     {
                         if (VaultDoor == null)
                         {
-                            Prop[] Door = World.GetNearbyProps(FleecaJammerPos, 3f);
+                            Prop[] Door = World.GetNearbyProps(JammerPos, 3f);
                             foreach (Prop p in Door) /*And, in the array*/
                             {
                                 if (p != null)
@@ -1226,7 +1225,7 @@ namespace ThePayday
                     }
                     // Near the bank the wanted level is held at 4, so the escape can only finish
                     // after leaving the area.
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 200f)
+                    if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 200f)
                     {
                         if (DoorBLocked == false || DoorALocked == false)
                         {
@@ -1838,11 +1837,11 @@ namespace ThePayday
             // escape.
             if (SecuringJammer)
             {
-                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawn) < 20f)
+                if (World.GetDistance(Game.Player.Character.Position, JammerSpawn) < 20f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaJammerSpawn, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, JammerSpawn, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
                 }
-                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerSpawn) < 2f)
+                if (World.GetDistance(Game.Player.Character.Position, JammerSpawn) < 2f)
                 {
                     DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok good, you have got the Jammer, return to the Factory");
                     SecuringJammer = false;
@@ -1911,21 +1910,21 @@ namespace ThePayday
             {
                 if (PatrolCar != null)
                 {
-                    if (World.GetDistance(PatrolCar.Position, FleecaBankMarker) < 20f)
+                    if (World.GetDistance(PatrolCar.Position, BankMarker) < 20f)
                     {
                         AtPosA = true;
                     }
                 }
                 if (PatrolCar1 != null)
                 {
-                    if (World.GetDistance(PatrolCar1.Position, FleecaBankMarker) < 20f)
+                    if (World.GetDistance(PatrolCar1.Position, BankMarker) < 20f)
                     {
                         AtPosB = true;
                     }
                 }
                 if (PatrolCar2 != null)
                 {
-                    if (World.GetDistance(PatrolCar2.Position, FleecaBankMarker) < 20f)
+                    if (World.GetDistance(PatrolCar2.Position, BankMarker) < 20f)
                     {
                         AtPosC = true;
                     }
@@ -1962,7 +1961,7 @@ namespace ThePayday
             }
             if (PatrolCar1 != null)
             {
-                if (World.GetDistance(PatrolCar1.Position, FleecaBankMarker) < 10f)
+                if (World.GetDistance(PatrolCar1.Position, BankMarker) < 10f)
                 {
                     if (PatrolCarInitiated)
                     {
@@ -1988,7 +1987,7 @@ namespace ThePayday
             }
             if (PatrolCar2 != null)
             {
-                if (World.GetDistance(PatrolCar2.Position, FleecaBankMarker) < 10f)
+                if (World.GetDistance(PatrolCar2.Position, BankMarker) < 10f)
                 {
                     if (PatrolCarInitiated)
                     {
@@ -2012,7 +2011,7 @@ namespace ThePayday
             }
             if (PatrolCar != null)
             {
-                if (World.GetDistance(PatrolCar.Position, FleecaBankMarker) < 10f)
+                if (World.GetDistance(PatrolCar.Position, BankMarker) < 10f)
                 {
                     if (PatrolCarInitiated)
                     {
@@ -2036,7 +2035,7 @@ namespace ThePayday
             }
             // Scouting fires when the player stands at the bank marker while triggerPatrol is set.
             // It is cleared straight after so only one set of cars spawns.
-            if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 5f)
+            if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 5f)
             {
                 if (triggerPatrol)
                 {
@@ -2045,16 +2044,16 @@ namespace ThePayday
                     PatrolCar = World.CreateVehicle(VehicleHash.Police3, Game.Player.Character.Position.Around(100));
                     PatrolCar.CreatePedOnSeat(VehicleSeat.Driver, -277325206);
                     PatrolCar.PlaceOnNextStreet();
-                    PatrolCar.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar, FleecaBankMarker, 10, 80, 786468); /*786468 is a driving style*/
+                    PatrolCar.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar, BankMarker, 10, 80, 786468); /*786468 is a driving style*/
                     PatrolCar1 = World.CreateVehicle(VehicleHash.Police3, Game.Player.Character.Position.Around(100));
                     PatrolCar1.CreatePedOnSeat(VehicleSeat.Driver, -277325206);
                     PatrolCar1.PlaceOnNextStreet();
-                    PatrolCar1.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar1, FleecaBankMarker, 10, 80, 786468);
+                    PatrolCar1.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar1, BankMarker, 10, 80, 786468);
 
                     PatrolCar2 = World.CreateVehicle(VehicleHash.Police3, Game.Player.Character.Position.Around(100));
                     PatrolCar2.CreatePedOnSeat(VehicleSeat.Driver, -277325206);
                     PatrolCar2.PlaceOnNextStreet();
-                    PatrolCar2.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar2, FleecaBankMarker, 10, 80, 786468);
+                    PatrolCar2.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar2, BankMarker, 10, 80, 786468);
 
                     PatrolCarInitiated = true;
                     triggerPatrol = false;
@@ -2071,9 +2070,9 @@ namespace ThePayday
             }
             if (triggerPatrol)
             {
-                if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 100f)
+                if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 100f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaBankMarker, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(6, 6, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, BankMarker, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(6, 6, 2), Color.Red);
                 }
             }
         }   
@@ -2300,7 +2299,7 @@ namespace ThePayday
             DoorDLocked = true;
             GotKeyCard = false;
             HeistMission = 1;
-            Bank = World.CreateBlip(FleecaBankMarker);
+            Bank = World.CreateBlip(BankMarker);
             Bank.Sprite = BlipSprite.DollarMission;
             Bank.Name = "Pacific_Standard Bank #2";
             Bank.ShowRoute = true;
@@ -2756,7 +2755,7 @@ namespace ThePayday
                 Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber10, group10);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber10, 100);
                 HeistMission = 1;
-                Bank = World.CreateBlip(FleecaBankMarker);
+                Bank = World.CreateBlip(BankMarker);
                 Bank.Sprite = BlipSprite.DollarMission;
                 Bank.Name = "Pacific_Standard Bank #2";
                 Bank.ShowRoute = true;
@@ -2788,7 +2787,7 @@ namespace ThePayday
                 }
                 UI.Notify("~y~ Lester ~w~ :  ok we will need a jammer for the heist, luckely there is one at the police station nearby ");
                 HeistMission = 1;
-                Bank = World.CreateBlip(FleecaJammerSpawn);
+                Bank = World.CreateBlip(JammerSpawn);
                 Bank.Sprite = BlipSprite.PoliceStation;
                 Bank.Name = "Jammer";
                 Bank.ShowRoute = true;
@@ -2816,12 +2815,12 @@ namespace ThePayday
                 UI.Notify("~y~ Lester ~w~ :  Ok we will either need to source a ~g~Kuruma~w~ or a ~b~Insurgent~w~ ");
                 HeistMission = 1;
                 // Both vehicles are spawned, and taking either one removes the other.
-                Kuruma = World.CreateVehicle(VehicleHash.Kuruma2, FleecaKurumaSpawn,-111f);
-                Insurgent = World.CreateVehicle(VehicleHash.Insurgent2, FleecaInsurgentSpawn);
-                KurumaBlip = World.CreateBlip(FleecaKurumaSpawn);
+                Kuruma = World.CreateVehicle(VehicleHash.Kuruma2, KurumaSpawn,-111f);
+                Insurgent = World.CreateVehicle(VehicleHash.Insurgent2, InsurgentSpawn);
+                KurumaBlip = World.CreateBlip(KurumaSpawn);
                 KurumaBlip.Name = "Kuruma";
                 KurumaBlip.Color = BlipColor.Green;
-                InsurgentBlip = World.CreateBlip(FleecaInsurgentSpawn);
+                InsurgentBlip = World.CreateBlip(InsurgentSpawn);
                 InsurgentBlip.Name = "Insurgent";
                 InsurgentBlip.Color = BlipColor.Blue;
                 SecuringVehicle = true;

@@ -2300,7 +2300,7 @@ namespace ThePayday
                 // Once the first van reaches the bank, both vans are sent to the drop-off point
                 // and the scouting step ends with a trip back to the factory. PatrolCarInitiated
                 // stops this from firing again.
-                if (World.GetDistance(PatrolCar1.Position, new Vector3(-128f, 6443.71f, 31f)) < 30)
+                if (World.GetDistance(PatrolCar1.Position, PaletoBankMarker) < 30)
                 {
                     if (PatrolCarInitiated)
                     {
@@ -2338,7 +2338,7 @@ namespace ThePayday
             }
 
            
-            if (World.GetDistance(Game.Player.Character.Position, new Vector3(-128f, 6443.71f, 31)) < 5)
+            if (World.GetDistance(Game.Player.Character.Position, PaletoBankMarker) < 5)
             {
 
                 if (TriggerPatrol2)
@@ -2364,7 +2364,7 @@ namespace ThePayday
                     // The final argument is a raw driving-style flag value passed through to the
                     // drive task unchanged.
                     PatrolCar1.GetPedOnSeat(VehicleSeat.Driver).Task.DriveTo(PatrolCar1,
-                        new Vector3(-128f, 6443.71f, 31),
+                        PaletoBankMarker,
                         30, 200, 786468);
                     PatrolCar2 = World.CreateVehicle(VehicleHash.Riot, new Vector3(665.953f, 6524.64f, 28));
                     PatrolCar2.CreatePedOnSeat(VehicleSeat.Driver, PedHash.Swat01SMY);
@@ -2386,7 +2386,7 @@ namespace ThePayday
 
                     PatrolCar2.PlaceOnNextStreet();
                     PatrolCar2.GetPedOnSeat(VehicleSeat.Driver).Task
-                        .DriveTo(PatrolCar2, new Vector3(-128f, 6443.71f, 31),
+                        .DriveTo(PatrolCar2, PaletoBankMarker,
                             30, 200, 786468);
                     PatrolCarInitiated = true;
                     PatrolCar1.AddBlip();

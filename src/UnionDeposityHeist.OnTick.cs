@@ -1130,14 +1130,14 @@ namespace ThePayday
                     }
 
 
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 20f)
+                    if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 20f)
                     {
-                        World.DrawMarker(MarkerType.VerticalCylinder, FleecaJammerPos, Vector3.Zero, Vector3.Zero, new Vector3(1.0f, 1.0f, 2f), Color.Red);
+                        World.DrawMarker(MarkerType.VerticalCylinder, JammerPos, Vector3.Zero, Vector3.Zero, new Vector3(1.0f, 1.0f, 2f), Color.Red);
                     }
 
                     // From 30 m out, any prop within 1 m of the vault door point is turned to 160
                     // degrees, keeping the door closed while the player approaches.
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 30f)
+                    if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 30f)
                     {
                         Prop[] p = World.GetNearbyProps(new Vector3(-1.880968f, -687.0798f, 16f), 1f);
                         if (p.Length != 0)
@@ -1154,7 +1154,7 @@ namespace ThePayday
 
                     // Reaching within 6 m of the jammer spot starts the countdown. The block runs
                     // only once, because placedJammer is cleared here.
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 6f)
+                    if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 6f)
                     {
 
                         Prop[] p = World.GetNearbyProps(new Vector3(-1.880968f, -687.0798f, 16f), 1f);
@@ -1173,7 +1173,7 @@ namespace ThePayday
                         }
                         // The alarm plays under the Alarm_Sound id so it can be stopped by the
                         // same id when the heist ends or fails.
-                        GTA.Native.Function.Call(Hash.PLAY_SOUND_FROM_COORD, Alarm_Sound, "Burglar_Bell", FleecaJammerPos.X, FleecaJammerPos.Y, FleecaJammerPos.Z, "Generic_Alarms", 0, 0, 0);
+                        GTA.Native.Function.Call(Hash.PLAY_SOUND_FROM_COORD, Alarm_Sound, "Burglar_Bell", JammerPos.X, JammerPos.Y, JammerPos.Z, "Generic_Alarms", 0, 0, 0);
                         placedJammer = false;
 
 
@@ -1232,7 +1232,7 @@ namespace ThePayday
                         {
                             for (int i = 0; i < 3; i++)
                             {
-                                if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 400f)
+                                if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 400f)
                                 {
                                     Ped p = World.CreatePed((PedHash)0x63858A4A, new Vector3(-14.5376f, -694.226f, 16f), 24f);
                                     int hash = Function.Call<int>(Hash.GET_HASH_KEY, "HATES_PLAYER");
@@ -1261,7 +1261,7 @@ namespace ThePayday
                                 {
                                     // The second wave uses a tighter 300 m range and a different
                                     // door.
-                                    if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 300f)
+                                    if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 300f)
                                     {
                                         Ped p = World.CreatePed((PedHash)0x63858A4A, new Vector3(6.26812f, -708.677f, 16f), 24f);
                                         int hash = Function.Call<int>(Hash.GET_HASH_KEY, "HATES_PLAYER");
@@ -1352,7 +1352,7 @@ namespace ThePayday
                             {
                                 for (int i = 0; i < 3; i++)
                                 {
-                                    if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 400f)
+                                    if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 400f)
                                     {
                                         Ped p = World.CreatePed((PedHash)0x63858A4A, new Vector3(-14.5376f, -694.226f, 16f), 24f);
                                         int hash = Function.Call<int>(Hash.GET_HASH_KEY, "HATES_PLAYER");
@@ -1374,7 +1374,7 @@ namespace ThePayday
                                 {
                                     for (int i = 0; i < 3; i++)
                                     {
-                                        if (World.GetDistance(Game.Player.Character.Position, FleecaJammerPos) < 300f)
+                                        if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 300f)
                                         {
                                             Ped p = World.CreatePed((PedHash)0x63858A4A, new Vector3(6.26812f, -708.677f, 16f), 24f);
                                             int hash = Function.Call<int>(Hash.GET_HASH_KEY, "HATES_PLAYER");
@@ -1436,7 +1436,7 @@ namespace ThePayday
                                         }
 
 
-                                        if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 200f)
+                                        if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 200f)
                                         {
                                             if (Waittime == 0)
                                                 Game.Player.WantedLevel = 5;
@@ -1543,7 +1543,7 @@ namespace ThePayday
 
                     // Leaving more than 300 m from the current marker also ends looting with
                     // whatever has been gathered. At exactly 300 m neither branch runs.
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) > 300f)
+                    if (World.GetDistance(Game.Player.Character.Position, BankMarker) > 300f)
                     {
                         TriggerVault = false;
                         DefendingCops = false;
@@ -1551,7 +1551,7 @@ namespace ThePayday
                         escapingcops = true;
                         Bank.ShowRoute = false;
                     }
-                    else if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 300f)
+                    else if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 300f)
                     {
                         if (Waittime == 0)
                             Game.Player.WantedLevel = 5;
@@ -1635,7 +1635,7 @@ namespace ThePayday
                         for (int i = 0; i < 51; i++)
                         {
                             float dist = randomnumber.Next(250, 3000);
-                            v1 = World.CreateVehicle(VehicleHash.Police4, FleecaBankMarker.Around(dist));
+                            v1 = World.CreateVehicle(VehicleHash.Police4, BankMarker.Around(dist));
 
                             v1.PlaceOnNextStreet();
                             Veh.Add(v1);
@@ -1668,7 +1668,7 @@ namespace ThePayday
 
                     // Within 300 m of the marker, wanted level is held at 5. Peds within 2000 m
                     // are set fully opaque, which undoes fading on distant spawns.
-                    if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 300f)
+                    if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 300f)
                     {
                         Ped[] p = World.GetNearbyPeds(Game.Player.Character.Position, 2000f);
                         if (p.Length != 0)
@@ -2670,7 +2670,7 @@ namespace ThePayday
             // Scouting moves through four checkpoints in order: front, lower front, side, back.
             // Reaching within 5 m of the current marker shows Lester's lines, moves the Bank blip
             // and marker, and raises FirstStage.
-            if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 5f)
+            if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 5f)
             {
 
 
@@ -2687,16 +2687,16 @@ namespace ThePayday
                         Wait(3000);
                         //LookForSpot
                         Bank.Position = Ent_FrontDown;
-                        // FleecaBankMarker must move with the blip, because the distance checks
+                        // BankMarker must move with the blip, because the distance checks
                         // here and in the vault stage use it, not the blip.
-                        FleecaBankMarker = Ent_FrontDown;
+                        BankMarker = Ent_FrontDown;
                         Bank.ShowRoute = true;
                         FirstStage++;
                     }
                 }
             }
 
-            if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 5f)
+            if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 5f)
             {
 
 
@@ -2710,14 +2710,14 @@ namespace ThePayday
                         Wait(3000);
                         //LookForSpot
                         Bank.Position = Ent_Side;
-                        FleecaBankMarker = Ent_Side;
+                        BankMarker = Ent_Side;
                         Bank.ShowRoute = true;
                         FirstStage++;
                     }
                 }
             }
 
-            if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 5f)
+            if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 5f)
             {
 
 
@@ -2731,14 +2731,14 @@ namespace ThePayday
                         Wait(3000);
                         //LookForSpot
                         Bank.Position = Ent_Back;
-                        FleecaBankMarker = Ent_Back;
+                        BankMarker = Ent_Back;
                         Bank.ShowRoute = true;
                         FirstStage++;
                     }
                 }
             }
 
-            if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 5f)
+            if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 5f)
             {
 
 
@@ -2754,7 +2754,7 @@ namespace ThePayday
                         DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok, head back to the factory and you can choose an enterance to use");
                         Wait(3000);
                         Bank.Position = Ent_Back;
-                        FleecaBankMarker = Ent_Back;
+                        BankMarker = Ent_Back;
                         Bank.ShowRoute = false;
                         headingbacktofactory = true;
                         triggerPatrol = false;
@@ -2767,9 +2767,9 @@ namespace ThePayday
             // markers cost no drawing.
             if (triggerPatrol)
             {
-                if (World.GetDistance(Game.Player.Character.Position, FleecaBankMarker) < 100f)
+                if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 100f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FleecaBankMarker, Vector3.Zero, Vector3.Zero, new Vector3(6.0f, 6.0f, 2f), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, BankMarker, Vector3.Zero, Vector3.Zero, new Vector3(6.0f, 6.0f, 2f), Color.Red);
                 }
             }
         }

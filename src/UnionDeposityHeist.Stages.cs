@@ -226,7 +226,7 @@ namespace ThePayday
                 FirstStage = 0;
                 HeistMission = 1;
 
-                FleecaBankMarker = Ent_FrontUp;
+                BankMarker = Ent_FrontUp;
 
                 Bank = World.CreateBlip(Ent_FrontUp);
                 Bank.Sprite = BlipSprite.RollingStock;

@@ -89,9 +89,9 @@ namespace ThePayday
 
         public Vector3 FactoryPos = new Vector3(718, -981, 22);
 
-        public Vector3 FleecaBankMarker = new Vector3(-13.7145f, -687.805f, 32);
+        public Vector3 BankMarker = new Vector3(-13.7145f, -687.805f, 32);
         public Vector3 FleecaJammerSpawn = new Vector3(455, -987, 25);
-        public Vector3 FleecaJammerPos = new Vector3(-3.63722f, -687.673f, 15.1000004f);
+        public Vector3 JammerPos = new Vector3(-3.63722f, -687.673f, 15.1000004f);
         public Vector3 FleecaInsurgentSpawn = new Vector3(-1731.9f, 2838.0f, 33f);
         public Vector3 FleecaKurumaSpawn = new Vector3(-13.6239376f, -1067.72388f, 38);
         public Vector3 FleecaVaultDoor;
