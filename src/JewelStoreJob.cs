@@ -1586,24 +1586,24 @@ namespace ThePayday
                     Function.Call(Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                     Function.Call(Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                     Function.Call(Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                    Ped ctPed = RobberA;
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 0, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 1, 91, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 2, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 3, 46, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 4, 84, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 5, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 6, 10, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 7, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 8, 97, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 9, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 10, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 11, 186, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 12, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ctPed, true, -1, 0);
-                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ctPed, "ANIM_GROUP_MOVE_BALLISTIC", 5f);
-                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ctPed, "MOVE_STRAFE_BALLISTIC");
-                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ctPed, 1429513766);
+                    Ped ped = RobberA;
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5f);
+                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");
+                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                 }
 
 
@@ -1677,24 +1677,24 @@ namespace ThePayday
                     Function.Call(Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                     Function.Call(Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                     Function.Call(Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                    Ped ctPed = RobberB;
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 0, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 1, 91, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 2, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 3, 46, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 4, 84, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 5, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 6, 10, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 7, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 8, 97, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 9, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 10, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 11, 186, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 12, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ctPed, true, -1, 0);
-                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ctPed, "ANIM_GROUP_MOVE_BALLISTIC", 5f);
-                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ctPed, "MOVE_STRAFE_BALLISTIC");
-                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ctPed, 1429513766);
+                    Ped ped = RobberB;
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5f);
+                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");
+                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                 }
 
                 if (RobberBskill == 1)
@@ -1765,24 +1765,24 @@ namespace ThePayday
                     Function.Call(Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                     Function.Call(Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                     Function.Call(Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                    Ped ctPed = RobberC;
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 0, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 1, 91, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 2, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 3, 46, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 4, 84, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 5, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 6, 10, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 7, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 8, 97, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 9, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 10, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 11, 186, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ctPed, 12, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ctPed, true, -1, 0);
-                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ctPed, "ANIM_GROUP_MOVE_BALLISTIC", 5f);
-                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ctPed, "MOVE_STRAFE_BALLISTIC");
-                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ctPed, 1429513766);
+                    Ped ped = RobberC;
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5f);
+                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");
+                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                 }
 
                 if (RobberCskill == 1)
@@ -1882,8 +1882,8 @@ namespace ThePayday
                 // Robbers join the player's current group with full combat ability and a blue
                 // "Heist Partner" blip. CanWrithe is turned off so wounded robbers do not drop
                 // into the writhe state.
-                PedGroup rudy = GTA.Game.Player.Character.CurrentPedGroup;
-                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, rudy);
+                PedGroup group = GTA.Game.Player.Character.CurrentPedGroup;
+                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 ped.AddBlip();
                 ped.CurrentBlip.Sprite = (BlipSprite)270;
@@ -1894,8 +1894,8 @@ namespace ThePayday
             if (RobberB != null)
             {
                 Ped ped = RobberB;
-                PedGroup rudy = GTA.Game.Player.Character.CurrentPedGroup;
-                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, rudy);
+                PedGroup group = GTA.Game.Player.Character.CurrentPedGroup;
+                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 ped.AddBlip();
                 ped.CurrentBlip.Sprite = (BlipSprite)270;
@@ -1906,8 +1906,8 @@ namespace ThePayday
             if (RobberC != null)
             {
                 Ped ped = RobberC;
-                PedGroup rudy = GTA.Game.Player.Character.CurrentPedGroup;
-                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, rudy);
+                PedGroup group = GTA.Game.Player.Character.CurrentPedGroup;
+                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
                 Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 ped.AddBlip();
                 ped.CurrentBlip.Sprite = (BlipSprite)270;

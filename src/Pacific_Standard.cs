@@ -441,9 +441,9 @@ namespace ThePayday
             Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, JuggerNaut, "ANIM_GROUP_MOVE_BALLISTIC", 5f);/*Sets players moving animations*/
             Function.Call(Hash.SET_PED_STRAFE_CLIPSET, JuggerNaut, "MOVE_STRAFE_BALLISTIC");/*Sets Players anims*/
             Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, JuggerNaut, 1429513766);
-            int jugger = Function.Call<int>(Hash.GET_HASH_KEY, "COP");
-            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, JuggerNaut, jugger);
-            JuggerNaut.RelationshipGroup = jugger; /*Another option to add relationship group*/
+            int copGroup = Function.Call<int>(Hash.GET_HASH_KEY, "COP");
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, JuggerNaut, copGroup);
+            JuggerNaut.RelationshipGroup = copGroup; /*Another option to add relationship group*/
             JuggerNaut.Weapons.Give(WeaponHash.CombatMGMk2, 9999, true, true);/*Gives Player Weaponm name, ammo, equip now, Force reload even if ped owns one*/
             JuggerNaut.CanSufferCriticalHits = false;/*Makes ped unaffected by critcal hits*/
             JuggerNaut.CanWrithe = false;/*Makes ped unable to flop around in pain*/
@@ -570,9 +570,9 @@ namespace ThePayday
                     if (BreachTimer == 150)
                     {
                         BreachTimer = 0;
-                        Random Rnnn = new Random();
-                        int RNumberd = Rnnn.Next(1, 100);
-                        int RNumber3 = Rnnn.Next(1, 100);
+                        Random random = new Random();
+                        int RNumberd = random.Next(1, 100);
+                        int RNumber3 = random.Next(1, 100);
                         if (DoorALocked)
                         {
                             if (RNumber3 < 50)
@@ -731,9 +731,8 @@ namespace ThePayday
 
                             // The cone is drawn one unit above the manager so it shows over his
                             // head.
-                            Vector3 dd = Manager.Position;
-                            Vector3 tt = new Vector3(dd.X, dd.Y, dd.Z + 1f);
-                            World.DrawMarker(MarkerType.UpsideDownCone, tt, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                            Vector3 abovePos = new Vector3(Manager.Position.X, Manager.Position.Y, Manager.Position.Z + 1f);
+                            World.DrawMarker(MarkerType.UpsideDownCone, abovePos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
                         }
                     }
                     if (CivsAreFreakingOut)
@@ -965,9 +964,9 @@ namespace ThePayday
                     if (SwatTimer == 120)
                     {
                         SwatTimer = 0;
-                        Random Rnnn = new Random();
-                        int RNumberc = Rnnn.Next(1, 100);
-                        int RNumber3c = Rnnn.Next(1, 100);
+                        Random random = new Random();
+                        int RNumberc = random.Next(1, 100);
+                        int RNumber3c = random.Next(1, 100);
                         // The first roll below 20 spawns three SWAT at door A. Otherwise the
                         // second roll below 20 spawns them at door B. A first roll of exactly 20
                         // spawns none.
@@ -1055,10 +1054,10 @@ namespace ThePayday
                         DefendingCops = false;
                         VaultOpen = true;
                         DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok head to the vault to grab the money!");
-                        Random MMP = new Random();
+                        Random random = new Random();
                         // The payout cap is rolled once per opening, between 12,000,000 and
                         // 33,999,999.
-                        MaxPay = MMP.Next(12000000, 34000000);
+                        MaxPay = random.Next(12000000, 34000000);
                     }
                 }
                 if (VaultOpen)
@@ -1105,9 +1104,9 @@ namespace ThePayday
                     if (SwatTimer == 120)
                     {
                         SwatTimer = 0;
-                        Random Rnnn = new Random();
-                        int RNumberc = Rnnn.Next(1, 100);
-                        int RNumber3c = Rnnn.Next(1, 100);
+                        Random random = new Random();
+                        int RNumberc = random.Next(1, 100);
+                        int RNumber3c = random.Next(1, 100);
                         if (RNumberc < 20)
                         {
                             for (int i = 0; i < 3; i++)
@@ -1188,9 +1187,9 @@ namespace ThePayday
                             if (CurrentPay <= MaxPay)
                             {
                                 Game.Player.Character.Task.PlayAnimation("anim@heists@ornate_bank@grab_cash", "grab", 34f, 2500, false, 0f);
-                                Random RMM = new Random();
+                                Random random = new Random();
                                 // Each grab adds between 25,000 and 124,999.
-                                CurrentPay = CurrentPay + RMM.Next(25000, 125000);
+                                CurrentPay = CurrentPay + random.Next(25000, 125000);
                                 Script.Wait(100);
                                 // The cash-counter sound lives in multiplayer audio data, which is
                                 // switched on only for this one play.
@@ -2315,24 +2314,24 @@ namespace ThePayday
                     Function.Call(Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                     Function.Call(Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                     Function.Call(Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                    Ped Ballistc = RobberA;
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 0, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 1, 91, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 2, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 3, 46, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 4, 84, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 5, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 6, 10, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 7, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 8, 97, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 9, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 10, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 11, 186, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 12, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, Ballistc, true, -1, 0);
-                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, Ballistc, "ANIM_GROUP_MOVE_BALLISTIC", 5f);/*Sets players moving animations*/
-                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, Ballistc, "MOVE_STRAFE_BALLISTIC");/*Sets Players anims*/
-                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, Ballistc, 1429513766);
+                    Ped ped = RobberA;
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5f);/*Sets players moving animations*/
+                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");/*Sets Players anims*/
+                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                 }
                 // Tiers raise health, armour and weapon. From skill 4 ragdoll is off. For Robber A
                 // and B critical hits stop only at 6 and up.
@@ -2402,24 +2401,24 @@ namespace ThePayday
                     Function.Call(Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                     Function.Call(Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                     Function.Call(Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                    Ped Ballistc = RobberB;
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 0, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 1, 91, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 2, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 3, 46, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 4, 84, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 5, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 6, 10, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 7, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 8, 97, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 9, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 10, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 11, 186, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 12, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, Ballistc, true, -1, 0);
-                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, Ballistc, "ANIM_GROUP_MOVE_BALLISTIC", 5f);/*Sets players moving animations*/
-                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, Ballistc, "MOVE_STRAFE_BALLISTIC");/*Sets Players anims*/
-                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, Ballistc, 1429513766);
+                    Ped ped = RobberB;
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5f);/*Sets players moving animations*/
+                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");/*Sets Players anims*/
+                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                 }
                 if (RobberBskill == 1)
                 {
@@ -2487,24 +2486,24 @@ namespace ThePayday
                     Function.Call(Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                     Function.Call(Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                     Function.Call(Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                    Ped Ballistc = RobberC;
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 0, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 1, 91, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 2, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 3, 46, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 4, 84, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 5, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 6, 10, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 7, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 8, 97, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 9, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 10, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 11, 186, 10, 1);
-                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, Ballistc, 12, 0, 0, 1);
-                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, Ballistc, true, -1, 0);
-                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, Ballistc, "ANIM_GROUP_MOVE_BALLISTIC", 5f);/*Sets players moving animations*/
-                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, Ballistc, "MOVE_STRAFE_BALLISTIC");/*Sets Players anims*/
-                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, Ballistc, 1429513766);
+                    Ped ped = RobberC;
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                    Function.Call(Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                    Function.Call(Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                    Function.Call(Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5f);/*Sets players moving animations*/
+                    Function.Call(Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");/*Sets Players anims*/
+                    Function.Call(Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                 }
                 if (RobberCskill == 1)
                 {

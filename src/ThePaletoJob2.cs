@@ -699,10 +699,10 @@ namespace ThePayday
             {
                 if (Ped != null)
                 {
-                    int myLocalPassedParameter =
+                    int hate =
                         Function.Call<int>(Hash.GET_HASH_KEY, "HATES_PLAYER");
                     Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, Ped,
-                        myLocalPassedParameter);
+                        hate);
                     Function.Call(Hash.SET_PED_COMBAT_ATTRIBUTES, Ped, 0, 0);
                 }
             }
@@ -1940,11 +1940,11 @@ namespace ThePayday
                                 }
                                 else
                                 {
-                                    int myLocalPassedParameter =
+                                    int hate =
                                         Function.Call<int>(Hash.GET_HASH_KEY, "HATES_PLAYER");
                                     Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH,
                                         TruckA.GetPedOnSeat((VehicleSeat) seat),
-                                        myLocalPassedParameter);
+                                        hate);
                                     Function.Call(Hash.SET_PED_COMBAT_ATTRIBUTES, TruckA.GetPedOnSeat((VehicleSeat) seat), 0, 0);
 
 
@@ -1960,11 +1960,11 @@ namespace ThePayday
                                 }
                                 else
                                 {
-                                    int myLocalPassedParameter =
+                                    int hate =
                                         Function.Call<int>(Hash.GET_HASH_KEY, "HATES_PLAYER");
                                     Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH,
                                         TruckC.GetPedOnSeat((VehicleSeat) seat),
-                                        myLocalPassedParameter);
+                                        hate);
                                     Function.Call(Hash.SET_PED_COMBAT_ATTRIBUTES, TruckC.GetPedOnSeat((VehicleSeat) seat), 0, 0);
 
 
@@ -2153,16 +2153,16 @@ namespace ThePayday
             // untouched.
             if (PatrolCar1 != null && PatrolCar2 != null)
             {
-                Vector3 vector31 = PatrolCar1.Position;
-                Vector3 vector32 = PatrolCar2.Position;
-                Vehicle[] Vehicle3 = World.GetNearbyVehicles(vector31, 100);
+                Vector3 van1Pos = PatrolCar1.Position;
+                Vector3 van2Pos = PatrolCar2.Position;
+                Vehicle[] Vehicle3 = World.GetNearbyVehicles(van1Pos, 100);
                 for (int i = 0; i < Vehicle3.Length; i++)
                 {
                     // This test is false only for a stolen vehicle that is the player's current
                     // one. The later current-vehicle check already skips that case as well.
-                    bool TrueorNot2 = !Vehicle3[i].IsStolen ||
+                    bool notPlayersStolenCar = !Vehicle3[i].IsStolen ||
                                       Vehicle3[i] != Game.Player.Character.CurrentVehicle;
-                    if (TrueorNot2)
+                    if (notPlayersStolenCar)
                     {
                         Vehicle Vehicle = Vehicle3[i];
                         if (Vehicle != PatrolCar1 && Vehicle != PatrolCar2)
@@ -2225,12 +2225,12 @@ namespace ThePayday
                     }
                 }
 
-                Vehicle[] Vehicle4 = World.GetNearbyVehicles(vector32, 100);
+                Vehicle[] Vehicle4 = World.GetNearbyVehicles(van2Pos, 100);
                 for (int j = 0; j < Vehicle4.Length; j++)
                 {
-                    bool TrueorNot3 = !Vehicle4[j].IsStolen ||
+                    bool notPlayersStolenCar = !Vehicle4[j].IsStolen ||
                                       Vehicle4[j] != Game.Player.Character.CurrentVehicle;
-                    if (TrueorNot3)
+                    if (notPlayersStolenCar)
                     {
                         Vehicle Vehicle2 = Vehicle4[j];
                         if (Vehicle2 != PatrolCar1 && Vehicle2 != PatrolCar2)

@@ -51,10 +51,10 @@ namespace ThePayday
                 {
 
                     Ped p = Lester;
-                    PedGroup g1 = Game.Player.Character.CurrentPedGroup;
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
                     // Joining the group is repeated every frame rather than once, so a member who
                     // drops out of the group is put back on the next frame while within 50 m.
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, g1);
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, group);
                     Function.Call(Hash.SET_PED_COMBAT_ABILITY, p, 100);
 
                 }
@@ -78,8 +78,8 @@ namespace ThePayday
                 if (World.GetDistance(Game.Player.Character.Position, RobberA.Position) < 50f)
                 {
                     Ped p1 = RobberA;
-                    PedGroup g1 = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p1, g1);
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p1, group);
                     Function.Call(Hash.SET_PED_COMBAT_ABILITY, p1, 100);
 
                 }
@@ -102,8 +102,8 @@ namespace ThePayday
                 if (World.GetDistance(Game.Player.Character.Position, RobberB.Position) < 50f)
                 {
                     Ped p2 = RobberB;
-                    PedGroup g1 = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p2, g1);
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p2, group);
                     Function.Call(Hash.SET_PED_COMBAT_ABILITY, p2, 100);
 
                 }
@@ -126,8 +126,8 @@ namespace ThePayday
                 if (World.GetDistance(Game.Player.Character.Position, RobberC.Position) < 50f)
                 {
                     Ped p3 = RobberC;
-                    PedGroup g1 = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p3, g1);
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p3, group);
                     Function.Call(Hash.SET_PED_COMBAT_ABILITY, p3, 100);
 
                 }
@@ -320,8 +320,8 @@ namespace ThePayday
                                 // written back after the new ped is made. The skill-tier values
                                 // set below are therefore replaced, and only the weapon, ragdoll
                                 // and critical-hit settings from the tier remain.
-                                float h = RobberA.Health;
-                                float a = RobberA.Armor;
+                                int health = RobberA.Health;
+                                int armor = RobberA.Armor;
                                 if (RobberA != null)
                                 {
                                     RobberA.Delete();
@@ -449,11 +449,10 @@ namespace ThePayday
                                 // degrees.
                                 RobberA.Position = new Vector3(11.5872f, -663.586f, 33.0f);
 
-                                // Float to int casts from the saved values. The ped's health and
-                                // armour return to what they were before the transfer, whatever
-                                // the tier.
-                                RobberA.Health = (int)h;
-                                RobberA.Armor = (int)a;
+                                // The ped's health and armour return to what they were before the
+                                // transfer, whatever the tier.
+                                RobberA.Health = health;
+                                RobberA.Armor = armor;
 
                                 // The new ped must rejoin the player's group and get a fresh blip,
                                 // because deleting the old ped removed its group membership and
@@ -461,8 +460,8 @@ namespace ThePayday
                                 if (RobberA != null)
                                 {
                                     Ped p = RobberA;
-                                    PedGroup g1 = Game.Player.Character.CurrentPedGroup;
-                                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, g1);
+                                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, group);
                                     Function.Call(Hash.SET_PED_COMBAT_ABILITY, p, 100);
                                     p.AddBlip();
                                     // Blip sprite 270 is cast by number. All crew members share
@@ -489,8 +488,8 @@ namespace ThePayday
                             // overlap.
                             if (RobberB != null)
                             {
-                                float h = RobberB.Health;
-                                float a = RobberB.Armor;
+                                int health = RobberB.Health;
+                                int armor = RobberB.Armor;
                                 if (RobberB != null)
                                 {
                                     RobberB.Delete();
@@ -597,14 +596,14 @@ namespace ThePayday
                                 // Target point about 1.7 m from the first partner's spot.
                                 RobberB.Position = new Vector3(11.2361f, -665.284f, 33.0f);
 
-                                RobberB.Health = (int)h;
-                                RobberB.Armor = (int)a;
+                                RobberB.Health = health;
+                                RobberB.Armor = armor;
 
                                 if (RobberB != null)
                                 {
                                     Ped p = RobberB;
-                                    PedGroup g1 = Game.Player.Character.CurrentPedGroup;
-                                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, g1);
+                                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, group);
                                     Function.Call(Hash.SET_PED_COMBAT_ABILITY, p, 100);
                                     p.AddBlip();
                                     p.CurrentBlip.Sprite = (BlipSprite)270;
@@ -631,8 +630,8 @@ namespace ThePayday
                             // Third crew slot, same transfer steps.
                             if (RobberC != null)
                             {
-                                float h = RobberC.Health;
-                                float a = RobberC.Armor;
+                                int health = RobberC.Health;
+                                int armor = RobberC.Armor;
                                 if (RobberC != null)
                                 {
                                     RobberC.Delete();
@@ -741,14 +740,14 @@ namespace ThePayday
                                 RobberC.Position = new Vector3(11.4337f, -665.958f, 33.0f);
 
 
-                                RobberC.Health = (int)h;
-                                RobberC.Armor = (int)a;
+                                RobberC.Health = health;
+                                RobberC.Armor = armor;
 
                                 if (RobberC != null)
                                 {
                                     Ped p = RobberC;
-                                    PedGroup g1 = Game.Player.Character.CurrentPedGroup;
-                                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, g1);
+                                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, group);
                                     Function.Call(Hash.SET_PED_COMBAT_ABILITY, p, 100);
                                     p.AddBlip();
                                     p.CurrentBlip.Sprite = (BlipSprite)270;

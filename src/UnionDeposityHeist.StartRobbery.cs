@@ -526,7 +526,7 @@ namespace ThePayday
             // Loot uses three parallel lists, AllTokens, TokenSize and TokenAmount, appended in
             // the same order, so one index refers to the same pickup in all three and they must
             // always grow together.
-            Random GenT = new Random();
+            Random random = new Random();
             AllTokens.Clear();
             TokenSize.Clear();
             TokenAmount.Clear();
@@ -535,81 +535,81 @@ namespace ThePayday
             TokenSize.Add(1f);
             // Random.Next has an exclusive upper bound, so size 1 pickups get 12 to 24 and size 5
             // gets 1 to 3; larger sizes get fewer units.
-            int RandomToken = GenT.Next(12, 25);
+            int RandomToken = random.Next(12, 25);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(4.3905f, -675.5134f, 15.1f));
             TokenSize.Add(1f);
-            RandomToken = GenT.Next(12, 25);
+            RandomToken = random.Next(12, 25);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(5.3756f, -675.846f, 15.1f));
             TokenSize.Add(1f);
-            RandomToken = GenT.Next(12, 25);
+            RandomToken = random.Next(12, 25);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(8.0284f, -675.7438f, 15.1f));
             TokenSize.Add(1f);
-            RandomToken = GenT.Next(12, 25);
+            RandomToken = random.Next(12, 25);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(9.1568f, -676.059f, 15.1f));
             TokenSize.Add(1f);
-            RandomToken = GenT.Next(12, 25);
+            RandomToken = random.Next(12, 25);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-4.8435f, -670.1691f, 15.1f));
             TokenSize.Add(1f);
-            RandomToken = GenT.Next(12, 25);
+            RandomToken = random.Next(12, 25);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-6.959f, -676.2357f, 15.1f));
             TokenSize.Add(1f);
-            RandomToken = GenT.Next(12, 25);
+            RandomToken = random.Next(12, 25);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-1.7234f, -680.343f, 15.1f));
             // Size pairs with amount range: size 2 gives 8 to 17, size 3 gives 4 to 11, and size 4
             // gives 2 to 7.
             TokenSize.Add(2f);
-            RandomToken = GenT.Next(8, 18);
+            RandomToken = random.Next(8, 18);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-2.69767f, -684.813f, 15.1f));
             TokenSize.Add(3f);
-            RandomToken = GenT.Next(4, 12);
+            RandomToken = random.Next(4, 12);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-7.11095f, -680.968f, 15.1f));
             TokenSize.Add(4f);
-            RandomToken = GenT.Next(2, 8);
+            RandomToken = random.Next(2, 8);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-0.38799f, -677.623f, 15.1f));
             TokenSize.Add(2f);
-            RandomToken = GenT.Next(8, 18);
+            RandomToken = random.Next(8, 18);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-1.08891f, -675.105f, 15.1f));
             TokenSize.Add(3f);
-            RandomToken = GenT.Next(4, 12);
+            RandomToken = random.Next(4, 12);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-6.07657f, -668.1f, 15.1f));
             TokenSize.Add(3f);
-            RandomToken = GenT.Next(4, 12);
+            RandomToken = random.Next(4, 12);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(10.9974f, -668.885f, 15.1f));
             TokenSize.Add(2f);
-            RandomToken = GenT.Next(8, 18);
+            RandomToken = random.Next(8, 18);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(9.45695f, -663.719f, 15.1f));
             TokenSize.Add(5f);
-            RandomToken = GenT.Next(1, 4);
+            RandomToken = random.Next(1, 4);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(1.0097f, -659.884f, 15.1f));
             TokenSize.Add(2f);
-            RandomToken = GenT.Next(8, 18);
+            RandomToken = random.Next(8, 18);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(0.270523f, -661.39f, 15.1f));
             TokenSize.Add(3f);
-            RandomToken = GenT.Next(4, 12);
+            RandomToken = random.Next(4, 12);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-0.703356f, -667.496f, 15.1f));
             TokenSize.Add(2f);
-            RandomToken = GenT.Next(8, 18);
+            RandomToken = random.Next(8, 18);
             TokenAmount.Add(RandomToken);
             AllTokens.Add(new Vector3(-10.936f, -668.572f, 15.1f));
             TokenSize.Add(2f);
-            RandomToken = GenT.Next(8, 18);
+            RandomToken = random.Next(8, 18);
             TokenAmount.Add(RandomToken);
             // One ground offset of 0.5 is pushed into TokenMarker per loot position, keeping
             // TokenMarker the same length as AllTokens. The lists are cleared above, so each
