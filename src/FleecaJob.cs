@@ -107,10 +107,10 @@ namespace ThePayday
         /// The hacker cost starts at its base of 90,000, and teammates start at 0 until chosen.
         /// </summary>
         public float HackerCost = 90000;
-        public float TeamAI1Cost = 00;
-        public float TeamAI2Cost = 00;
-        public float TeamAI3Cost = 00;
-        public float TeamAI4Cost = 00;
+        public float TeamAI1Cost = 0;
+        public float TeamAI2Cost = 0;
+        public float TeamAI3Cost = 0;
+        public float TeamAI4Cost = 0;
 
         /// <summary>
         /// MaxPay is the soft cap on grabbed cash. It is drawn when the jammer is placed and reset
@@ -332,8 +332,8 @@ namespace ThePayday
 
             UIMenuListItem Hacker = new UIMenuListItem("Hacker Lvl : ", Skill, 0);
             Setup.AddItem(Hacker);
-            UIMenuItem HackerSkill = new UIMenuItem("-----------------------------------------------------------");
-            Setup.AddItem(HackerSkill);
+            UIMenuItem HackerSeparator = new UIMenuItem("-----------------------------------------------------------");
+            Setup.AddItem(HackerSeparator);
 
 
 

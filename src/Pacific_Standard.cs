@@ -415,12 +415,12 @@ namespace ThePayday
         public Ped Lester;
 
         /// <summary>
-        /// Spawns an armoured police ped at S in the COP group and tracks it in Guards so bank
+        /// Spawns an armoured police ped at position in the COP group and tracks it in Guards so bank
         /// cleanup deletes it with the guards.
         /// </summary>
-        public void SpawnPoliceJug(Vector3 S)
+        public void SpawnPoliceJug(Vector3 position)
         {
-            Ped JuggerNaut = World.CreatePed(PedHash.FreemodeMale01, S);
+            Ped JuggerNaut = World.CreatePed(PedHash.FreemodeMale01, position);
             // Component and prop numbers pick the heavy-armour look. The movement and strafe
             // clipsets below give the slow ballistic walk.
             Function.Call(Hash.SET_PED_PROP_INDEX, JuggerNaut, 0, 123, 0, 17);

@@ -213,7 +213,7 @@ namespace ThePayday
                 {
                     // The position is saved before the move so the player can be put back on the
                     // same spot.
-                    var i = Game.Player.Character.Position;
+                    var position = Game.Player.Character.Position;
                     // Menus are closed first so that the brief move and return happen with no menu
                     // open.
                     modMenuPool.CloseAllMenus();
@@ -221,43 +221,43 @@ namespace ThePayday
                     // Wait(1) yields this script for at least one tick. That keeps the player at
                     // the far coordinates for a frame before being restored.
                     Wait(1);
-                    Game.Player.Character.Position = i;
+                    Game.Player.Character.Position = position;
                 }
 
                 if (item == JewelStoreJob)
                 {
-                    var i = Game.Player.Character.Position;
+                    var position = Game.Player.Character.Position;
                     modMenuPool.CloseAllMenus();
                     Game.Player.Character.Position = new Vector3(1200f, 1200f, 1200f);
                     Wait(1);
-                    Game.Player.Character.Position = i;
+                    Game.Player.Character.Position = position;
                 }
 
                 if (item == PaletoJob)
                 {
-                    var i = Game.Player.Character.Position;
+                    var position = Game.Player.Character.Position;
                     modMenuPool.CloseAllMenus();
                     Game.Player.Character.Position = new Vector3(1600f, 1600f, 1600f);
                     Wait(1);
-                    Game.Player.Character.Position = i;
+                    Game.Player.Character.Position = position;
                 }
 
                 if (item == PacificStandard2)
                 {
-                    var i = Game.Player.Character.Position;
+                    var position = Game.Player.Character.Position;
                     modMenuPool.CloseAllMenus();
                     Game.Player.Character.Position = new Vector3(1800f, 1800f, 1800f);
                     Wait(1);
-                    Game.Player.Character.Position = i;
+                    Game.Player.Character.Position = position;
                 }
 
                 if (item == Fleeca2)
                 {
-                    var i = Game.Player.Character.Position;
+                    var position = Game.Player.Character.Position;
                     modMenuPool.CloseAllMenus();
                     Game.Player.Character.Position = new Vector3(2000f, 2000f, 2000f);
                     Wait(1);
-                    Game.Player.Character.Position = i;
+                    Game.Player.Character.Position = position;
                 }
             };
 

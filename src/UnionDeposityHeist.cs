@@ -496,12 +496,12 @@ namespace ThePayday
             Function.Call(Hash.DISPLAY_HELP_TEXT_FROM_STRING_LABEL, 0, 0, 1, -1);
         }
         /// <summary>
-        /// Spawns an armoured police enemy at S and adds it to Guards so it is tracked with the
+        /// Spawns an armoured police enemy at position and adds it to Guards so it is tracked with the
         /// other hostile peds.
         /// </summary>
-        public void SpawnPoliceJug(Vector3 S)
+        public void SpawnPoliceJug(Vector3 position)
         {
-            Ped Cop = World.CreatePed(PedHash.FreemodeMale01, S);
+            Ped Cop = World.CreatePed(PedHash.FreemodeMale01, position);
             // Head prop and the component variations below set up the armoured outfit; each call
             // is slot, drawable, texture, palette.
             Function.Call(Hash.SET_PED_PROP_INDEX, Cop, 0, 123, 0, 17);
