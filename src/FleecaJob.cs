@@ -202,8 +202,7 @@ namespace ThePayday
         public void DrillScreen(float z)
         {
 
-            Scaleform Screen;
-            Screen = new Scaleform(0);
+            Scaleform Screen = new Scaleform(0);
             Screen.Load("instructional_buttons");
             Screen.CallFunction("CLEAR_ALL");
             Screen.CallFunction("TOGGLE_MOUSE_BUTTONS", 0);
@@ -233,8 +232,7 @@ namespace ThePayday
         public void DrillScreenStart()
         {
 
-            Scaleform Screen;
-            Screen = new Scaleform(0);
+            Scaleform Screen = new Scaleform(0);
             Screen.Load("instructional_buttons");
             Screen.CallFunction("CLEAR_ALL");
             Screen.CallFunction("TOGGLE_MOUSE_BUTTONS", 0);

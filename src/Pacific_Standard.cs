@@ -732,7 +732,7 @@ namespace ThePayday
                             // The cone is drawn one unit above the manager so it shows over his
                             // head.
                             Vector3 abovePos = new Vector3(Manager.Position.X, Manager.Position.Y, Manager.Position.Z + 1f);
-                            World.DrawMarker(MarkerType.UpsideDownCone, abovePos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                            World.DrawMarker(MarkerType.UpsideDownCone, abovePos, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 2), Color.Red);
                         }
                     }
                     if (CivsAreFreakingOut)
@@ -861,7 +861,7 @@ namespace ThePayday
                         if (World.GetDistance(Game.Player.Character.Position, DoorBPos) < 30f)
                         {
                             if (DoorBLocked == false)
-                                World.DrawMarker(MarkerType.VerticalCylinder, DoorBPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 1), Color.Red);
+                                World.DrawMarker(MarkerType.VerticalCylinder, DoorBPos, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 1), Color.Red);
                         }
                         if (World.GetDistance(Game.Player.Character.Position, DoorBPos) < 2.0)
                         {
@@ -890,7 +890,7 @@ namespace ThePayday
                         if (World.GetDistance(Game.Player.Character.Position, DoorApos) < 30f)
                         {
                             if (DoorALocked == false)
-                                World.DrawMarker(MarkerType.VerticalCylinder, DoorApos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 1), Color.Red);
+                                World.DrawMarker(MarkerType.VerticalCylinder, DoorApos, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 1), Color.Red);
                         }
                         if (World.GetDistance(Game.Player.Character.Position, DoorApos) < 2.0)
                         {
@@ -911,7 +911,7 @@ namespace ThePayday
                     }
                     if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 30f)
                     {
-                        World.DrawMarker(MarkerType.VerticalCylinder, JammerPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                        World.DrawMarker(MarkerType.VerticalCylinder, JammerPos, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 2), Color.Red);
                     }
                     if (World.GetDistance(Game.Player.Character.Position, JammerPos) < 9f)
                     {
@@ -1156,7 +1156,7 @@ namespace ThePayday
                     }
                     if (World.GetDistance(Game.Player.Character.Position, new Vector3(265.6021f, 213.6013f, 100.00f)) < 30f)
                     {
-                        World.DrawMarker(MarkerType.VerticalCylinder, new Vector3(265.6021f, 213.6013f, 100.00f), new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                        World.DrawMarker(MarkerType.VerticalCylinder, new Vector3(265.6021f, 213.6013f, 100.00f), Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 2), Color.Red);
                     }
                     // Standing on the cash marker allows grabbing. The first visit also starts the
                     // escape phase, which keeps running from then on.
@@ -1261,7 +1261,7 @@ namespace ThePayday
                         if (World.GetDistance(Game.Player.Character.Position, DoorBPos) < 30f)
                         {
                             if (DoorBLocked == true)
-                                World.DrawMarker(MarkerType.VerticalCylinder, DoorBPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 1), Color.Red);
+                                World.DrawMarker(MarkerType.VerticalCylinder, DoorBPos, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 1), Color.Red);
                         }
                         if (World.GetDistance(Game.Player.Character.Position, DoorBPos) < 2.0)
                         {
@@ -1285,7 +1285,7 @@ namespace ThePayday
                         if (World.GetDistance(Game.Player.Character.Position, DoorApos) < 30f)
                         {
                             if (DoorALocked == true)
-                                World.DrawMarker(MarkerType.VerticalCylinder, DoorApos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 1), Color.Red);
+                                World.DrawMarker(MarkerType.VerticalCylinder, DoorApos, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 1), Color.Red);
                         }
                         if (World.GetDistance(Game.Player.Character.Position, DoorApos) < 2.0)
                         {
@@ -1352,7 +1352,7 @@ namespace ThePayday
                     {
                         if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 100f)
                         {
-                            World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(6, 6, 2), Color.Red);
+                            World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, Vector3.Zero, Vector3.Zero, new Vector3(6, 6, 2), Color.Red);
                         }
                         // Reaching the factory with no wanted level pays out and clears the world.
                         if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 4f)
@@ -1788,7 +1788,7 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 100f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(6, 6, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, Vector3.Zero, Vector3.Zero, new Vector3(6, 6, 2), Color.Red);
                 }
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 5f)
                 {
@@ -1838,7 +1838,7 @@ namespace ThePayday
             {
                 if (World.GetDistance(Game.Player.Character.Position, JammerSpawn) < 20f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, JammerSpawn, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, JammerSpawn, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 2), Color.Red);
                 }
                 if (World.GetDistance(Game.Player.Character.Position, JammerSpawn) < 2f)
                 {
@@ -1856,7 +1856,7 @@ namespace ThePayday
             {
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 100f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(6, 6, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, Vector3.Zero, Vector3.Zero, new Vector3(6, 6, 2), Color.Red);
                 }
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 5f)
                 {
@@ -1879,7 +1879,7 @@ namespace ThePayday
             {
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 100f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(6, 6, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, FactoryPos, Vector3.Zero, Vector3.Zero, new Vector3(6, 6, 2), Color.Red);
                 }
                 if (World.GetDistance(Game.Player.Character.Position, FactoryPos) < 5f)
                 {
@@ -2071,7 +2071,7 @@ namespace ThePayday
             {
                 if (World.GetDistance(Game.Player.Character.Position, BankMarker) < 100f)
                 {
-                    World.DrawMarker(MarkerType.VerticalCylinder, BankMarker, new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(6, 6, 2), Color.Red);
+                    World.DrawMarker(MarkerType.VerticalCylinder, BankMarker, Vector3.Zero, Vector3.Zero, new Vector3(6, 6, 2), Color.Red);
                 }
             }
         }   

@@ -73,7 +73,7 @@ namespace ThePayday
         #region DrillChecks
 
         public Prop Drill;
-        private Vector3 Vault = new Vector3(0f, 0f, 0f);
+        private Vector3 Vault = Vector3.Zero;
 
         public bool IsDrilling = false;
 
@@ -121,7 +121,7 @@ namespace ThePayday
                     if (p != null)
                     {
                         p.Rotation = new Vector3(0f, 0f, 45f);
-                        World.DrawMarker(MarkerType.DebugSphere, p.Position, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(0.5f, 0.5f, 0.5f), Color.Blue);
+                        World.DrawMarker(MarkerType.DebugSphere, p.Position, Vector3.Zero, Vector3.Zero, new Vector3(0.5f, 0.5f, 0.5f), Color.Blue);
                     }
                 }
             }
@@ -359,8 +359,8 @@ namespace ThePayday
         {
 
             // These debug markers appear only while the Union Depository elevator props are set.
-            if (ElvDoor1 != null) World.DrawMarker(MarkerType.VerticalCylinder, ElvDoor1.Position, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 1f), Color.Yellow);
-            if (ElvDoor2 != null) World.DrawMarker(MarkerType.VerticalCylinder, ElvDoor2.Position, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 1f), Color.Yellow);
+            if (ElvDoor1 != null) World.DrawMarker(MarkerType.VerticalCylinder, ElvDoor1.Position, Vector3.Zero, Vector3.Zero, new Vector3(1f, 1f, 1f), Color.Yellow);
+            if (ElvDoor2 != null) World.DrawMarker(MarkerType.VerticalCylinder, ElvDoor2.Position, Vector3.Zero, Vector3.Zero, new Vector3(1f, 1f, 1f), Color.Yellow);
 
             #region NativeUI
             if (modMenuPool != null)
@@ -673,7 +673,7 @@ namespace ThePayday
 
             if (World.GetDistance(Game.Player.Character.Position, MenuMarker) < 50f)
             {
-                World.DrawMarker(MarkerType.VerticalCylinder, MenuMarker, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 1f), Color.Yellow);
+                World.DrawMarker(MarkerType.VerticalCylinder, MenuMarker, Vector3.Zero, Vector3.Zero, new Vector3(1f, 1f, 1f), Color.Yellow);
             }
         }
         #endregion
