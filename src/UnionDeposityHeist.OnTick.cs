@@ -349,28 +349,28 @@ namespace ThePayday
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                                        Ped play = RobberA;
+                                        Ped ped = RobberA;
                                         // Sets each of the 13 clothing slots (0 to 12) in turn.
                                         // The last argument of 1 is the palette for every slot.
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 0, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 1, 91, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 2, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 3, 46, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 4, 84, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 5, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 6, 10, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 7, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 8, 97, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 9, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 10, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 11, 186, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 12, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
                                         // Action mode is forced on with no time limit (-1), so the
                                         // ped keeps the combat walk outside fights.
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_USING_ACTION_MODE, play, true, -1, 0);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_MOVEMENT_CLIPSET, play, "ANIM_GROUP_MOVE_BALLISTIC", 5.0f);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_STRAFE_CLIPSET, play, "MOVE_STRAFE_BALLISTIC");
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_WEAPON_ANIMATION_OVERRIDE, play, 1429513766);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5.0f);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                                     }
                                     // Tiers rise in health, armour and weapon. From tier 4 the ped
                                     // no longer ragdolls, and from tier 6 it no longer takes
@@ -508,24 +508,24 @@ namespace ThePayday
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                                        Ped play = RobberB;
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 0, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 1, 91, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 2, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 3, 46, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 4, 84, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 5, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 6, 10, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 7, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 8, 97, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 9, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 10, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 11, 186, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 12, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_USING_ACTION_MODE, play, true, -1, 0);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_MOVEMENT_CLIPSET, play, "ANIM_GROUP_MOVE_BALLISTIC", 5.0f);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_STRAFE_CLIPSET, play, "MOVE_STRAFE_BALLISTIC");
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_WEAPON_ANIMATION_OVERRIDE, play, 1429513766);
+                                        Ped ped = RobberB;
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5.0f);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                                     }
                                     if (RobberBskill == 1)
                                     {
@@ -649,24 +649,24 @@ namespace ThePayday
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_ANIM_SET, "ANIM_GROUP_MOVE_BALLISTIC");
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_ANIM_SET, "MOVE_STRAFE_BALLISTIC");
                                         GTA.Native.Function.Call(GTA.Native.Hash.REQUEST_CLIP_SET, "move_ballistic_2h");
-                                        Ped play = RobberC;
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 0, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 1, 91, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 2, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 3, 46, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 4, 84, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 5, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 6, 10, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 7, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 8, 97, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 9, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 10, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 11, 186, 10, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, play, 12, 0, 0, 1);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_USING_ACTION_MODE, play, true, -1, 0);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_MOVEMENT_CLIPSET, play, "ANIM_GROUP_MOVE_BALLISTIC", 5.0f);
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_STRAFE_CLIPSET, play, "MOVE_STRAFE_BALLISTIC");
-                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_WEAPON_ANIMATION_OVERRIDE, play, 1429513766);
+                                        Ped ped = RobberC;
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 0, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 1, 91, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 2, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 3, 46, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 4, 84, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 5, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 6, 10, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 7, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 8, 97, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 9, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 10, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 11, 186, 10, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_COMPONENT_VARIATION, ped, 12, 0, 0, 1);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_USING_ACTION_MODE, ped, true, -1, 0);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_MOVEMENT_CLIPSET, ped, "ANIM_GROUP_MOVE_BALLISTIC", 5.0f);
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_PED_STRAFE_CLIPSET, ped, "MOVE_STRAFE_BALLISTIC");
+                                        GTA.Native.Function.Call(GTA.Native.Hash.SET_WEAPON_ANIMATION_OVERRIDE, ped, 1429513766);
                                     }
                                     if (RobberCskill == 1)
                                     {
@@ -2343,10 +2343,10 @@ namespace ThePayday
                         GotC4_1 = true;
                         UI.Notify("~y~ Lester ~w~ : Good! that is that is the C4 we need, grab the rest");
                         Game.Player.WantedLevel = 4;
-                        Vector3 Random = new Vector3(493.129f, -3377.430f, 6.000f);
+                        Vector3 gangSpawn = new Vector3(493.129f, -3377.430f, 6.000f);
                         for (int i = 0; i < 7; i++)
                         {
-                            Ped GangM = World.CreatePed((PedHash)0x613E626C, Random.Around(10f));
+                            Ped GangM = World.CreatePed((PedHash)0x613E626C, gangSpawn.Around(10f));
 
                             GangM.Weapons.Give(WeaponHash.CarbineRifle, 9999, true, true);
                             Peds.Add(GangM);
@@ -2384,10 +2384,10 @@ namespace ThePayday
                         GotC4_2 = true;
                         UI.Notify("~y~ Lester ~w~ : Good! that is that is the C4 we need, grab the rest");
                         Game.Player.WantedLevel = 4;
-                        Vector3 Random = new Vector3(493.129f, -3377.430f, 6.000f);
+                        Vector3 gangSpawn = new Vector3(493.129f, -3377.430f, 6.000f);
                         for (int i = 0; i < 7; i++)
                         {
-                            Ped GangM = World.CreatePed((PedHash)0x613E626C, Random.Around(10f));
+                            Ped GangM = World.CreatePed((PedHash)0x613E626C, gangSpawn.Around(10f));
 
                             GangM.Weapons.Give(WeaponHash.CarbineRifle, 9999, true, true);
                             Peds.Add(GangM);
