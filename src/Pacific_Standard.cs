@@ -495,10 +495,10 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, Lester.Position) < 50f)
                 {
-                    Ped Robber1 = Lester;
-                    PedGroup group1 = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber1, group1);
-                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber1, 100);
+                    Ped ped = Lester;
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 }
             }
             if (RobberA != null)
@@ -509,10 +509,10 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, RobberA.Position) < 50f)
                 {
-                    Ped Robber1 = RobberA;
-                    PedGroup group1 = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber1, group1);
-                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber1, 100);
+                    Ped ped = RobberA;
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 }
             }
             if (RobberB != null)
@@ -523,10 +523,10 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, RobberB.Position) < 50f)
                 {
-                    Ped Robber1 = RobberB;
-                    PedGroup group1 = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber1, group1);
-                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber1, 100);
+                    Ped ped = RobberB;
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 }
             }
             if (RobberC != null)
@@ -537,10 +537,10 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, RobberC.Position) < 50f)
                 {
-                    Ped Robber1 = RobberC;
-                    PedGroup group1 = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber1, group1);
-                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber1, 100);
+                    Ped ped = RobberC;
+                    PedGroup group = Game.Player.Character.CurrentPedGroup;
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 }
             }
             // Standing at this fixed point reloads the save and starts or resumes whatever stage
@@ -2567,38 +2567,38 @@ namespace ThePayday
             // Hired robbers join the player's group with full combat ability and get a blue blip.
             if (RobberA != null)
             {
-                Ped Robber1 = RobberA;
-                PedGroup group1 = Game.Player.Character.CurrentPedGroup;
-                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber1, group1);
-                Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber1, 100);
-                Robber1.AddBlip();
-                Robber1.CurrentBlip.Sprite = BlipSprite.Sonar;
-                Robber1.CurrentBlip.Color = BlipColor.Blue;
-                Robber1.CurrentBlip.Name = "Heist Partner";
+                Ped ped = RobberA;
+                PedGroup group = Game.Player.Character.CurrentPedGroup;
+                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
+                ped.AddBlip();
+                ped.CurrentBlip.Sprite = BlipSprite.Sonar;
+                ped.CurrentBlip.Color = BlipColor.Blue;
+                ped.CurrentBlip.Name = "Heist Partner";
                 RobberA.CanWrithe = false;/*Makes ped unable to flop around in pain*/
             }
             if (RobberB != null)
             {
-                Ped Robber1 = RobberB;
-                PedGroup group1 = Game.Player.Character.CurrentPedGroup;
-                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber1, group1);
-                Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber1, 100);
-                Robber1.AddBlip();
-                Robber1.CurrentBlip.Sprite = BlipSprite.Sonar;
-                Robber1.CurrentBlip.Color = BlipColor.Blue;
-                Robber1.CurrentBlip.Name = "Heist Partner";
+                Ped ped = RobberB;
+                PedGroup group = Game.Player.Character.CurrentPedGroup;
+                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
+                ped.AddBlip();
+                ped.CurrentBlip.Sprite = BlipSprite.Sonar;
+                ped.CurrentBlip.Color = BlipColor.Blue;
+                ped.CurrentBlip.Name = "Heist Partner";
                 RobberB.CanWrithe = false;/*Makes ped unable to flop around in pain*/
             }
             if (RobberC != null)
             {
-                Ped Robber1 = RobberC;
-                PedGroup group1 = Game.Player.Character.CurrentPedGroup;
-                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber1, group1);
-                Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber1, 100);
-                Robber1.AddBlip();
-                Robber1.CurrentBlip.Sprite = BlipSprite.Sonar;
-                Robber1.CurrentBlip.Color = BlipColor.Blue;
-                Robber1.CurrentBlip.Name = "Heist Partner";
+                Ped ped = RobberC;
+                PedGroup group = Game.Player.Character.CurrentPedGroup;
+                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
+                ped.AddBlip();
+                ped.CurrentBlip.Sprite = BlipSprite.Sonar;
+                ped.CurrentBlip.Color = BlipColor.Blue;
+                ped.CurrentBlip.Name = "Heist Partner";
                 RobberC.CanWrithe = false;/*Makes ped unable to flop around in pain*/
             }
             // These values are overwritten with the longer per-skill table when the player reaches
@@ -2749,10 +2749,10 @@ namespace ThePayday
                     Lester.Delete();
                 }
                 Lester = World.CreatePed(PedHash.LesterCrest, LesterSpawn);
-                Ped Robber10 = Lester;
-                PedGroup group10 = Game.Player.Character.CurrentPedGroup;
-                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, Robber10, group10);
-                Function.Call(Hash.SET_PED_COMBAT_ABILITY, Robber10, 100);
+                Ped ped = Lester;
+                PedGroup group = Game.Player.Character.CurrentPedGroup;
+                Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, ped, group);
+                Function.Call(Hash.SET_PED_COMBAT_ABILITY, ped, 100);
                 HeistMission = 1;
                 Bank = World.CreateBlip(BankMarker);
                 Bank.Sprite = BlipSprite.DollarMission;

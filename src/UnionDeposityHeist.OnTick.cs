@@ -77,10 +77,10 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, RobberA.Position) < 50f)
                 {
-                    Ped p1 = RobberA;
+                    Ped p = RobberA;
                     PedGroup group = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p1, group);
-                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, p1, 100);
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, group);
+                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, p, 100);
 
                 }
 
@@ -101,10 +101,10 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, RobberB.Position) < 50f)
                 {
-                    Ped p2 = RobberB;
+                    Ped p = RobberB;
                     PedGroup group = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p2, group);
-                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, p2, 100);
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, group);
+                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, p, 100);
 
                 }
 
@@ -125,10 +125,10 @@ namespace ThePayday
                 }
                 if (World.GetDistance(Game.Player.Character.Position, RobberC.Position) < 50f)
                 {
-                    Ped p3 = RobberC;
+                    Ped p = RobberC;
                     PedGroup group = Game.Player.Character.CurrentPedGroup;
-                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p3, group);
-                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, p3, 100);
+                    Function.Call(Hash.SET_PED_AS_GROUP_MEMBER, p, group);
+                    Function.Call(Hash.SET_PED_COMBAT_ABILITY, p, 100);
 
                 }
 
