@@ -2624,15 +2624,15 @@ namespace ThePayday
                         // GetUserInput blocks until the player closes the box, with input limited
                         // to one character.
                         string answer = GTA.Game.GetUserInput(WindowTitle.EnterMessage20, 1);
-                        int UseEnterance = int.Parse(answer);
+                        int UseEntrance = int.Parse(answer);
 
-                        if (UseEnterance == 1)
+                        if (UseEntrance == 1)
                         {
                             ENT_Used = 1;
                             Config.SetValue("UNION_DEPOSITORY", "ENT_Used", ENT_Used);
                             DisplayHelpTextThisFrame("~y~ Lester ~w~ : Ok you have choosen the Side Enterance");
                         }
-                        else if (UseEnterance == 2)
+                        else if (UseEntrance == 2)
                         {
                             ENT_Used = 2;
                             Config.SetValue("UNION_DEPOSITORY", "ENT_Used", ENT_Used);
